@@ -1,0 +1,114 @@
+using System;
+using System.Collections;
+using TorvaDor;
+using TorvaDor.IO;
+using TorvaDor.Collections;
+using TorvaDor.Text;
+using TorvaDor.Java;
+using TorvaDor.Java.Collections;
+using TorvaDor.Java.CodeAttribute;
+using TorvaDor.Java.Decompiler.Attribute;
+using TorvaDor.Java.Decompiler;
+using TorvaDor.Java.Decompiler.Type;
+using TorvaDor.Java.Decompiler.Visitor;
+using TorvaDor.Java.IO;
+
+
+namespace TorvaDor.Java.Decompiler.Node.Statement
+{
+	/// <summary>
+	/// Statement that wraps a CNewArrayExpression. The Expression setter enforces this type.
+	/// </summary>
+	public class CArrayStatement : CStatement
+	{
+		#region Constructor
+		public CArrayStatement(CStatement parent)
+			:base(parent)
+		{
+		}
+		public CArrayStatement()
+		{
+		}
+		#endregion
+
+		#region Override CStatement
+		public override Object Clone()
+		{
+			CArrayStatement array_statement = new CArrayStatement();
+			array_statement.set(this);
+
+			return array_statement;
+		}
+
+		public override int getIdentifier()
+		{
+			return (int)CDefineStatement.IDS_ArrayStatement;
+		}
+
+		public override void setExpression(ArrayList expr_list, int added_expr_id)
+		{
+			_expression.setExpression(expr_list, added_expr_id);
+		}
+
+		public override bool contain(CExpression expr)
+		{
+			return _expression.contain(expr);
+		}
+
+		public override void update(CExpression expr, CExpression update_expr)
+		{
+			bool t = true;
+			if (_expression.equal(expr) == t)
+			{
+				// A replacement that is not a CNewArrayExpression throws InvalidCastException.
+				_expression = (CNewArrayExpression)update_expr.Clone();
+			}
+			else
+			{
+				_expression.update(expr, update_expr);
+			}
+		}
+
+		public override void emit(CJavaWriter jw)
+		{
+			string str_stmt = toString(jw.Tab);
+			if (str_stmt.Length > 0)
+			{
+				jw.TabbedWriteLine(str_stmt + ";");
+			}
+
+			// Code is written even when the statement text is suppressed.
+			base.writeCode(jw);
+		}
+
+		public override string toString(int tab)
+		{
+			// Bits 2 and 4 always hide the statement. Bit 1 hides it unless option 1 turns on byte
+			// info output.
+			if (((_bit_status & 6) == 0) &&
+				((_bit_status & 1) == 0 || (CJavaDecompilerOption.outByteInfoOf(1) != 0)))
+			{
+				CJavaStringWriter string_jw = new CJavaStringWriter();
+				string_jw.Tab = tab;
+				_expression.emit(string_jw);
+				return string_jw.toString();
+			}
+			return "";
+		}
+		#endregion
+
+		#region Property
+		public override CExpression Expression
+		{
+			set
+			{
+				if (!(value is CNewArrayExpression))
+				{
+					throw new ArgumentException();
+				}
+				_expression = value;
+			}
+		}
+		#endregion
+	}
+}

@@ -1,0 +1,115 @@
+using System;
+using System.Collections;
+using System.IO;
+
+namespace TorvaDor.Java.DisAssembler.ClassFile.Attribute
+{
+	/// <summary>
+	/// RuntimeVisibleParameterAnnotations_attributeの構造を表す
+	/// </summary>
+	public class CJavaRuntimeVisibleParameterAnnotations: CJavaAttribute
+	{
+		/// <summary>
+		/// Annotationsの数	
+		/// </summary>
+		public int _num_paremeter;
+
+		/// <summary>
+		/// Annotation構造体
+		/// </summary>
+		public ArrayList _parameter_annotations;
+
+		public CJavaRuntimeVisibleParameterAnnotations() : base()
+		{
+			_num_paremeter = 0;
+			_parameter_annotations = new ArrayList();
+		}
+
+		/// <summary>
+		/// インスタンスをコピー
+		/// </summary>
+		/// <returns></returns>
+		public override object Clone()
+		{
+			CJavaRuntimeVisibleParameterAnnotations attr;
+			attr = new CJavaRuntimeVisibleParameterAnnotations();
+			attr.set(this);
+			return (object)attr;
+		}
+
+		/// <summary>
+		/// インスタンスをコピー
+		/// </summary>
+		/// <param name="attr"></param>
+		public override void set(CJavaAttribute attr)
+		{
+			CJavaRuntimeVisibleParameterAnnotations rvvpannot_attr;
+			int i;
+			IEnumerator ie;
+
+			base.set(attr);
+			if (attr is CJavaRuntimeVisibleParameterAnnotations)
+			{
+				rvvpannot_attr = (CJavaRuntimeVisibleParameterAnnotations)attr;
+				this._num_paremeter = rvvpannot_attr._num_paremeter;
+				i = 0;
+				for (ie = rvvpannot_attr._parameter_annotations.GetEnumerator(); ie.MoveNext(); i++)
+				{
+					this._parameter_annotations.Insert(i, (ie.Current as ICloneable).Clone());
+				}
+			}
+		}
+
+		/// <summary>
+		/// バイナリを読み込む
+		/// </summary>
+		/// <param name="br"></param>
+		public override void readBytes(BinaryReader br)
+		{
+			readNameIndex(br);
+			readLength(br);
+
+			int num_paremeter;
+			byte[] buf = new byte[2];
+			buf = br.ReadBytes(2);
+			num_paremeter = (int)(((buf[0] & 0xff) << 8) + ((buf[1] & 0xff) << 0));
+			_num_paremeter = num_paremeter;
+
+			readBytesParameterAnnotations(br);
+		}
+
+		/// <summary>
+		/// 名前指標取得
+		/// </summary>
+		/// <returns></returns>
+		public override int getIdentifier()
+		{
+			return(4194308);
+		}
+
+		public int readBytesNumParameter(BinaryReader br)
+		{
+			int num_paremeter;
+
+			byte[] buf = new byte[2];
+			buf = br.ReadBytes(2);
+			num_paremeter = (int)(((buf[0] & 0xff) << 8) + ((buf[1] & 0xff) << 0));
+			_num_paremeter = num_paremeter;
+			return num_paremeter;
+		}
+
+		public ArrayList readBytesParameterAnnotations(BinaryReader br)
+		{
+			int i;
+			CJavaStParemeterAnnotations p_annot;
+
+			for (i = 0; i < _num_paremeter; i++)
+			{
+				p_annot = new CJavaStParemeterAnnotations();
+				p_annot.readBytes(br);
+				_parameter_annotations.Add(p_annot);
+			}
+			return _parameter_annotations;
+		}
+	}
+}
