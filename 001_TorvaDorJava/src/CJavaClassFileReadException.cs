@@ -98,7 +98,7 @@ public class CJavaClassFileReadException : CJavaClassFileException {
 						sb.Append(base.Message);
 						sb.Append(" ");
 						// The id is used as an offset only when Warn is false, so a 3000-range id
-						// here goes past the 57 entries and lands in the catch below.
+						// here goes past the 59 entries and lands in the catch below.
 						sb.Append(ErrorMessages[_error_id-2000]);
 
 					} else {	// 警告
@@ -118,10 +118,10 @@ public class CJavaClassFileReadException : CJavaClassFileException {
 	public bool Warn;
 
 	/// <summary>
-	/// Sizes must equal the number of enum members (57 errors, 4 warnings), or the highest codes
+	/// Sizes must equal the number of enum members (59 errors, 4 warnings), or the highest codes
 	/// fall out of range.
 	/// </summary>
-	protected static string[] ErrorMessages = new string[ 57 ];
+	protected static string[] ErrorMessages = new string[ 59 ];
 	protected static string[] WarnMessages = new string[ 4 ];
 
 	/// <summary>
@@ -180,12 +180,14 @@ public class CJavaClassFileReadException : CJavaClassFileException {
 		ErrorMessages[ 48 ] = "LineNumber AttributeのLine情報 の読み込み時にバイトコードが不足しました";
 		ErrorMessages[ 49 ] = "LocalVariableTable Attribute Length の読み込み時にバイトコードが不足しました";
 		ErrorMessages[ 50 ] = "LocalVariableTable Attribute のlocal情報 の読み込み時にバイトコードが不足しました";
-		ErrorMessages[ 51 ] = "Attribute Length の読み込み時にバイトコードが不足しました";
-		ErrorMessages[ 52 ] = "Attribute NameIndex の読み込み時にバイトコードが不足しました";
-		ErrorMessages[ 53 ] = "Attribute 情報 の読み込み時にバイトコードが不足しました";
-		ErrorMessages[ 54 ] = "Signature Attribute のindex の読み込み時にバイトコードが不足しました";
-		ErrorMessages[ 55 ] = "LocalVariableTypeTable Attribute の読み込み時にバイトコードが不足しました";
-		ErrorMessages[ 56 ] = "LocalVariableType Attribute の読み込み時にバイトコードが不足しました";
+		ErrorMessages[ 51 ] = "EnclosingMethod Attribute のclass_index の読み込み時にバイトコードが不足しました";
+		ErrorMessages[ 52 ] = "EnclosingMethod Attribute のmethod_index の読み込み時にバイトコードが不足しました";
+		ErrorMessages[ 53 ] = "Attribute Length の読み込み時にバイトコードが不足しました";
+		ErrorMessages[ 54 ] = "Attribute NameIndex の読み込み時にバイトコードが不足しました";
+		ErrorMessages[ 55 ] = "Attribute 情報 の読み込み時にバイトコードが不足しました";
+		ErrorMessages[ 56 ] = "Signature Attribute のindex の読み込み時にバイトコードが不足しました";
+		ErrorMessages[ 57 ] = "LocalVariableTypeTable Attribute の読み込み時にバイトコードが不足しました";
+		ErrorMessages[ 58 ] = "LocalVariableType Attribute の読み込み時にバイトコードが不足しました";
 		WarnMessages[ 0 ] = "LocalVariableTable情報の読み込みに失敗しました";
 		WarnMessages[ 1 ] = "LocalVariableTable Attribute内に同一の変数情報が2つ以上存在します";
 		WarnMessages[ 2 ] = "LocalVariableTable Attributeで不正な名前が設定されています";

@@ -525,7 +525,7 @@ namespace TorvaDor.Java
 						.Equals(CSymboltable.KeyTypeString) == ON)
 					{
 						flags = true;
-						CSymbolEntry str = _table_set.Symboltable.Add(
+						object str = _table_set.Symboltable.Add(
 							Convert.ToString(CJavaSymbol.IDS_NameMainArgs));
 						CJadaLocalVariableInfo lv = new CJadaLocalVariableInfo(
 						_table_set.Symboltable,
@@ -541,7 +541,7 @@ namespace TorvaDor.Java
 						.Equals(CSymboltable.KeyTypeInteger) == ON)
 					{
 						flags_s = true;
-						CSymbolEntry str = _table_set.Symboltable.Add(
+						object str = _table_set.Symboltable.Add(
 							Convert.ToString(CJavaSymbol.IDS_NameMainArgn));
 						CJadaLocalVariableInfo lv = new CJadaLocalVariableInfo(
 						_table_set.Symboltable,
@@ -710,6 +710,7 @@ namespace TorvaDor.Java
 		{
 			bool ON = true;
 			ArrayList[] tabel_array = null;
+			Hashtable r_table = new Hashtable();
 			// With the compiler's variable table (_dataflow_flag false), each data item is matched
 			// to an existing entry by slot and PC range. Otherwise declarations are built from the
 			// data flow alone, one per first definition in each basic block.
@@ -717,7 +718,6 @@ namespace TorvaDor.Java
 			{
 				ArrayList data_entry = dataflow.DataEntries;
 				CJadaLocalVariableInfo set_info = null;
-				Hashtable r_table = new Hashtable();
 				foreach(CDataFlowChainInfo data_info in
 										dataflow.DataEntries)
 				{
@@ -824,7 +824,6 @@ namespace TorvaDor.Java
 				//各ブロックごとの登録済みデータのテーブル
 				tabel_array = new ArrayList[basicblock_max];
 				ArrayList data_entry = dataflow.DataEntries;
-				Hashtable r_table = new Hashtable();
 				CJadaLocalVariableInfo local_info = null;
 				
 				foreach(CDataFlowChainInfo data_info in

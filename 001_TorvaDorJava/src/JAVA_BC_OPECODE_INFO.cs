@@ -1,12 +1,8 @@
 using System;
 using TorvaDor.Java.DisAssembler.ClassFile.Constant;
 using TorvaDor.Java.DisAssembler;
-using TorvaDor.Java.Decompiler.Attribute.Code;
-using TorvaDor.Java.Decompiler.Node.Expression.Operator;
 using TorvaDor.Java.Decompiler.Type;
-using TorvaDor.Java.Decompiler.Node.Expression.Term;
 using TorvaDor.Java.Decompiler.Node.Statement;
-using TorvaDor.Java.Decompiler.Type.Special;
 
 namespace TorvaDor.Java
 {

@@ -253,7 +253,7 @@ namespace JavaSeed
         public static string IDS_FIND_REPLACE_ALL_FIND = "{0}のアイテムを検索しました。";
 
         // Javaの予約語、区切り文字定義
-        public static string IDS_JAVA_DELIMITERS = "\r\\*+?|{[()^$.#\n .,<>'\";:=-!%}~/]";
+        public static string IDS_JAVA_DELIMITERS = "\r\\*+?|{[()^$.#\n\t .,<>'\";:=-!%}~/]";
 
         public static string IDS_FILE_IS = "File=";
         /// <summary>

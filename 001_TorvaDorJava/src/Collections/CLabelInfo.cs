@@ -52,6 +52,18 @@ namespace TorvaDor.Java.Collections
             eUnknown = 0x00000
         };
 
+        /// <summary>
+        /// Kinds given to labels that name a block. Garbage marks the target of a goto that stays
+        /// a goto, so that its begin label is printed.
+        /// </summary>
+        public const int ID_OF_ANONYMOUS = (int)Kinds.eAnonymous;
+        public const int ID_OF_IFTHENELSE = (int)Kinds.eIf;
+        public const int ID_OF_LOOP = (int)Kinds.eLoop;
+        public const int ID_OF_SWITCH = (int)Kinds.eSwitch;
+        public const int ID_OF_TRY_CATCH = (int)Kinds.eException;
+        public const int ID_OF_TRY_FINALLY = (int)Kinds.eSynchronized;
+        public const int ID_OF_GARBAGE = (int)Kinds.eGoto;
+
 
         public CLabeltable()
         {

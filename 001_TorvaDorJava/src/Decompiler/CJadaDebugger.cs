@@ -32,6 +32,7 @@ public class CJadaDebugger : CSBDebugger
         if (_sw != null)
         {
             _sw.Close();
+            _sw = null;
         }
     }
 

@@ -3,11 +3,9 @@ using System;
 using System.Collections;
 using System.IO;
 using TorvaDor.Java.Collections;
+using TorvaDor.Java.IO;
 using TorvaDor.Collections;
-using TorvaDor.Java.Decompiler.BytecodeStream;
 using TorvaDor.Java.Decompiler.ClassFile;
-using TorvaDor.Java.Decompiler.Collections;
-using TorvaDor.Java.Decompiler.Exception;
 using TorvaDor.Java.Decompiler.Semantic.Analysis;
 using TorvaDor.Java.Decompiler.Type;
 
@@ -210,6 +208,31 @@ using TorvaDor.Java.Decompiler.Type;
 		        CSemanticAnalysisException semantic_exc ;
                     semantic_exc = new CSemanticAnalysisException (8000,"型解析に失敗しました");
                 System.Console.Error.WriteLine ( semantic_exc.Message );
+            }
+	    }
+
+	    /**
+	     * 逆コンパイルした結果を Java のソースとして出力する
+	     * （見出しのコメント、package 文、import 文、クラス本体の順）
+	     * @param CJavaWriter 出力先
+	     */
+	    public void emit(CJavaWriter jw) {
+            try {
+                jw.WriteLine("// Decompiled by " + CJavaDecompilerOption.toStringOfInfo());
+                jw.WriteLine("// File Path  : " + _filepath);
+                jw.WriteLine("");
+                if (_classfile != null && _classfile.Status == 0) {
+                    _classfile.emitPackage(jw);
+                    // OutImport が 0 ならパッケージ単位（"import java.util.*;"）、1 ならクラスごと
+                    _classfile.emitImport(jw, CJavaDecompilerOption.OutImport == 0);
+                    jw.WriteLine("");
+                    _classfile.emit(jw);
+                }
+            } catch(System.Exception e) {
+                CJavaDecompilerException decompiler_exc;
+                decompiler_exc = new CJavaDecompilerException(7000 , string.Format("file={0}",_filepath));
+                System.Console.Error.WriteLine( decompiler_exc.Message );
+                CJadaDebugger.WriteLine( e );
             }
 	    }
 

@@ -20,6 +20,15 @@ public class CJavaDecompilerException : CJavaException
 		eNotMakePackageDir,
 		eUnknownInnerClass,
 	}
+
+	/// <summary>
+	/// シンボリック実行の失敗。CGlobalSymbolicException に渡すので、その表（5000 番台）の「不明なエラー」
+	/// </summary>
+	public const int Err_IllegalCall   = (int)TorvaDor.Java.Decompiler.Interpreter.CInterpreterDefine.Errors.eUnknown;
+	/// <summary>
+	/// メソッドの逆コンパイルの失敗
+	/// </summary>
+	public const int Err_IllegalAccess = (int)Errors.eUnknown;
 #endregion enum  ======================================================
 
 #region member ========================================================

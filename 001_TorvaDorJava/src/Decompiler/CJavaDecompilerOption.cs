@@ -164,6 +164,30 @@ namespace TorvaDor.Java.Decompiler
 
 	    }
 
+		/// <summary>
+		/// ByteInfo のビット：隠れた（synthetic な）要素の出力とバイトコードの出力
+		/// </summary>
+		public	enum BitOut {
+			BIT_SYNTHETIC	= 0x0001 ,
+			BIT_BYTECODE	= (int)BitKinds.eByteOpecode ,
+		}
+
+		// usingAttributeOf の返す値
+		public	const	int	UNUSE	= 0 ;
+		public	const	int	BIT_ON	= 1 ;
+
+		// UsingAttributes のビット
+		public	const	int	USING_LineNumberTable			= (int)BitKinds.eUsingAttrLineNumber ;
+		public	const	int	USING_LocalVariableTable		= (int)BitKinds.eUsingAttrLvt ;
+		public	const	int	USING_LocalVariableTypeTable	= (int)BitKinds.eUsingAttrSignature ;
+
+		// Behavior のビット
+		public	const	int	BEHAVIOR_NotWarn	= (int)BitKinds.eNoWarn ;
+
+		// ByteInfo のビット（outByteInfoOf は立っているビットをそのまま返すので BIT_ON と比べられるのは 1 だけ）
+		public	const	int	IDR_ReadOnlyIgnore	= (int)BitOut.BIT_SYNTHETIC ;
+		public	const	int	BYTE_INFO_NOT		= (int)BitOut.BIT_SYNTHETIC ;
+
 
     }
 }

@@ -30,8 +30,7 @@ namespace TorvaDor.Java.Decompiler
 		public static void Write(CExpression expr) {
 			if(null != _sw) {
 				_sw.WriteLine("FILE: {0}", _filepath);
-				// Expression and statement writers wrap the base stream of _sw. The header is
-				// printed before them, so write order depends on buffer flushing.
+				_sw.Flush();
 				CJavaWriter jw = new CJavaWriter(_sw.BaseStream);
 				expr.emit(jw);
 				jw.Flush();
@@ -40,6 +39,7 @@ namespace TorvaDor.Java.Decompiler
 		public static void Write(CStatement stmt) {
 			if(null != _sw) {
 				_sw.WriteLine("FILE: {0}", _filepath);
+				_sw.Flush();
 				CJavaWriter jw = new CJavaWriter(_sw.BaseStream);
 				stmt.emit(jw);
 				jw.Flush();
@@ -49,6 +49,7 @@ namespace TorvaDor.Java.Decompiler
 			if(null != _sw) {
 				_sw.WriteLine("FILE: {0}", _filepath);
 				// Basic blocks and opcodes use the plain tabbed writer, not the Java writer.
+				_sw.Flush();
 				CTabbedWriter jw = new CTabbedWriter(_sw.BaseStream);
 				bb.emit(jw);
 				jw.Flush();
@@ -57,10 +58,10 @@ namespace TorvaDor.Java.Decompiler
 		public static void Write(IOpecodeEmitter opecode) {
 			if(null != _sw) {
 				_sw.WriteLine("FILE: {0}", _filepath);
+				_sw.Flush();
 				CTabbedWriter jw = new CTabbedWriter(_sw.BaseStream);
 				opecode.emit(jw);
 				jw.Flush();
-				_sw.WriteLine("");
 			}
 		}
 		public static void Write(Exception ex) {
@@ -82,6 +83,7 @@ namespace TorvaDor.Java.Decompiler
 		public static void WriteLine(CExpression expr) {
 			if(null != _sw) {
 				_sw.WriteLine("FILE: {0}", _filepath);
+				_sw.Flush();
 				CJavaWriter jw = new CJavaWriter(_sw.BaseStream);
 				expr.emit(jw);
 				jw.Flush();
@@ -91,6 +93,7 @@ namespace TorvaDor.Java.Decompiler
 		public static void WriteLine(CStatement stmt) {
 			if(null != _sw) {
 				_sw.WriteLine("FILE: {0}", _filepath);
+				_sw.Flush();
 				CJavaWriter jw = new CJavaWriter(_sw.BaseStream);
 				stmt.emit(jw);
 				jw.Flush();
@@ -100,21 +103,21 @@ namespace TorvaDor.Java.Decompiler
 		public static void WriteLine(CBasicBlock bb) {
 			if(null != _sw) {
 				_sw.WriteLine("FILE: {0}", _filepath);
+				_sw.Flush();
 				CTabbedWriter jw = new CTabbedWriter(_sw.BaseStream);
 				bb.emit(jw);
 				jw.Flush();
 				_sw.WriteLine("");
 			}
 		}
-		/// <summary>
-		/// Unlike Write(IOpecodeEmitter), this overload adds no blank line after the opcode.
-		/// </summary>
 		public static void WriteLine(IOpecodeEmitter opecode) {
 			if(null != _sw) {
 				_sw.WriteLine("FILE: {0}", _filepath);
+				_sw.Flush();
 				CTabbedWriter jw = new CTabbedWriter(_sw.BaseStream);
 				opecode.emit(jw);
 				jw.Flush();
+				_sw.WriteLine("");
 			}
 		}
 		public static void WriteLine(Exception ex) {
@@ -134,20 +137,16 @@ namespace TorvaDor.Java.Decompiler
 			#endregion
 		#endregion
 		#region StreamFunc
-		/// <summary>
-		/// Replaces _sw without closing the writer that was open before.
-		/// </summary>
 		public static void open(string path, bool append, Encoding encoding)
 		{
+			close();
 			_sw = new StreamWriter(path, append, encoding);
 		}
-		/// <summary>
-		/// After closing, _sw stays set, so a later write call will use a closed writer.
-		/// </summary>
 		public static void close()
 		{
 			if(null != _sw) {
 				_sw.Close();
+				_sw = null;
 			}
 		}
 		public static void flush() {

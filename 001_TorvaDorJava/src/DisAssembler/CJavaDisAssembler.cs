@@ -43,7 +43,15 @@ namespace TorvaDor.Java.DisAssembler
                 tw.WriteLine("");
                 tw.WriteLine("");
 
-                _classfile.emit(jw);
+                try
+                {
+                    _classfile.emit(jw);
+                }
+                catch (CJavaClassFileException cfe)
+                {
+                    // A constant-pool index that does not resolve ends the listing here.
+                    Console.Error.WriteLine(cfe.Message);
+                }
 
                 jw.Flush();
                 // The writer is closed here, so it cannot be reused after emit.

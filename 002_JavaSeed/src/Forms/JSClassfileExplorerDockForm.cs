@@ -396,7 +396,7 @@ namespace JavaSeed.Forms
             try {
                 // Entry names are decoded as Shift_JIS, so names stored in another encoding can
                 // display wrongly.
-                using (Ionic.Zip.ZipFile zip = Ionic.Zip.ZipFile.Read(path, Encoding.GetEncoding("shift_jis"))) {
+                using (Ionic.Zip.ZipFile zip = Ionic.Zip.ZipFile.Read(path, new Ionic.Zip.ReadOptions { Encoding = Encoding.GetEncoding("shift_jis") })) {
                     zip.ExtractExistingFile = Ionic.Zip.ExtractExistingFileAction.OverwriteSilently;
                     foreach (Ionic.Zip.ZipEntry entry in zip) {
                         if (entry.IsDirectory) {

@@ -42,6 +42,8 @@ namespace JavaSeed.Forms
 		private Thread m_thread = null;
 		private bool m_bKillThread = false;
 		private bool m_bActivateThread = false;
+		//検索時のデコンパイルオプション
+		private JavaDecompilerOption m_option = null;
 		#endregion
 		#region イベント
 		public delegate void FindTextAddedEventHandler    (object sender, string text);
@@ -85,6 +87,14 @@ namespace JavaSeed.Forms
 			set {
 				m_editor = value;
 			}
+		}
+
+		/// <summary>
+		/// 検索時のデコンパイルオプションのプロパティです。
+		/// </summary>
+		public JavaDecompilerOption DecompilerOption {
+			get {return m_option;}
+			set {m_option = value;}
 		}
 
 		/// <summary>
@@ -748,6 +758,9 @@ namespace JavaSeed.Forms
 			string strResult = String.Empty;
 			if (Path.GetExtension(pathOfFile).CompareTo(JSDefines.EXT_NAME_CLASS) == 0) {  
 				JavaDecompiler jd = new JavaDecompiler();
+				if (m_option != null) {
+					jd.Option = m_option;
+				}
 				jd.Decompile(pathOfFile);
 				strResult = jd.TextProgram;
 			} else if (SimpleFileChecker.CheckEncoding(pathOfFile) != null) {

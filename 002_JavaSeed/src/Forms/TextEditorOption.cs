@@ -261,6 +261,7 @@ namespace JavaSeed.Forms
             }
         }
         [Browsable(true), Category("エディタ"), DisplayName("Font"), Description("Fontを設定します。"), ReadOnly(false)]
+        [Editor(typeof(TextEditorFontTypeEditor), typeof(UITypeEditor))]
         public Font Font
         {
             get

@@ -231,7 +231,7 @@ namespace JavaSeed.Util
                 bool flgCanceled = false;
                 String password = m_password;
 
-                using (ZipFile zipFile = ZipFile.Read(pathOfZip, Encoding.GetEncoding("shift_jis")))
+                using (ZipFile zipFile = ZipFile.Read(pathOfZip, new ReadOptions { Encoding = Encoding.GetEncoding("shift_jis") }))
                 {
                     beginProcess(zipFile.Count);
                     zipFile.ExtractExistingFile = ExtractExistingFileAction.OverwriteSilently;
@@ -393,7 +393,7 @@ namespace JavaSeed.Util
                 String pathOfTempClass = Path.Combine(dirOfTemp, Path.GetFileName(pathOfClass));
                 bool checkedClass = (Path.GetExtension(pathOfClass).CompareTo(JSDefines.EXT_NAME_CLASS) == 0);
 
-                using (ZipFile zipFile = ZipFile.Read(pathOfZip, Encoding.GetEncoding("shift_jis")))
+                using (ZipFile zipFile = ZipFile.Read(pathOfZip, new ReadOptions { Encoding = Encoding.GetEncoding("shift_jis") }))
                 {
                     zipFile.ExtractExistingFile = ExtractExistingFileAction.OverwriteSilently;
 

@@ -240,9 +240,16 @@ namespace JavaSeed.Util
 					}
 					else
 					{
-						// 続けて探索
-						offset  = m.Index + 1;
-						len     = range.Length - offset;
+						// 続けて探索(逆方向は見つかった位置より前を探す)
+						if ((mode & Mode.Reversed) != 0)
+						{
+							len     = m.Index + m.Length - 1 - offset;
+						}
+						else
+						{
+							offset  = m.Index + 1;
+							len     = range.Length - offset;
+						}
 						m       = reg.Match(range.Text, offset, len);
 						continue;
 					}
@@ -276,9 +283,16 @@ namespace JavaSeed.Util
 						}
 						else
 						{
-							// 続けて探索
-							offset  = m.Index + 1;
-							len     = range.Length - offset;
+							// 続けて探索(逆方向は見つかった位置より前を探す)
+							if ((mode & Mode.Reversed) != 0)
+							{
+								len     = m.Index + m.Length - 1 - offset;
+							}
+							else
+							{
+								offset  = m.Index + 1;
+								len     = range.Length - offset;
+							}
 							m       = reg.Match(range.Text, offset, len);
 							continue;
 						}

@@ -141,7 +141,7 @@ namespace JavaSeed.Util
 				string	password	= password_arg;
                 // Entry names are decoded as Shift_JIS, so pathOfFile must match the name in that
                 // decoding.
-                using (ZipFile zip = ZipFile.Read(pathOfZip, Encoding.GetEncoding("shift_jis")))
+                using (ZipFile zip = ZipFile.Read(pathOfZip, new ReadOptions { Encoding = Encoding.GetEncoding("shift_jis") }))
                 {
                     zip.ExtractExistingFile = ExtractExistingFileAction.OverwriteSilently;
 
@@ -212,7 +212,7 @@ namespace JavaSeed.Util
 		   	// Any failure to open the archive is reported as 0 entries instead of an exception.
 		   	try
 		   	{
-                using (ZipFile zip = ZipFile.Read(pathOfZip, Encoding.GetEncoding("shift_jis")))
+                using (ZipFile zip = ZipFile.Read(pathOfZip, new ReadOptions { Encoding = Encoding.GetEncoding("shift_jis") }))
                 {
 				    return zip.Entries.Count;
 			    }
@@ -250,7 +250,7 @@ namespace JavaSeed.Util
            	    	// The password starts as null for each archive and is then shared across its
            	    	// entries, so the user is asked again only when a later entry rejects it.
            	    	string		password		= null;
-           	        using (ZipFile zip = ZipFile.Read(pathOfZip, Encoding.GetEncoding("shift_jis")))
+           	        using (ZipFile zip = ZipFile.Read(pathOfZip, new ReadOptions { Encoding = Encoding.GetEncoding("shift_jis") }))
                     {
                         zip.ExtractExistingFile = ExtractExistingFileAction.OverwriteSilently;
 

@@ -740,7 +740,9 @@ public partial class CJadaClassFile : CJavaClassFile
             emitClassInfo(jw);      // クラス名修メソッド出力
             jw.WriteLine("");            // 空行を出力
 
-            if (_access_flag.isInterface() == yes){
+            if (_access_flag.isAnnotation() == yes){
+                // @interface は java.lang.annotation.Annotation を書かない
+            }else if (_access_flag.isInterface() == yes){
                 //　"extends" キーワード追加
                 ((CJadaInterface)_interfaces).emit(CJavaSymbol.IDS_Extends, jw);
             }else{
@@ -829,8 +831,12 @@ public partial class CJadaClassFile : CJavaClassFile
             ((CJadaClassAttribute)cattr).emitAnnotations(jw);
         }
 
-        // アクセスフラグの出力
+        // アクセスフラグの出力（interface は abstract を付けない。"interface" はフラグ側で出る）
         string accessflags = _access_flag.toString();
+        if (_access_flag.isInterface() == yes)
+        {
+            accessflags = new CJavaClassAccessflag(_access_flag.AccessFlags & ~(int)CJavaModifier.ACC.eABSTRACT).toString();
+        }
         string thisname = toStringOfThisName(NAME_OUTPUT_CLASS);
         // The superclass name uses the configured name style, while this class's name always uses
         // the declaration style.
@@ -844,7 +850,11 @@ public partial class CJadaClassFile : CJavaClassFile
         }
 
         // 本クラス名出力
-        jw.Write(CJavaSymbol.IDS_Class + " " + thisname);
+        if (_access_flag.isInterface() != yes)
+        {
+            jw.Write(CJavaSymbol.IDS_Class + " ");
+        }
+        jw.Write(thisname);
         estriction_targetTp = _type_this_class.getSignature() as CJadaFormalTypeParameters;
         if( estriction_targetTp != null )
         {

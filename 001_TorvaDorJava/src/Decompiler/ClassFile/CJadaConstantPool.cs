@@ -61,6 +61,27 @@ namespace TorvaDor.Java.Decompiler.ClassFile
             _using_class_tbl = new Hashtable() ;
         }
 
+        // <summary>
+        //   readEntry reads the entries into the decompiler's constants; a UTF-8 entry keeps its
+        //   text in the symbol table.
+        // </summary>
+        protected override CJavaConstant _createEntry( int tag ) {
+            switch( tag ) {
+            case (int)CJavaConstant.Tags.eUtf8 :				return( new CJadaConstantUtf8( _symbol_tbl ) ) ;
+            case (int)CJavaConstant.Tags.eInteger :				return( new CJadaConstantInteger() ) ;
+            case (int)CJavaConstant.Tags.eFloat :				return( new CJadaConstantFloat() ) ;
+            case (int)CJavaConstant.Tags.eLong :				return( new CJadaConstantLong() ) ;
+            case (int)CJavaConstant.Tags.eDouble :				return( new CJadaConstantDouble() ) ;
+            case (int)CJavaConstant.Tags.eClass :				return( new CJadaConstantClass() ) ;
+            case (int)CJavaConstant.Tags.eString :				return( new CJadaConstantString() ) ;
+            case (int)CJavaConstant.Tags.eFieldRef :			return( new CJadaConstantFieldRef() ) ;
+            case (int)CJavaConstant.Tags.eMethodRef :			return( new CJadaConstantMethodRef() ) ;
+            case (int)CJavaConstant.Tags.eInterfaceMethodRef :	return( new CJadaConstantInterfaceMethodRef() ) ;
+            case (int)CJavaConstant.Tags.eNameAndType :			return( new CJadaConstantNameAndType() ) ;
+            }
+            return( base._createEntry( tag ) ) ;
+        }
+
 
         // <summary>
         //   duplicate an instance object from me.
@@ -482,9 +503,7 @@ namespace TorvaDor.Java.Decompiler.ClassFile
 
             CJadaConstantUtf8	constant = (CJadaConstantUtf8)this._entrys[index] ;
 
-            // key is still null at this point, so this block is always skipped and a new symbol is
-            // added on every call.
-            if ( key != null ) {
+            if ( constant != null ) {
                 key = constant._utf8_key ;
                 if ( key != null ) {
                     return( key ) ;

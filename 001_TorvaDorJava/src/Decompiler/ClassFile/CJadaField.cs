@@ -36,6 +36,40 @@ namespace TorvaDor.Java.Decompiler.ClassFile
         }
 
         /// <summary>
+        /// フィールド宣言を Java で出力します。解析で隠すことになったもの（Reference._status のビット 1）と、
+        /// synthetic 解析が有効な時の synthetic なフィールドは、ByteInfo の BIT_SYNTHETIC が無ければ出力しません。
+        /// </summary>
+        public virtual void emit(TorvaDor.Java.IO.CJavaWriter jw)
+        {
+            bool written = false;
+            foreach (object obj in this._fields)
+            {
+                CJadaFieldInfo info = obj as CJadaFieldInfo;
+                if (info == null)
+                {
+                    continue;
+                }
+                if (CJavaDecompilerOption.outByteInfoOf((int)CJavaDecompilerOption.BitOut.BIT_SYNTHETIC) == 0)
+                {
+                    if (info.Reference != null && (info.Reference._status & CJadaReference.ID_BitSynthetic) != 0)
+                    {
+                        continue;
+                    }
+                    if (info.isSynthetic() && CJavaDecompilerOption.usingAnalysisOf((int)CJavaDecompilerOption.BitKinds.eUsingAnaSynthetic) != 0)
+                    {
+                        continue;
+                    }
+                }
+                info.emit(jw);
+                written = true;
+            }
+            if (written)
+            {
+                jw.WriteLine("");
+            }
+        }
+
+        /// <summary>
         /// Reads the field count and then each field with its attributes. For each field it builds
         /// a reference, patches the generic signature and creates a global declaration, optionally
         /// with a constant initializer. Each field is registered both in the library and in the

@@ -14,6 +14,13 @@ namespace TorvaDor.Java.Decompiler.ClassFile
             this._key = 0 ;
         }
 
+        /// <summary>
+        /// Exceptions 属性の一項目：定数プールの添字と、解決したクラスのキー
+        /// </summary>
+        public	CJadaHandlerInfo( int catch_type_index , object handler_key ) : base( catch_type_index ) {
+            this._key = handler_key ;
+        }
+
         public override	object	Clone() {
             CJadaHandlerInfo	info = new CJadaHandlerInfo( this ) ;
 

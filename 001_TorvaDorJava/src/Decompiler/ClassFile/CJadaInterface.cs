@@ -31,6 +31,35 @@ namespace TorvaDor.Java.Decompiler.ClassFile
             return ;
         }
 
+        /// <summary>
+        /// クラス宣言の次の行に "implements A, B" （インタフェースなら "extends"）を出力します。
+        /// 総称型のシグネチャがあれば型引数も付けます。インタフェースが無ければ何も出力しません。
+        /// </summary>
+        public void	emit( string keyword , CJavaWriter jw ) {
+            int	count = this._interfaces.Count ;
+            if ( count == 0 ) {
+                return ;
+            }
+            ISymboltable	symbol_tbl = (this._constantpool as CJadaConstantPool).Symboltable ;
+
+            jw.WriteTab() ;
+            jw.Write( "\t" + keyword + " " ) ;
+            for ( int i = 0 ; i < count ; i ++ ) {
+                if ( i != 0 ) {
+                    jw.Write( ", " ) ;
+                }
+                CObjectType	type = ((CJadaInterfaceInfo)this._interfaces[i])._type ;
+                CJadaClassTypeSignature	signature = type.getSignature() as CJadaClassTypeSignature ;
+                if ( signature != null ) {
+                    signature.emit( jw , symbol_tbl ) ;
+                } else {
+                    jw.Write( symbol_tbl.getClassName( type.getRealType() , CJavaDecompilerOption.OutClassName ) ) ;
+                }
+            }
+            jw.WriteLine( "" ) ;
+            return ;
+        }
+
         public void	readBytes( BinaryReader br ) {
             int	count ;
             // readCount fills _count, which is read back just below.

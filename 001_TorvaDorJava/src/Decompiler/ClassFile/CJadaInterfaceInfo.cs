@@ -1,8 +1,6 @@
 namespace TorvaDor.Java.Decompiler.ClassFile
 {
     using System;
-    using CJadaFocusPointData = Attribute.CJadaFocusPointData;
-    using ConstantPool = Constant.CConstantPool;
     using TorvaDor.Java.DisAssembler.ClassFile;
     using TorvaDor.Java.DisAssembler.ClassFile.Attribute;
     using TorvaDor.Java.IO;

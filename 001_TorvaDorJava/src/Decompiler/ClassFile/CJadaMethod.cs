@@ -19,6 +19,34 @@ namespace TorvaDor.Java.Decompiler.ClassFile
 		{
 		}
 
+		/// <summary>
+		/// メソッドを Java で出力します。隠すものの扱いは CJadaField.emit と同じです。
+		/// </summary>
+		public virtual void emit( TorvaDor.Java.IO.CJavaWriter jw )
+		{
+			foreach( object obj in this._methods )
+			{
+				CJadaMethodInfo	info = obj as CJadaMethodInfo;
+				if( info == null )
+				{
+					continue;
+				}
+				if( CJavaDecompilerOption.outByteInfoOf( (int)CJavaDecompilerOption.BitOut.BIT_SYNTHETIC ) == 0 )
+				{
+					if( info.Reference != null && ( info.Reference._status & CJadaReference.ID_BitSynthetic ) != 0 )
+					{
+						continue;
+					}
+					if( info.isSynthetic() && CJavaDecompilerOption.usingAnalysisOf( (int)CJavaDecompilerOption.BitKinds.eUsingAnaSynthetic ) != 0 )
+					{
+						continue;
+					}
+				}
+				info.emit( jw );
+				jw.WriteLine( "" );
+			}
+		}
+
 		public override void readBytes( System.IO.BinaryReader br )
 		{
 			bool			TRUE = true;

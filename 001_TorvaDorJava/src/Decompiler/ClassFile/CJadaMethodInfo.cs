@@ -2,7 +2,6 @@ using System;
 using System.Text;
 using System.Collections;
 
-using TorvaDor.Logging;
 using TorvaDor.Java.Decompiler.ClassFile.Attribute;
 using TorvaDor.Java.Decompiler.Node.Expression;
 using TorvaDor.Java.Decompiler.Node.Statement;
@@ -315,6 +314,14 @@ namespace TorvaDor.Java.Decompiler.ClassFile
         }
 
         /// <summary>
+        /// メソッドの未知の属性をコメントで出力します（HeaderInfo のビット 2）。
+        /// </summary>
+        public void emitUnknownAttributes(CJavaWriter jw)
+        {
+            CJadaClassAttribute.emitUnknownAttributes(this.attributes, jw);
+        }
+
+        /// <summary>
         /// Annotations are written only when the runtime-annotation option is enabled.
         /// </summary>
         public void emitAnnotations(CJavaWriter jw)
@@ -373,6 +380,12 @@ namespace TorvaDor.Java.Decompiler.ClassFile
                 if (str_name.CompareTo(CJavaSymbol.IDS_NameInitMethod) == 0)
                 {
                     str_name = reference.toStringOfClass(0);
+                }
+                else if (str_name.CompareTo(CJavaSymbol.IDS_NameCLInitMethod) == 0)
+                {
+                    // 静的初期化子は "static" だけ。
+                    tw.Write(CJavaSymbol.IDS_Static);
+                    return;
                 }
                 else
                 {

@@ -4,8 +4,6 @@ using System.Collections;
 namespace TorvaDor.Java.Decompiler.ClassFile {
     using DCT = TorvaDor.Java.Decompiler.Type.CType;
     using DCO = TorvaDor.Java.Decompiler.Type.CObjectType;
-    using IDNT = TorvaDor.Java.Decompiler.Type.INameTable;
-    using TorvaDor.Java.DisAssembler.Attribute;
     using TorvaDor.Java.Decompiler.Type;
 
     /// <summary>

@@ -5,7 +5,6 @@ using TorvaDor.IO;
 using TorvaDor.Java.Decompiler.Type;
 using TorvaDor.Java.IO;
 using TorvaDor.Java.Collections;
-using TorvaDor.Java.Decompiler.Attribute;
 
 namespace TorvaDor.Java.Decompiler.ClassFile {
   /// <summary>
@@ -62,7 +61,7 @@ namespace TorvaDor.Java.Decompiler.ClassFile {
         String tx;
         // The class name is resolved through the symbol table, and array brackets are appended
         // from the pointer count.
-        tx  = isymbol_tbl.getClassName(_identifier.getRealType(), CJavaSymboltableList.PackageNameIf);
+        tx  = isymbol_tbl.getClassName(_identifier.getRealType(), CJavaDecompilerOption.OutClassName);
         tx += CType.getArrayString(_identifier.Pointer);
         jw.Write(tx);
       } else if (_type_signature != null) {

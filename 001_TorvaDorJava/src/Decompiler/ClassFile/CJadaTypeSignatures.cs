@@ -4,7 +4,6 @@ using TorvaDor.IO;
 using TorvaDor.Java.Decompiler.Type;
 using TorvaDor.Java.IO;
 using TorvaDor.Java.Collections;
-using TorvaDor.Java.Decompiler.Attribute;
 
 namespace TorvaDor.Java.Decompiler.ClassFile {
   /// <summary>

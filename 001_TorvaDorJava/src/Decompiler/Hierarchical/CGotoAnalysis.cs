@@ -88,6 +88,28 @@ namespace TorvaDor.Java.Decompiler.Hierarchical
     /// </summary>
     public sealed class CGotoAnalysis
     {
+        /// <summary>
+        /// ブロック種別。isBlockIdentifierOf に渡す CBlockIdentifier.ID の値です。WHILE は条件の
+        /// ある while と無限ループの両方、EXCEPTION は synchronized も含みます。CASE に応える
+        /// ブロックはありません。
+        /// </summary>
+        private static class Kind
+        {
+            public const int CODE = (int)CBlockIdentifier.ID.BasicBlock;
+            public const int ANONYMOUS = (int)CBlockIdentifier.ID.AnonymousBlock;
+            public const int SWITCH = (int)CBlockIdentifier.ID.SwitchBlock;
+            public const int IFTHENELSE = (int)CBlockIdentifier.ID.IfThenElseBlock;
+            public const int LOOP = (int)CBlockIdentifier.ID.LoopBlock;
+            public const int WHILE = (int)(CBlockIdentifier.ID.EndlessLoopBlock | CBlockIdentifier.ID.WhileBlock);
+            public const int DO_WHILE = (int)CBlockIdentifier.ID.DoWhileBlock;
+            public const int FOR = (int)CBlockIdentifier.ID.ForBlock;
+            public const int EXCEPTION = (int)(CBlockIdentifier.ID.ExceptionBlock | CBlockIdentifier.ID.SynchronizedBlock);
+            public const int TRY_CATCH = (int)CBlockIdentifier.ID.ExceptionBlock;
+            public const int TRY_FINALLY = (int)CBlockIdentifier.ID.SynchronizedBlock;
+            public const int GOTO = (int)CBlockIdentifier.ID.GotoBlock;
+            public const int CASE = (int)CBlockIdentifier.ID.GotoBlock << 1;
+        }
+
         //--------------------------
         //  メンバ変数
         //--------------------------
@@ -395,7 +417,7 @@ namespace TorvaDor.Java.Decompiler.Hierarchical
                         }
                         else if (blk.isBlockIdentifierOf(Kind.SWITCH) == true)
                         {
-                            ICaseBlock[] case_blocks = (blk as ISwitchBlock).CaseBlocks;
+                            ArrayList case_blocks = (blk as ISwitchBlock).CaseBlocks;
                             foreach (ICaseBlock case_blk in case_blocks)
                             {
                                 // The next case header is pushed around each case and popped after

@@ -12,6 +12,24 @@ namespace TorvaDor.Java.Decompiler.Hierarchical
     /// </summary>
 	public sealed class CScopeAnalysis
 	{
+		/// <summary>
+		/// 宣言を置かないローカル (this・引数・catch の引数) の種別です。
+		/// </summary>
+		private static class ELocalInfoIndex
+		{
+			public const int ORIGINAL = (int)(TorvaDor.Java.Decompiler.ClassFile.Attribute.CJadaLocalVariableInfo.BitKinds.eThis
+				| TorvaDor.Java.Decompiler.ClassFile.Attribute.CJadaLocalVariableInfo.BitKinds.eArgument
+				| TorvaDor.Java.Decompiler.ClassFile.Attribute.CJadaLocalVariableInfo.BitKinds.eCatchArgument);
+		}
+
+		/// <summary>
+		/// ブロック種別 (CBlockIdentifier.ID) です。
+		/// </summary>
+		private static class EBlockKind
+		{
+			public const int FOR = (int)CBlockIdentifier.ID.ForBlock;
+		}
+
 		private object _VisitSign;
 
 		/// <summary>

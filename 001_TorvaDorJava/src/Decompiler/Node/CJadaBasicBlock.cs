@@ -3,7 +3,6 @@ using System.Collections;
 using System.IO;
 using TorvaDor.Control.Flow.Node;
 using TorvaDor.Control.Flow.Data;
-using TorvaDor.Java.Constant.Pool;
 using TorvaDor.Java.IO;
 
 namespace TorvaDor.Java.Decompiler.Node

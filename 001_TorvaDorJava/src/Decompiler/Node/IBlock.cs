@@ -2,7 +2,6 @@ namespace TorvaDor.Java.Decompiler.Node
 {
     using System.Collections;
     using TorvaDor.Java.DisAssembler.ClassFile.Attribute;
-    using TorvaDor.Java.Runtime;
     using System.Runtime.InteropServices;
 
     /// <summary>

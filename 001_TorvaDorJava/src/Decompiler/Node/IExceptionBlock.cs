@@ -1,7 +1,6 @@
 namespace TorvaDor.Java.Decompiler.Node
 {
     using System.Collections;
-    using TorvaDor.Java.Runtime;
     using TorvaDor.Java.Decompiler.Node.Statement;
 
     /// <summary>

@@ -1,7 +1,6 @@
 namespace TorvaDor.Java.Decompiler.Node
 {
     using System.Collections;
-    using TorvaDor.Java.Runtime;
 
     /// <summary>
     /// Finally block with the default handlers that share its code.

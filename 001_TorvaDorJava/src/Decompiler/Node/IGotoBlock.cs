@@ -1,6 +1,5 @@
 namespace TorvaDor.Java.Decompiler.Node
 {
-    using TorvaDor.Java.Runtime;
     using TorvaDor.Java.Decompiler.Node.Statement;
 
     /// <summary>

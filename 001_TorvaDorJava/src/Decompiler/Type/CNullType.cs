@@ -56,7 +56,7 @@ namespace TorvaDor.Java.Decompiler.Type {
     /// <parameter>kind：CType.Kinds の値</parameter>
     [return: MarshalAs(UnmanagedType.U1)]
     public override Boolean isKindOf(Int16 kind) {
-      if (kind == (Int16)Kinds.Null) {
+      if (kind == (Int16)Kinds.eNull) {
         return true;
       }
       return false;

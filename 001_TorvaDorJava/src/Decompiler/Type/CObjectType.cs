@@ -115,7 +115,7 @@ namespace TorvaDor.Java.Decompiler.Type {
     /// <parameter>kind：CType.Kinds の値</parameter>
     [return: MarshalAs(UnmanagedType.U1)]
     public override Boolean isKindOf(Int16 kind) {
-      if (kind == (Int16)Kinds.Object) {
+      if (kind == (Int16)Kinds.eObject) {
         return true;
       }
       return false;

@@ -58,7 +58,7 @@ namespace TorvaDor.Java.Decompiler.Type {
     /// <parameter>kind：CType.Kinds の値</parameter>
     [return: MarshalAs(UnmanagedType.U1)]
     public override Boolean isKindOf(Int16 kind) {
-      if (kind == (Int16)Kinds.SystemRet) {
+      if (kind == (Int16)Kinds.eSystemRet) {
         return true;
       }
       return false;

@@ -15,6 +15,13 @@ namespace TorvaDor.Java.Decompiler.Type
 			eDefault = 0
 		}	
 
+		// isKindOf に渡す種類
+		public const short BasicType = (short)Kinds.eData;
+		public const short ObjectType = (short)Kinds.eObject;
+
+		// void のビットテンプレート
+		public const int ID_void = (int)CBasicType.BitKinds.eVoid;
+
 		// [...][...]...[...] というような配列文字列を返す最大値
 		protected const int ID_ArrayMax = 20;
 
@@ -96,6 +103,14 @@ namespace TorvaDor.Java.Decompiler.Type
 		public virtual int getSize()
 		{
 			return 1;
+		}
+
+		/// <summary>
+		/// 基本型ならビットテンプレート(CBasicType.ID_*)を、それ以外は 0 を返します。
+		/// </summary>
+		public virtual int getExtendTypeKind()
+		{
+			return 0;
 		}
 
 		// クラス名を取得
@@ -193,6 +208,15 @@ namespace TorvaDor.Java.Decompiler.Type
 			eInteger = 16,
 			eBoolean = 1
 		}
+
+		public const int ID_boolean = (int)BitKinds.eBoolean;
+		public const int ID_byte = (int)BitKinds.eByte;
+		public const int ID_char = (int)BitKinds.eChar;
+		public const int ID_short = (int)BitKinds.eShort;
+		public const int ID_int = (int)BitKinds.eInteger;
+		public const int ID_long = (int)BitKinds.eLong;
+		public const int ID_float = (int)BitKinds.eFloat;
+		public const int ID_double = (int)BitKinds.eDouble;
 
 		#endregion
 
@@ -302,6 +326,11 @@ namespace TorvaDor.Java.Decompiler.Type
 				return 2;
 
 			return 1;
+		}
+
+		public override int getExtendTypeKind()
+		{
+			return System.Convert.ToInt32(_type);
 		}
 
 		// 指定した型ビットを含むか返す

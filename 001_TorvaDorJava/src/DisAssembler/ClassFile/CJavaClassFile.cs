@@ -542,6 +542,13 @@ namespace TorvaDor.Java.DisAssembler.ClassFile {
         }
         _error = te;
         CJavaDebugger.WriteLine(te);
+      } catch (Exception exp) when (exp is IndexOutOfRangeException || exp is EndOfStreamException) {
+        // A part without its own length check ran past the end of the data.
+        CJavaClassFileReadException te;
+        te = new CJavaClassFileReadException((int)CJavaClassFileReadException.Errors.eUnknown, exp.Message);
+        te._filepath = _file_path;
+        _error = te;
+        CJavaDebugger.WriteLine(te);
       }
     }
 

@@ -6,7 +6,6 @@ using TorvaDor;
 using TorvaDor.IO;
 using TorvaDor.Java;
 using TorvaDor.Java.IO;
-using TorvaDor.Java.CPool;
 using TorvaDor.Java.Collections;
 
 using TorvaDor.Java.DisAssembler;
@@ -134,6 +133,18 @@ namespace TorvaDor.Java.DisAssembler.ClassFile
 					}
 
 					builder.Append(string.Concat(" ", descriptor_index));
+					// A constant field carries its value, e.g. ".field public static final X I = 7".
+					CJavaConstValue constvalue = fieldinfo.getAttribute((int)CJavaAttribute.Kinds.eConstValue) as CJavaConstValue;
+					if( constvalue != null )
+					{
+						int value_index = constvalue.ConstantValueIndex;
+						string value = this._constantpool.toLdc(value_index);
+						if( this._constantpool.get_Tag(value_index) == (int)TorvaDor.Java.DisAssembler.ClassFile.Constant.CJavaConstant.Tags.eString )
+						{
+							value = CJavaElementValue.quote(value);
+						}
+						builder.Append(string.Concat(" = ", value));
+					}
 					jw.TabbedWrite(string.Format(".field {0}", builder.ToString()));
 					// Either of the two low option bits adds the raw flag value and pool indexes
 					// as a trailing comment, e.g. " ; 0x9, #5, #6".
@@ -334,7 +345,7 @@ namespace TorvaDor.Java.DisAssembler.ClassFile
                             attr_visparan.readBytesParameterAnnotations(br);
                             attributelist.Add(attr_visparan);
                         }
-                        else if (attributename.CompareTo(CJavaSymbol.IDS_AttrRuntimeVisibleParameterAnnotation) == 0)
+                        else if (attributename.CompareTo(CJavaSymbol.IDS_AttrRuntimeInvisibleParameterAnnotation) == 0)
                         {
                             attr_invisparan = new CJavaRuntimeInvisibleParameterAnnotations();
                             attr_invisparan.set(attr);

@@ -91,10 +91,10 @@ namespace TorvaDor.Java.DisAssembler.ClassFile
 					sb = new StringBuilder();
 					sb.Append(accessflag);
 					// A method with no access flags gets no leading space, so the header reads
-					// ".method name descriptor".
+					// ".method namedescriptor", e.g. ".method main([Ljava/lang/String;)V".
 					if(sb.Length>0) sb.Append(" "+method_name);
 					else sb.Append(method_name);
-					sb.Append(" "+descriptor_name);
+					sb.Append(descriptor_name);
 					jw.TabbedWrite(String.Format(".method {0}", sb.ToString()));
 					// Either of the two low bits of BitBehavior adds the raw flag value and
 					// constant pool indexes as a trailing comment.
@@ -241,6 +241,8 @@ namespace TorvaDor.Java.DisAssembler.ClassFile
 						excattr.set(attr);
 						excattr.readBytes(br);
 						aly.Add(excattr);
+						// Kept on the method as well, because emit prints .throws from there.
+						method.Exceptions = excattr;
 					}
 					else if(attr_name.CompareTo(CJavaSymbol.IDS_AttrSynthetic)==0) {
 						pattr = new CJavaSyntheticAttribute();
@@ -279,7 +281,7 @@ namespace TorvaDor.Java.DisAssembler.ClassFile
 						rvannoparaattr.readBytesParameterAnnotations(br);
 						aly.Add( rvannoparaattr );
 					}
-					else if(attr_name.CompareTo(CJavaSymbol.IDS_AttrRuntimeVisibleParameterAnnotation)==0) {
+					else if(attr_name.CompareTo(CJavaSymbol.IDS_AttrRuntimeInvisibleParameterAnnotation)==0) {
 						rinvannoparaattr = new CJavaRuntimeInvisibleParameterAnnotations();
 						rinvannoparaattr.set(attr);
 						rinvannoparaattr.readBytesNumParameter(br);

@@ -62,6 +62,9 @@ namespace TorvaDor.Java.DisAssembler.ClassFile
 				throw(new ArgumentNullException());
 			}
 		}
+		public CSwitchCaseInfo()
+		{
+		}
 		public override object Clone()
 		{
 			return (new CSwitchCaseInfo(this));

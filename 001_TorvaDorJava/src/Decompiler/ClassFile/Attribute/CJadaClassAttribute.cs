@@ -334,6 +334,32 @@ namespace TorvaDor.Java.Decompiler.ClassFile.Attribute
 			return null;
 		}
 
+		/// <summary>
+		/// このクラスの未知の属性をコメントで出力します。
+		/// </summary>
+		public void emitUnknownAttributes( CJavaWriter jw )
+		{
+			CJadaClassAttribute.emitUnknownAttributes( this._attributes, jw );
+		}
+
+		/// <summary>
+		/// 属性リストの中の未知の属性を、名前と長さのコメントで出力します。
+		/// HeaderInfo のビット 2（eHeaderUnknownAttr）が立っている時だけです。
+		/// </summary>
+		public static void emitUnknownAttributes( ArrayList attributes, CJavaWriter jw )
+		{
+			if( CJavaDecompilerOption.outHeaderInfoOf( (int)CJavaDecompilerOption.BitKinds.eHeaderUnknownAttr ) == 0 )
+			{
+				return;
+			}
+			ArrayList	attrs = CJavaAttribute.getAttributeByKind( attributes, (int)CJavaAttribute.Kinds.eKindUnknown );
+			for( int i = 0 ; i < attrs.Count ; i++ )
+			{
+				CJavaAttribute	attr = attrs[i] as CJavaAttribute;
+				jw.TabbedWriteLine( "// Unknown Attribute : " + attr.toStringOfName() + " (" + attr.Length + " bytes)" );
+			}
+		}
+
 		public void emitAnnotations( CJavaWriter jw )
 		{
 			// Annotations are only printed when annotation output is switched on.

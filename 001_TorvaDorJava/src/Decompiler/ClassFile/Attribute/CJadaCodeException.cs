@@ -18,6 +18,12 @@ namespace TorvaDor.Java.Decompiler.ClassFile.Attribute
         {
             this.handler_key = null;
         }
+
+        public CJadaCodeException()
+            : base()
+        {
+            this.handler_key = null;
+        }
 #endregion
 
 #region Override methods

@@ -1,6 +1,5 @@
 using System;
 using System.Text;
-using TorvaDor.Java.Lang;
 using TorvaDor.Java.Decompiler;
 using TorvaDor.Java.Collections;
 using TorvaDor.Java.Decompiler.Type;
@@ -23,6 +22,23 @@ namespace TorvaDor.Java.Decompiler.ClassFile.Attribute
 		/// ＢＩＴ状態
 		/// </summary>
 		public enum BitKinds{eSynthetic=0x10,eTemporary=0x200,eInnerVal=0x100,eOuter=0x80,eDebugInfo=0x40,eCatchArgument=0x20,eArgument=8,eThis=0x4,eLocal=2,eDummy=1,eDefalt=0};
+
+		/// <summary>
+		/// LocalVariableTable から読んだ変数（型と名前が確定している）
+		/// </summary>
+		public const short ID_local=(short)BitKinds.eDebugInfo;
+		/// <summary>
+		/// メソッドの引数
+		/// </summary>
+		public const short ID_arguments=(short)BitKinds.eArgument;
+		/// <summary>
+		/// テーブルの穴埋め用のダミー
+		/// </summary>
+		public const short ID_Null=(short)BitKinds.eDummy;
+		/// <summary>
+		/// this
+		/// </summary>
+		public const short ID_other=(short)BitKinds.eThis;
 
 		/// <summary>
 		/// CSymboltable へポインタを保存します。
@@ -70,6 +86,21 @@ namespace TorvaDor.Java.Decompiler.ClassFile.Attribute
 			_kind=kind;
 			_type=type;
 			_name_key=name_key;
+			_local_tbl=lvtbl;
+		}
+
+		///--------------------------------------------------------------
+		/// <summary>
+		/// コンストラクタ（型・名前は後から設定するローカル変数）
+		/// </summary>
+		/// <param name="symbol_tbl"></param>
+		/// <param name="lvtbl"></param>
+		///--------------------------------------------------------------
+		public CJadaLocalVariableInfo(ISymboltable symbol_tbl,CJadaLocalVariableTable lvtbl) : base(){
+			_symbol_tbl=symbol_tbl;
+			_kind=(short)BitKinds.eLocal;
+			_type=null;
+			_name_key=(Object)0;
 			_local_tbl=lvtbl;
 		}
 
@@ -178,10 +209,26 @@ namespace TorvaDor.Java.Decompiler.ClassFile.Attribute
 			CJadaLocalVariableInfo jadalv
 				=new CJadaLocalVariableInfo(base.Clone() as CJavaLocalVariableInfo,_symbol_tbl,_local_tbl)
 				;
-			// Throws when the source type is null; callers must set the type before cloning.
-			jadalv._type=_type.Clone() as CType;
+			jadalv._type=(_type!=null)?_type.Clone() as CType:null;
 			jadalv._name_key=_name_key;
 			return jadalv;
+		}
+
+		///--------------------------------------------------------------
+		/// <summary>
+		/// ローカル名を文字列で取得します。名前がまだ無い場合は空文字列です。
+		/// </summary>
+		/// <returns>名前</returns>
+		///--------------------------------------------------------------
+		public virtual string toStringOfName(){
+			if(_name_key==null || _name_key.Equals(0)){
+				return "";
+			}
+			try{
+				return _symbol_tbl.getValue(_name_key).ToString();
+			}catch(NullReferenceException){
+			}
+			return "";
 		}
 
 		///--------------------------------------------------------------

@@ -5,7 +5,6 @@ using TorvaDor.Java.Decompiler.ClassFile.Attribute;
 using TorvaDor.Java.DisAssembler.ClassFile.Attribute;
 using TorvaDor.Java.IO;
 using TorvaDor.Java.Collections;
-using TorvaDor.Java.InstructionSet;
 
 namespace TorvaDor.Java.Decompiler.ClassFile.Attribute
 {

@@ -7,7 +7,6 @@ using TorvaDor.Control.Flow.Data;
 using TorvaDor.Java.IO;
 using TorvaDor.Java.Collections;
 using TorvaDor.Java.Decompiler.Type;
-using TorvaDor.Java.Decompiler.Constant;
 using TorvaDor.Java.Decompiler.ClassFile.Attribute;
 using TorvaDor.Java.DisAssembler;
 using TorvaDor.Java.DisAssembler.ClassFile;
@@ -21,12 +20,12 @@ namespace TorvaDor.Java.Decompiler.ClassFile.Attribute {
 
 		public object _const_value_key;
 		
-		public override void readBytes(CJadaConstantPool constantpool, BinaryReader br) {
+		public virtual void readBytes(CJadaConstantPool constantpool, BinaryReader br) {
 			base.readBytes(br);
 			this._const_value_key = constantpool.getValueKey(this._const_value_index);
 		}
 		
-		public override void emit(CJavaWriter jw, ISymboltable r_isymbol_tbl) {
+		public virtual void emit(CJavaWriter jw, ISymboltable r_isymbol_tbl) {
 			try {
 				// A key that does not resolve is logged and produces no output, instead of
 				// stopping the annotation print.
@@ -49,13 +48,13 @@ namespace TorvaDor.Java.Decompiler.ClassFile.Attribute {
 		public CType _type_name_type;
 		public object _const_name_key;
 		
-		public override void readBytes(CJadaConstantPool constantpool, BinaryReader br) {
+		public virtual void readBytes(CJadaConstantPool constantpool, BinaryReader br) {
 			base.readBytes(br);
 			this._type_name_type = constantpool.getValueType(this._type_name_index);
 			this._const_name_key = constantpool.getValueKey(this._const_name_index);
 		}
 
-		public override void emit(CJavaWriter jw, ISymboltable r_isymbol_tbl) {
+		public virtual void emit(CJavaWriter jw, ISymboltable r_isymbol_tbl) {
 			try {
 				jw.Write(r_isymbol_tbl.getClassName(_type_name_type.getRealType(), 1));
 				jw.Write(".");
@@ -76,12 +75,12 @@ namespace TorvaDor.Java.Decompiler.ClassFile.Attribute {
 		
 		public CObjectType _class_info_type;
 
-		public override void readBytes(CJadaConstantPool constantpool, BinaryReader br) {
+		public virtual void readBytes(CJadaConstantPool constantpool, BinaryReader br) {
 			base.readBytes(br);
 			this._class_info_type = (CObjectType)constantpool.getClassType(this._class_info_index);
 		}
 
-		public override void emit(CJavaWriter jw, ISymboltable r_isymbol_tbl) {
+		public virtual void emit(CJavaWriter jw, ISymboltable r_isymbol_tbl) {
 			try {
 				jw.Write(r_isymbol_tbl.getClassName(_class_info_type.getRealType(), 1));
 			} catch(NullReferenceException e) {
@@ -100,11 +99,14 @@ namespace TorvaDor.Java.Decompiler.ClassFile.Attribute {
 	/// </summary>
 	public class CJadaEVAnnotation : CJavaEVAnnotation, IJadaElementValue {
 		
-		public override void readBytes(CJadaConstantPool constantpool, BinaryReader br) {
+		public CJadaEVAnnotation() : base(new CJadaAnnotation()) {
+		}
+
+		public virtual void readBytes(CJadaConstantPool constantpool, BinaryReader br) {
 			((CJadaAnnotation)this._annotation).readBytes(constantpool, br);
 		}
 
-		public override void emit(CJavaWriter jw, ISymboltable r_isymbol_tbl) {
+		public virtual void emit(CJavaWriter jw, ISymboltable r_isymbol_tbl) {
 			((CJadaAnnotation)this._annotation).emit(jw, r_isymbol_tbl);
 		}
 		
@@ -117,7 +119,7 @@ namespace TorvaDor.Java.Decompiler.ClassFile.Attribute {
 		public CJadaEVArrayValue() {
 		}
 		
-		public override void readBytes(CJadaConstantPool constantpool, BinaryReader br) {
+		public virtual void readBytes(CJadaConstantPool constantpool, BinaryReader br) {
 			byte[] by = new byte[2];
 			CJadaElementValue jelement_value;
 			int i, num_values;
@@ -134,7 +136,7 @@ namespace TorvaDor.Java.Decompiler.ClassFile.Attribute {
 			}
 		}
 		
-		public override void emit(CJavaWriter jw, ISymboltable r_isymbol_tbl) {
+		public virtual void emit(CJavaWriter jw, ISymboltable r_isymbol_tbl) {
 			jw.Write("{");
 			int i;
 			bool comma = false;
@@ -463,6 +465,14 @@ namespace TorvaDor.Java.Decompiler.ClassFile.Attribute {
 				}
 			}
 		}
+
+		/// <summary>
+		/// readBytesCodeInfo reads the instructions into CJadaCode objects, which the analysis
+		/// needs.
+		/// </summary>
+		protected override CJavaCode _newCode() {
+			return new CJadaCode(this._constantpool as CJadaConstantPool);
+		}
 		
 		/**
 		 * 複製メソッド
@@ -603,6 +613,13 @@ namespace TorvaDor.Java.Decompiler.ClassFile.Attribute {
 			// nothing is patched.
 			this._patch(local_variable_table, local_variable_type_table);
 			return this._attributes;
+		}
+
+		/**
+		 * Code 属性の中の未知の属性をコメントで出力します（HeaderInfo のビット 2）。
+		 */
+		public void emitUnknownAttributes(CJavaWriter jw) {
+			CJadaClassAttribute.emitUnknownAttributes(this._attributes, jw);
 		}
 
 		/**
@@ -764,7 +781,7 @@ namespace TorvaDor.Java.Decompiler.ClassFile.Attribute {
 						while(tbl.MoveNext()) {
 							local_variable_info = tbl.Current as CJadaLocalVariableInfo;
 							if(tbl.Current == null) {
-							} else if((local_variable_info.tbl_index == index) && (local_variable_info.getType().isKindOf(AJadaType.T_OBJECT) == check)) {
+							} else if((local_variable_info.tbl_index == index) && (local_variable_info.getType().isKindOf((short)CType.Kinds.eObject) == check)) {
 								// The signature replaces the type only when it names the same
 								// class as the erased type already recorded.
 								if((local_variable_type._type_signature as CIJadaTypeSignature).isIdentifierOf(local_variable_info.getType()) == check) {
@@ -789,7 +806,7 @@ namespace TorvaDor.Java.Decompiler.ClassFile.Attribute {
 				// Instance methods hold the receiver in slot 0, so parameters start at slot 1.
 				// Static methods start at slot 0.
 				int this_flag = 0;
-				if((this._method.access_flag.AccessFlags & CJadaAccessFlags.ACCESS_STATIC) == 0) {
+				if((this._method.access_flag.AccessFlags & (int)CJavaModifier.ACC.eSTATIC) == 0) {
 					this_flag = 1;
 				}
 				ArrayList descriptor = method_ref.Arguments;

@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using Sweet.Util;
 using TorvaDor.Java.Decompiler.Type;
 using TorvaDor.Java.Collections;
 using TorvaDor.Java.Decompiler;

@@ -1,7 +1,6 @@
 namespace TorvaDor.Java.Decompiler.ClassFile.Constant
 {
     using TorvaDor.Java.Decompiler.Type;
-    using TorvaDor.Java.Runtime;
 
     /// <summary>
     /// Constant value stored by key, with its type reported on its own.

@@ -6,7 +6,6 @@ using System;
 using System.Collections;
 using TorvaDor.Java.Decompiler.Node;
 using TorvaDor.Java.Decompiler.Node.Statement;
-using TorvaDor.Java.Decompiler.Analyzer.Flow;
 
 namespace TorvaDor.Java.Decompiler.Hierarchical.Block
 {

@@ -133,6 +133,83 @@ namespace TorvaDor.Java.Decompiler.Node.Expression
       this._r_expression.setExpression( expr_list , added_expr_id ) ;
     }
 
+    /// <summary>
+    /// Prefix and postfix kinds (the interpreter's PREFIX_INCREMENT and POSTFIX_INCREMENT).
+    /// </summary>
+    const short PREFIX_INCREMENT = 1 ;
+    const short POSTFIX_INCREMENT = 2 ;
+
+    /// <summary>
+    /// Writes "l = r". When r is "l op x", outside a declaration, it is written as "l op= x", or
+    /// as "l++" / "l--" for an integral 1; a prefix or postfix increment puts the "++" / "--"
+    /// before or after l.
+    /// </summary>
+    public override void emit( CJavaWriter jw ) {
+      CExpression lexpr = this._l_expression ;
+      CExpression rexpr = this._r_expression ;
+      CBinaryOperator binary_operator = null ;
+      if( jw.DECLARE == false && rexpr != null && rexpr.isIdentifierOf( CExpressionIdentifier.BinaryOperator ) == true ) {
+        binary_operator = rexpr as CBinaryOperator ;
+        if( binary_operator.Operator < 0 || binary_operator.LeftExpression == null || binary_operator.RightExpression == null
+         || binary_operator.LeftExpression.equal( lexpr ) == false ) {
+          binary_operator = null ;
+        }
+      }
+      if( binary_operator == null ) {
+        lexpr.emit( jw ) ;
+        if( rexpr != null ) {
+          jw.Write( " = " ) ;
+          rexpr.emit( jw ) ;
+        }
+        return ;
+      }
+      string op = CJavaSymbol.IDS_OPERATORS[binary_operator.Operator] ;
+      string step = this._getStepOperator( op , binary_operator.RightExpression ) ;
+      if( step != null && this._pre_post_increment_kind == PREFIX_INCREMENT ) {
+        jw.Write( step ) ;
+        lexpr.emit( jw ) ;
+      }
+      else if( step != null ) {
+        lexpr.emit( jw ) ;
+        jw.Write( step ) ;
+      }
+      else {
+        lexpr.emit( jw ) ;
+        jw.Write( " " + op + "= " ) ;
+        binary_operator.RightExpression.emit( jw ) ;
+      }
+    }
+
+    /// <summary>
+    /// "++" or "--" when the operator adds or subtracts an integral constant 1 or -1, else null.
+    /// </summary>
+    string _getStepOperator( string op , CExpression operand ) {
+      CConstantOperator constant_operator = operand as CConstantOperator ;
+      if( constant_operator == null || constant_operator.Type == null || constant_operator.Type.isKindOf( CType.BasicType ) == false ) {
+        return null ;
+      }
+      if( ( constant_operator.Type.getExtendTypeKind( ) & ( int )( CBasicType.BitKinds.eFloat | CBasicType.BitKinds.eDouble ) ) != 0 ) {
+        return null ;
+      }
+      long value ;
+      if( Int64.TryParse( Convert.ToString( constant_operator.Value ) , out value ) == false ) {
+        return null ;
+      }
+      if( op == "-" ) {
+        value = -value ;
+      }
+      else if( op != "+" ) {
+        return null ;
+      }
+      if( value == 1 ) {
+        return "++" ;
+      }
+      if( value == -1 ) {
+        return "--" ;
+      }
+      return null ;
+    }
+
     public override void set( CExpression expr ) {
       CAssignExpression assign_expr = ( CAssignExpression )expr ;
       base.set( assign_expr ) ;

@@ -5,7 +5,6 @@ namespace TorvaDor.Java.Decompiler.Node.Expression
   using TorvaDor.IO;
   using TorvaDor.Java.Decompiler.Type;
   using TorvaDor.Java.IO;
-  using TorvaDor.VM ;
 
   /// <summary>
   /// Binary operator node for JAVA decompiler.

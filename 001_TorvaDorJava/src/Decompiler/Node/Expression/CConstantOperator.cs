@@ -138,6 +138,107 @@ namespace TorvaDor.Java.Decompiler.Node.Expression
       return this.equal( expr ) ;
     }
 
+    /// <summary>
+    /// Writes the constant as a Java literal. The symbol table holds the value as text: a number
+    /// in decimal, a string or class name as it is in the constant pool. The type decides the
+    /// form: strings are quoted, other object types are class literals, boolean and char values
+    /// are spelled out, and long, float and double get their suffixes.
+    /// </summary>
+    public override void emit( CJavaWriter jw ) {
+      jw.Write( this._toLiteral( ) ) ;
+    }
+
+    string _toLiteral( ) {
+      object value = this.Value ;
+      string text = Convert.ToString( value ) ;
+      CType type = this._type ;
+      if( type == null ) {
+        return text ;
+      }
+      if( type.isKindOf( ( short )CType.Kinds.eNull ) == true ) {
+        return CJavaSymbol.IDS_ValueNull ;
+      }
+      if( type.isKindOf( CType.ObjectType ) == true ) {
+        object real_type = type.getRealType( ) ;
+        if( type.Pointer == 0 && real_type != null && real_type.Equals( CSymboltable.KeyTypeString ) == true ) {
+          return "\"" + _escape( text , '"' ) + "\"" ;
+        }
+        // ldc of a class entry: the type is the class itself.
+        return this._symbol_tbl.getClassName( real_type , CJavaDecompilerOption.OutClassName ) + CType.getArrayString( type.Pointer ) + ".class" ;
+      }
+      if( type.isKindOf( CType.BasicType ) == false ) {
+        return text ;
+      }
+      int bits = type.getExtendTypeKind( ) ;
+      if( bits == ( int )CBasicType.BitKinds.eBoolean ) {
+        if( text == CJavaSymbol.IDS_ValueTrue || text == CJavaSymbol.IDS_ValueFalse ) {
+          return text ;
+        }
+        return ( text == CJavaSymbol.IDS_ValueConst0 ) ? CJavaSymbol.IDS_ValueFalse : CJavaSymbol.IDS_ValueTrue ;
+      }
+      if( bits == ( int )CBasicType.BitKinds.eChar ) {
+        int code ;
+        if( Int32.TryParse( text , out code ) == true && code >= 0 && code <= 0xFFFF ) {
+          return "'" + _escape( ( ( char )code ).ToString( ) , '\'' ) + "'" ;
+        }
+        return text ;
+      }
+      if( ( bits & ( int )CBasicType.BitKinds.eLong ) != 0 && ( bits & ( int )CBasicType.BitKinds.eInteger ) == 0 ) {
+        return text + "L" ;
+      }
+      if( ( bits & ( int )( CBasicType.BitKinds.eFloat | CBasicType.BitKinds.eDouble ) ) != 0 ) {
+        bool is_float = ( bits & ( int )CBasicType.BitKinds.eDouble ) == 0 ;
+        double d ;
+        if( Double.TryParse( text , System.Globalization.NumberStyles.Float , System.Globalization.CultureInfo.CurrentCulture , out d ) == false
+         && Double.TryParse( text , System.Globalization.NumberStyles.Float , System.Globalization.CultureInfo.InvariantCulture , out d ) == false ) {
+          return text ;
+        }
+        string class_name = is_float ? "Float" : "Double" ;
+        if( Double.IsNaN( d ) == true ) {
+          return class_name + ".NaN" ;
+        }
+        if( Double.IsInfinity( d ) == true ) {
+          return class_name + ( ( d > 0 ) ? ".POSITIVE_INFINITY" : ".NEGATIVE_INFINITY" ) ;
+        }
+        string r = is_float ? ( ( float )d ).ToString( "R" , System.Globalization.CultureInfo.InvariantCulture )
+                            : d.ToString( "R" , System.Globalization.CultureInfo.InvariantCulture ) ;
+        if( r.IndexOf( '.' ) < 0 && r.IndexOf( 'E' ) < 0 ) {
+          r += ".0" ;
+        }
+        return is_float ? r + "F" : r ;
+      }
+      return text ;
+    }
+
+    /// <summary>
+    /// Escapes a string or char literal body for Java source.
+    /// </summary>
+    static string _escape( string text , char quote ) {
+      System.Text.StringBuilder sb = new System.Text.StringBuilder( ) ;
+      foreach( char c in text ) {
+        switch( c ) {
+        case '\\' : sb.Append( "\\\\" ) ; break ;
+        case '\n' : sb.Append( "\\n" ) ; break ;
+        case '\r' : sb.Append( "\\r" ) ; break ;
+        case '\t' : sb.Append( "\\t" ) ; break ;
+        case '\b' : sb.Append( "\\b" ) ; break ;
+        case '\f' : sb.Append( "\\f" ) ; break ;
+        default :
+          if( c == quote ) {
+            sb.Append( '\\' ).Append( c ) ;
+          }
+          else if( c < 0x20 || c == 0x7F ) {
+            sb.Append( String.Format( "\\u{0:x4}" , ( int )c ) ) ;
+          }
+          else {
+            sb.Append( c ) ;
+          }
+          break ;
+        }
+      }
+      return sb.ToString( ) ;
+    }
+
     public override void setExpression( System.Collections.ArrayList expr_list , int added_expr_id ) {
       if( this.isIdentifierOf( added_expr_id ) == true ) {
         expr_list.Add( this ) ;

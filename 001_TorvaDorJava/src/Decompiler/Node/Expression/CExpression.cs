@@ -80,14 +80,34 @@ namespace TorvaDor.Java.Decompiler.Node.Expression
 		}
 
 		/// <summary>
+		/// Ids and bit kinds under the names the subclasses use. A postfix ++ or -- is an
+		/// assign expression here, so both suffix ids are eAssign.
+		/// </summary>
+		protected const int EXPR_ARRAY = (int)eID.eArray;
+		protected const int EXPR_NEW_ARRAY = (int)eID.eNewArray;
+		protected const int EXPR_CALL = (int)eID.eCall;
+		protected const int EXPR_STATIC_CALL = (int)eID.eStaticCall;
+		protected const int EXPR_SUPER_CALL = (int)eID.eSuperCall;
+		protected const int EXPR_THIS_CALL = (int)eID.eThisCall;
+		protected const int EXPR_CONSTRUCTOR_CALL = (int)eID.eCtorCall;
+		protected const int EXPR_SUPER_CONSTRUCTOR_CALL = (int)eID.eSuperCtorCall;
+		protected const int EXPR_THIS_CONSTRUCTOR_CALL = (int)eID.eThisCtorCall;
+		protected const int EXPR_SUFFIX_INCREMENT = (int)eID.eAssign;
+		protected const int EXPR_SUFFIX_DECREMENT = (int)eID.eAssign;
+		protected const int EXPR_CAST_VARIABLE = (int)eID.eCast;
+		protected const int BIT_KIND_NONE = 0;
+		protected const int BIT_KIND_NOT = (int)BitKinds.eSynthetic;
+		protected const int OUTPUT_KIND_FORMAL = 0;
+
+		/// <summary>
 		///  代入式へのポインタ
 		/// </summary>
-		protected Object	_acceptable;
+		protected internal Object	_acceptable;
 
 		/// <summary>
 		/// bit 状態
 		/// </summary>
-		protected int		_bit_kind;
+		protected internal int		_bit_kind;
 
 		///--------------------------------------------------------------
 		/// <summary>

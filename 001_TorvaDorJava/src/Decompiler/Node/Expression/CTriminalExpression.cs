@@ -2,25 +2,14 @@ using System;
 using System.Collections;
 using TorvaDor;
 using TorvaDor.IO;
-using TorvaDor.Collections;
-using TorvaDor.Text;
 using TorvaDor.Java;
 using TorvaDor.Java.Collections;
-using TorvaDor.Java.CodeAttribute;
-using TorvaDor.Java.Decompiler.Attribute;
 using TorvaDor.Java.Decompiler;
 using TorvaDor.Java.Decompiler.Type;
-using TorvaDor.Java.Decompiler.Visitor;
 using TorvaDor.Java.IO;
 using TorvaDor.Java.Decompiler.ClassFile;
 using TorvaDor.Java.Decompiler.ClassFile.Constant;
 using TorvaDor.Java.Decompiler.ClassFile.Attribute;
-using TorvaDor.Java.Decompiler.ClassFile.Access;
-using TorvaDor.Java.Decompiler.ClassFile.AccessUtility;
-using TorvaDor.Java.Decompiler.ClassFile.ClassField;
-using TorvaDor.Java.Decompiler.ClassFile.ClassMethod;
-using TorvaDor.Java.Decompiler.ClassFile.TypeConverter;
-using TorvaDor.Java.Decompiler.ClassFile.Signature;
 
 
 namespace TorvaDor.Java.Decompiler.Node.Expression

@@ -2,15 +2,11 @@ using System;
 using System.Collections;
 using TorvaDor;
 using TorvaDor.IO;
-using TorvaDor.Collections;
-using TorvaDor.Text;
 using TorvaDor.Java;
 using TorvaDor.Java.Collections;
-using TorvaDor.Java.CodeAttribute;
-using TorvaDor.Java.Decompiler.Attribute;
 using TorvaDor.Java.Decompiler;
 using TorvaDor.Java.Decompiler.Type;
-using TorvaDor.Java.Decompiler.Visitor;
+using TorvaDor.Java.Decompiler.Node.Expression;
 using TorvaDor.Java.IO;
 
 

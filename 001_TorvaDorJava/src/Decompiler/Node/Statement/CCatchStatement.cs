@@ -54,6 +54,39 @@ namespace TorvaDor.Java.Decompiler.Node.Statement
     }
 
     /// <summary>
+    /// Writes "catch(Type name)" and the body. A catch that only rethrows what a finally left
+    /// (isFinallyCatch) is not written; a catch-any is written as Throwable.
+    /// </summary>
+    public override void emit(CJavaWriter jw)
+    {
+      if (isDisplay() && isFinallyCatch() == false)
+      {
+        TorvaDor.Control.Flow.Data.ILocalInfo local_info = _declare_stmt.getLocalInfo();
+        string type_name;
+        if (local_info.getType().getRealType().Equals(CSymboltable.KeyTypeAnyCatch))
+        {
+          type_name = IDS_TypeThrowable;
+        }
+        else
+        {
+          type_name = local_info.toStringOfType(CJavaDecompilerOption.OutClassName);
+        }
+        jw.WriteTab();
+        jw.WriteLine(CJavaSymbol.IDS_Catch + "(" + type_name + " " + local_info.toStringOfName() + ")");
+        CBlockStatement block = _block;
+        if (block == null)
+        {
+          block = new CBlockStatement();
+        }
+        block.WriteBrace = true;
+        block.emit(jw);
+      }
+      base.writeCode((CTabbedWriter)jw);
+    }
+
+    private const string IDS_TypeThrowable = "Throwable";
+
+    /// <summary>
     /// Only the body is searched when expressions are collected. The caught-variable declaration is
     /// not.
     /// </summary>

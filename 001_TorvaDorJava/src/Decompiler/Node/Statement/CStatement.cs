@@ -83,6 +83,18 @@ namespace TorvaDor.Java.Decompiler.Node.Statement
 		}
 
 		/// <summary>
+		/// Status bits and ids under the names the callers use.
+		/// </summary>
+		public const int DELETE = (int)BitKinds.eDelete;
+		public const int IBID_ReadOnly = (int)BitKinds.eSynthetic;
+		public const int IBID_DisableDecompile = (int)(BitKinds.eDelete|BitKinds.eDummy);
+		public const int IDS_Invalid = (int)eID.eDefault;
+		public const int IDS_Jsr = (int)eID.eJsr;
+		public const int IDS_Ret = (int)eID.eRet;
+		public const int IDS_AssignExpr = (int)CExpression.eID.eAssign;
+		public const int IDS_VarOpe = (int)CExpression.eID.eVariable;
+
+		/// <summary>
 		/// expressionのリスト
 		/// </summary>
 		protected ArrayList _codes;
@@ -90,7 +102,7 @@ namespace TorvaDor.Java.Decompiler.Node.Statement
 		/// <summary>
 		/// ビット状態
 		/// </summary>
-		protected int		_bit_status;
+		protected internal int		_bit_status;
 
 		/// <summary>
 		/// 式

@@ -93,7 +93,7 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis
 							// method's analysis. The loop goes on to the other methods.
 							try
 							{
-								CSemanticAnalysis.StatementAnalyzeResultT a = _analyzeStatement(_stmt);
+								StatementAnalyzeResultT a = _analyzeStatement(_stmt);
 							}
 							catch (NullReferenceException)
 							{
@@ -156,7 +156,7 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis
 					// only marked so that they are left out of the output.
 					if (!(_isSyntheticClass(method_arg_type.getType().Type) != false) && !(method_arg_type.isKind(16) != false))
 					{
-						CSemanticAnalysis.StatementAnalyzeResultT _pair = _reflexiveAnalyze(_exp);
+						StatementAnalyzeResultT _pair = _reflexiveAnalyze(_exp);
 						set_arg_types[_i] = _pair.rewrite_expr;
 					}
 					else
@@ -185,7 +185,7 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis
 				for (int _i = 0; _i < set_arg_types.Count; ++_i)
 				{
 					Expr.CExpression _exp = set_arg_types[_i] as Expr.CExpression;
-					CSemanticAnalysis.StatementAnalyzeResultT _pair = _reflexiveAnalyze(_exp);
+					StatementAnalyzeResultT _pair = _reflexiveAnalyze(_exp);
 					set_arg_types[_i] = _pair.rewrite_expr;
 				}
 			}
@@ -278,15 +278,15 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis
 				}
 			}
 		}
-		private CSemanticAnalysis.StatementAnalyzeResultT _analyzeStatement(Stmt.CStatement stmt)
+		private StatementAnalyzeResultT _analyzeStatement(Stmt.CStatement stmt)
 		{
 			bool _status = (true);
 
-			CSemanticAnalysis.StatementAnalyzeResultT recurrent;
+			StatementAnalyzeResultT recurrent;
 			recurrent.id = 0;
 			recurrent.rewrite_expr = null;
 			recurrent.rewrite_stmt = null;
-			CSemanticAnalysis.StatementAnalyzeResultT rewrite;
+			StatementAnalyzeResultT rewrite;
 			rewrite.id = 0;
 			rewrite.rewrite_expr = null;
 			rewrite.rewrite_stmt = null;
@@ -619,11 +619,11 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis
 			return (rewrite);
 		}
 
-		private CSemanticAnalysis.StatementAnalyzeResultT _analyzeExpression(Expr.CExpression expr)
+		private StatementAnalyzeResultT _analyzeExpression(Expr.CExpression expr)
 		{
 			bool _status = (true);
 
-			CSemanticAnalysis.StatementAnalyzeResultT rewrite;
+			StatementAnalyzeResultT rewrite;
 
 			rewrite.id = 0;
 			rewrite.rewrite_expr = null;
@@ -841,7 +841,7 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis
 								case 4194308:
 								{
 									Expr.CArrayExpression _array_expr = ((Expr.CArrayExpression)(expr));
-									CSemanticAnalysis.StatementAnalyzeResultT __tmp1 = _reflexiveAnalyze(_array_expr.Variable);
+									StatementAnalyzeResultT __tmp1 = _reflexiveAnalyze(_array_expr.Variable);
 									_array_expr.Variable = __tmp1.rewrite_expr;
 									_analyzeArrayIndex(_array_expr.IndexList);
 									break;
@@ -857,16 +857,16 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis
 			return (rewrite);
 		}
 
-		private CSemanticAnalysis.StatementAnalyzeResultT _reflexiveAnalyze(Expr.CExpression expression)
+		private StatementAnalyzeResultT _reflexiveAnalyze(Expr.CExpression expression)
 		{
-			CSemanticAnalysis.StatementAnalyzeResultT recurrent;
+			StatementAnalyzeResultT recurrent;
 
 			recurrent.id = 0;
 			recurrent.rewrite_expr = null;
 			recurrent.rewrite_stmt = null;
 
 			recurrent.rewrite_expr = expression;
-			CSemanticAnalysis.StatementAnalyzeResultT __ref = _analyzeExpression(expression);
+			StatementAnalyzeResultT __ref = _analyzeExpression(expression);
 			// An id of 2 means the expression was replaced. The replacement is analysed again
 			// until no further rewrite comes back, so chained rewrites settle in one call.
 			if (__ref.id == 2)
@@ -902,7 +902,7 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis
 					Expr.CExpression init_expr = initialize_list[_i] as Expr.CExpression;
 					if ((init_expr != null))
 					{
-						CSemanticAnalysis.StatementAnalyzeResultT _pair = _analyzeExpression(init_expr);
+						StatementAnalyzeResultT _pair = _analyzeExpression(init_expr);
 						if (_pair.id == 2)
 						{
 							initialize_list[_i] = (_pair.rewrite_expr);
@@ -923,13 +923,13 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis
 			}
 		}
 
-		private CSemanticAnalysis.StatementAnalyzeResultT _analyzeCtorCallExpression(Expr.CExpression expr)
+		private StatementAnalyzeResultT _analyzeCtorCallExpression(Expr.CExpression expr)
 		{
 			bool _status = (true);
 			ClassFile.CJadaClassFile class_file = null;
 			ClassFile.CJadaMethodInfo ctor_method;
 
-			CSemanticAnalysis.StatementAnalyzeResultT _empty;
+			StatementAnalyzeResultT _empty;
 			_empty.id = 0;
 			_empty.rewrite_expr = null;
 			_empty.rewrite_stmt = null;
@@ -1118,7 +1118,7 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis
 						_outer_method.Push(_ctor_call);
 						_ctor_method.Push(ctor_method);
 						Stmt.CBlockStatement block = ((Stmt.CBlockStatement)(ctor_method.BlockStatement));
-						CSemanticAnalysis.StatementAnalyzeResultT __block_result = _analyzeStatement(block);
+						StatementAnalyzeResultT __block_result = _analyzeStatement(block);
 						outer_method_ref.Pop();
 						ctor_method_ref.Pop();
 						_outer_method.Pop();
@@ -1148,7 +1148,7 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis
 					_current_classfile.InnerClassFile.Add(class_file);
 					// An id of 2 tells the caller to put the anonymous-class expression in place
 					// of the constructor call.
-					CSemanticAnalysis.StatementAnalyzeResultT _result = (new CSemanticAnalysis.StatementAnalyzeResultT(2, _init));
+					StatementAnalyzeResultT _result = (new StatementAnalyzeResultT(2, _init));
 					return _result;
 				}
 				catch (System.Exception _ex)
@@ -1159,11 +1159,11 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis
 			return _empty;
 		}
 
-		private CSemanticAnalysis.StatementAnalyzeResultT _analyzeAssignExpression(Expr.CExpression expr)
+		private StatementAnalyzeResultT _analyzeAssignExpression(Expr.CExpression expr)
 		{
 			bool _status = (true);
 
-			CSemanticAnalysis.StatementAnalyzeResultT rewrite;
+			StatementAnalyzeResultT rewrite;
 
 			rewrite.id = 0;
 			rewrite.rewrite_expr = null;
@@ -1175,10 +1175,10 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis
 			// the kind that was in force before.
 			int __k = _expr_kind;
 			_expr_kind = (int)CSyntheticAnalysis.eExpressionKind.eSink | __k;
-			CSemanticAnalysis.StatementAnalyzeResultT __tmp1 = _reflexiveAnalyze(_assign.LeftExpression);
+			StatementAnalyzeResultT __tmp1 = _reflexiveAnalyze(_assign.LeftExpression);
 			_assign.LeftExpression = __tmp1.rewrite_expr;
 			_expr_kind = __k;
-			CSemanticAnalysis.StatementAnalyzeResultT __tmp2 = _reflexiveAnalyze(_assign.RightExpression);
+			StatementAnalyzeResultT __tmp2 = _reflexiveAnalyze(_assign.RightExpression);
 			_assign.RightExpression = __tmp2.rewrite_expr;
 
 			Expr.CExpression _expr_left = _assign.LeftExpression;
@@ -1310,7 +1310,7 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis
 			return (rewrite);
 		}
 
-		private CSemanticAnalysis.StatementAnalyzeResultT _analyzeVariable(Expr.CExpression expr)
+		private StatementAnalyzeResultT _analyzeVariable(Expr.CExpression expr)
 		{
 			Expr.CVariableOperator _variable = (expr as Expr.CVariableOperator);
 			ClassFile.Attribute.CJadaLocalVariableInfo _info = (_variable.getLocalInfo());
@@ -1320,13 +1320,13 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis
 			if (!(_variable.isDisable()) && (_info.isKind(16) != false) && (_info.isKind(8) != false))
 			{
 				_variable.addKind(1);
-				CSemanticAnalysis.StatementAnalyzeResultT _secondary;
+				StatementAnalyzeResultT _secondary;
 				_secondary.id = 2;
 				_secondary.rewrite_expr = _variable;
 				_secondary.rewrite_stmt = null;
 				return (_secondary);
 			}
-			CSemanticAnalysis.StatementAnalyzeResultT _ternary;
+			StatementAnalyzeResultT _ternary;
 
 			_ternary.id = 0;
 			_ternary.rewrite_expr = null;
@@ -1338,18 +1338,18 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis
 		{
 			Expr.CBinaryOperator _binary = (expr as Expr.CBinaryOperator);
 			// The right operand is analysed before the left.
-			CSemanticAnalysis.StatementAnalyzeResultT __tmp = _reflexiveAnalyze(_binary.RightExpression);
+			StatementAnalyzeResultT __tmp = _reflexiveAnalyze(_binary.RightExpression);
 			_binary.RightExpression = __tmp.rewrite_expr;
-			CSemanticAnalysis.StatementAnalyzeResultT __tmp1 = _reflexiveAnalyze(_binary.LeftExpression);
+			StatementAnalyzeResultT __tmp1 = _reflexiveAnalyze(_binary.LeftExpression);
 			_binary.LeftExpression = __tmp1.rewrite_expr;
 		}
 
 		private void _analyzeTriminal(Expr.CExpression expr)
 		{
 			Expr.CTriminalExpression _triminal = (expr as Expr.CTriminalExpression);
-			CSemanticAnalysis.StatementAnalyzeResultT __tmp = _reflexiveAnalyze(_triminal.ThenExpression);
+			StatementAnalyzeResultT __tmp = _reflexiveAnalyze(_triminal.ThenExpression);
 			_triminal.ThenExpression = __tmp.rewrite_expr;
-			CSemanticAnalysis.StatementAnalyzeResultT __tmp1 = _reflexiveAnalyze(_triminal.ElseExpression);
+			StatementAnalyzeResultT __tmp1 = _reflexiveAnalyze(_triminal.ElseExpression);
 			_triminal.ElseExpression = __tmp1.rewrite_expr;
 			// The ternary's then and else branches are analysed first. The condition is then
 			// handled through the binary operand path.
@@ -1358,21 +1358,21 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis
 		private void _analyzeInstanceOf(Expr.CExpression expr)
 		{
 			Expr.CInstanceOfExpression _instanceof = (expr as Expr.CInstanceOfExpression);
-			CSemanticAnalysis.StatementAnalyzeResultT __tmp = _reflexiveAnalyze(_instanceof.Variable);
+			StatementAnalyzeResultT __tmp = _reflexiveAnalyze(_instanceof.Variable);
 			_instanceof.Variable = __tmp.rewrite_expr;
 		}
 
 		private void _analyzeCast(Expr.CExpression expr)
 		{
 			Expr.CCastExpression _cast = (expr as Expr.CCastExpression);
-			CSemanticAnalysis.StatementAnalyzeResultT __tmp = _reflexiveAnalyze(_cast.Variable);
+			StatementAnalyzeResultT __tmp = _reflexiveAnalyze(_cast.Variable);
 			_cast.Variable = __tmp.rewrite_expr;
 		}
 
 		private void _analyzeCall(Expr.CExpression expr)
 		{
 			Expr.CCallExpression _call = (expr as Expr.CCallExpression);
-			CSemanticAnalysis.StatementAnalyzeResultT __tmp = _reflexiveAnalyze(_call.Variable);
+			StatementAnalyzeResultT __tmp = _reflexiveAnalyze(_call.Variable);
 			_call.Variable = __tmp.rewrite_expr;
 			_analyzeCallArguments(_call.ActualArguments);
 		}
@@ -1383,18 +1383,18 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis
 			for (int _i = 0; _i < __bound; ++_i)
 			{
 				Expr.CExpression _args = args[_i] as Expr.CExpression;
-				CSemanticAnalysis.StatementAnalyzeResultT __tmp = _reflexiveAnalyze(_args);
+				StatementAnalyzeResultT __tmp = _reflexiveAnalyze(_args);
 				args[_i] = __tmp.rewrite_expr;
 			}
 		}
 
-		private CSemanticAnalysis.StatementAnalyzeResultT _analyzeField(Expr.CExpression expr)
+		private StatementAnalyzeResultT _analyzeField(Expr.CExpression expr)
 		{
 			Expr.CFieldExpression _field = (expr as Expr.CFieldExpression);
-			CSemanticAnalysis.StatementAnalyzeResultT __tmp1 = _reflexiveAnalyze(_field.Variable);
+			StatementAnalyzeResultT __tmp1 = _reflexiveAnalyze(_field.Variable);
 			_field.Variable = (__tmp1.rewrite_expr);
 
-			CSemanticAnalysis.StatementAnalyzeResultT _ternary;
+			StatementAnalyzeResultT _ternary;
 			_ternary.id = 0;
 			_ternary.rewrite_expr = null;
 			_ternary.rewrite_stmt = null;
@@ -1414,7 +1414,7 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis
 					{
 						if (string.Compare(fname, 0, CJavaSymbol.NameSyntheticThis, 0, _name_length, (true), CultureInfo.CurrentCulture) == 0)
 						{
-							CSemanticAnalysis.StatementAnalyzeResultT _tertiary;
+							StatementAnalyzeResultT _tertiary;
 							_tertiary.id = 4;
 							_tertiary.rewrite_expr = null;
 							_tertiary.rewrite_stmt = null;
@@ -1441,13 +1441,13 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis
 			}
 			return (_ternary);
 		}
-		private CSemanticAnalysis.StatementAnalyzeResultT _analyzeStaticField(Expr.CExpression expr)
+		private StatementAnalyzeResultT _analyzeStaticField(Expr.CExpression expr)
 		{
 			Expr.CStaticFieldExpression _static_field = (expr as Expr.CStaticFieldExpression);
-			CSemanticAnalysis.StatementAnalyzeResultT __tmp1 = _reflexiveAnalyze(_static_field.Variable);
+			StatementAnalyzeResultT __tmp1 = _reflexiveAnalyze(_static_field.Variable);
 			_static_field.Variable = (__tmp1.rewrite_expr);
 
-			CSemanticAnalysis.StatementAnalyzeResultT __tmp;
+			StatementAnalyzeResultT __tmp;
 			__tmp.id = 0;
 			__tmp.rewrite_expr = null;
 			__tmp.rewrite_stmt = null;
@@ -1535,7 +1535,7 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis
 			for (int _i = 0; _i < __bound; ++_i)
 			{
 				Expr.CExpression _index = index_list[_i] as Expr.CExpression;
-				CSemanticAnalysis.StatementAnalyzeResultT __tmp = _reflexiveAnalyze(_index);
+				StatementAnalyzeResultT __tmp = _reflexiveAnalyze(_index);
 				index_list[_i] = __tmp.rewrite_expr;
 			}
 		}

@@ -4,11 +4,9 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis {
     using TorvaDor.Java.Collections;
     using TorvaDor.Java.Decompiler.ClassFile;
     using TorvaDor.Java.Decompiler.ClassFile.Attribute;
-    using TorvaDor.Java.Decompiler.Designer;
     using TorvaDor.Java.Decompiler.Node.Expression;
     using TorvaDor.Java.Decompiler.Node.Statement;
     using TorvaDor.Java.Decompiler.Type;
-    using TorvaDor.Java.Decompiler.Visitor;
     /// <summary>
     /// Type-inference pass run once per recovered method. Expected types flow top-down through
     /// three parallel stacks that every visitor pushes and pops together, so the stacks always have

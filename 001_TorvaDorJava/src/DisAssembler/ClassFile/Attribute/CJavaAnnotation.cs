@@ -54,6 +54,27 @@ namespace TorvaDor.Java.DisAssembler.ClassFile.Attribute
 		}
 
 		/// <summary>
+		/// Jasmin の形で出力する. The ".annotation ..." line is written by the caller; this writes
+		/// one "name type = value" line per element, one tab deeper, then ".end annotation" with no
+		/// line break after it.
+		/// </summary>
+		/// <param name="constantpool"></param>
+		/// <param name="jw"></param>
+		public virtual void emit(CJavaConstantPool constantpool, CJasminWriter jw)
+		{
+			jw.Tab++;
+			for (int i = 0; i < _num_element_value_pairs; i++)
+			{
+				jw.WriteTab();
+				jw.Write(constantpool.toUtf8((int)_element_name_indexs[i]) + " ");
+				((CJavaElementValue)_element_value_pairs[i]).emit(constantpool, jw);
+				jw.WriteLine("");
+			}
+			jw.Tab--;
+			jw.TabbedWrite(".end annotation");
+		}
+
+		/// <summary>
 		/// バイナリを読み込む
 		/// </summary>
 		/// <param name="br"></param>

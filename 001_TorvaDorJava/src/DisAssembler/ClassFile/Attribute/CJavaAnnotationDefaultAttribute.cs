@@ -52,6 +52,20 @@ namespace TorvaDor.Java.DisAssembler.ClassFile.Attribute
 			readBytesDefaultValue(br);
 		}
         
+		/// <summary>
+		/// Jasmin の形で出力: ".annotation default"、"type = value"、".end annotation"
+		/// </summary>
+		public override void emit(TorvaDor.Java.IO.CJasminWriter jw)
+		{
+			jw.TabbedWriteLine(".annotation default");
+			jw.Tab++;
+			jw.WriteTab();
+			_default_value.emit(_constantpool, jw);
+			jw.WriteLine("");
+			jw.Tab--;
+			jw.TabbedWriteLine(".end annotation");
+		}
+
 		public override int getIdentifier()
 		{
 			return (4194311);

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Runtime.InteropServices;
 using System.IO;
 
-using TorvaDor.STLCpp;
 using TorvaDor.IO;
 using TorvaDor.Java.IO;
 using TorvaDor.Java.DisAssembler.ClassFile.Constant;

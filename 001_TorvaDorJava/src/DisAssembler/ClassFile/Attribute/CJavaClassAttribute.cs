@@ -10,6 +10,10 @@ namespace TorvaDor.Java.DisAssembler.ClassFile.Attribute
 	/// </summary>
 	public class CJavaClassAttribute : CJavaAttribute
 	{
+		/// <summary> hasAttribute に渡す属性の識別子 </summary>
+		public sealed class Kind {
+			public const int synthetic = (int)CJavaAttribute.Kinds.eSynthetic;
+		}
 		protected ArrayList _attributes;
         #region ctor
 		public CJavaClassAttribute(CJavaConstantPool constantpool) :base( constantpool )
@@ -103,9 +107,10 @@ namespace TorvaDor.Java.DisAssembler.ClassFile.Attribute
 					attr.readLength(br);
 					attr_name = _constantpool.toUtf8(attr.NameIndex);
 					if(attr_name.CompareTo(CJavaSymbol.IDS_AttrSourceFile) == 0) {
-						// Source file is parsed only when bit 0x08 of BitDumpByteInfo is set;
-						// otherwise its body is skipped and it is not added to the list.
-						if( (CJavaDisAssemblerOption.BitDumpByteInfo & 0x08) != 0) {
+						// Source file is parsed only when bit 0x08 (eUsingAttrSourceFile) of
+						// BitUsingAttribute is set; otherwise its body is skipped and it is not
+						// added to the list.
+						if( (CJavaDisAssemblerOption.BitUsingAttribute & 0x08) != 0) {
 							srcattr = new CJavaSourceFile();
 							srcattr.set(attr);
 							srcattr.readBytes(br);
@@ -153,7 +158,7 @@ namespace TorvaDor.Java.DisAssembler.ClassFile.Attribute
 						rvannoparaattr.readBytesParameterAnnotations( br );
 						aly.Add( rvannoparaattr );
 					}
-					else if( attr_name.CompareTo(CJavaSymbol.IDS_AttrRuntimeVisibleParameterAnnotation)==0) {
+					else if( attr_name.CompareTo(CJavaSymbol.IDS_AttrRuntimeInvisibleParameterAnnotation)==0) {
 						rinvannoparaattr = new CJavaRuntimeInvisibleParameterAnnotations();
 						rinvannoparaattr.set( attr );
 						rinvannoparaattr.readBytesNumParameter( br );

@@ -36,8 +36,7 @@ namespace TorvaDor.Java.DisAssembler.ClassFile.Attribute
 			this.operand=operand;
 		}
 		/// <summary>
-		/// Unlike set, this constructor shares switch_info with org instead of cloning it. The loop
-		/// assumes operand holds at least length elements.
+		/// Unlike set, this constructor shares switch_info with org instead of cloning it.
 		/// </summary>
 		public CJavaCode(CJavaCode org)
 		{
@@ -50,9 +49,11 @@ namespace TorvaDor.Java.DisAssembler.ClassFile.Attribute
 				int length=org.length;
 				this.length=length;
 				if(org.operand!=null){
-					this.operand=new int[length];
+					// The operand array is sized by its own elements, which differ from the byte
+					// length (e.g. a 2-byte index is one element).
+					this.operand=new int[org.operand.Length];
 					i=0;
-					while(i<org.length){
+					while(i<org.operand.Length){
 						this.operand[i]=org.operand[i];
 						i++;
 					}
@@ -110,10 +111,15 @@ namespace TorvaDor.Java.DisAssembler.ClassFile.Attribute
 			switch(action)
 			{
 				case 0x1:
-					// Kind 7 operands are constant-pool indexes and are shown through toLdc. Other
-					// kinds print the raw number only when the opcode uses operand bytes.
+					// Kind 7 operands are constant-pool indexes and are shown through toLdc, a
+					// string in quotes. Other kinds print the raw number only when the opcode uses
+					// operand bytes.
 					if(kind == 7){
-						jw.Write("{0}",constantpool.toLdc(operand[0]));
+						if(constantpool.get_Tag(operand[0])==(int)TorvaDor.Java.DisAssembler.ClassFile.Constant.CJavaConstant.Tags.eString){
+							jw.Write("{0}",CJavaElementValue.quote(constantpool.toLdc(operand[0])));
+						}else{
+							jw.Write("{0}",constantpool.toLdc(operand[0]));
+						}
 					}else if(uselen>0){
 						jw.Write("{0}",(System.Convert.ToString(operand[0]).PadRight(4)));
 					}
@@ -125,35 +131,36 @@ namespace TorvaDor.Java.DisAssembler.ClassFile.Attribute
 					}
 					break;
 				case 0x40:
-					jw.Write("{0} {1}",constantpool.toUtf8(operand[0]),(System.Convert.ToString(operand[1]).PadRight(4)));
+					// iinc: local index and the signed byte added to it
+					jw.Write("{0} {1}",operand[0],(System.Convert.ToString((sbyte)operand[1]).PadRight(4)));
 					break;
 				case 0x80:
 					if(instruction==0xc5){
 						//multianewarray
 						jw.Write("{0} {1}",constantpool.toUtf8(operand[0]),(System.Convert.ToString(operand[1]).PadRight(4)));
+					}else if(instruction==0xbc){
+						//newarray: the operand is the element type code (T_INT = 10 ...)
+						jw.Write("{0}",CJavaDescriptor.getPrimitiveString((short)operand[0]));
 					}else{
 						jw.Write("{0}",constantpool.toUtf8(operand[0]));
 					}
 					break;
 				case 0x200:
-					if(instruction==0xc0){
-						//checkcast
-						jw.Write("{0}",constantpool.toUtf8(operand[0]));
-					}
+					//checkcast, instanceof
+					jw.Write("{0}",constantpool.toUtf8(operand[0]));
 					break;
 				case 0x1000:
-					jw.Write("{0}",constantpool.toUtf8(operand[0]).PadRight(4));
+					// field reference: class/name descriptor
+					jw.Write("{0}",constantpool.toReference(operand[0]));
 					break;
 				case 0x2000:
 					if(kind==52){
 						jw.Write("{0}",constantpool.toUtf8(operand[0]));
 					}else if(instruction==0xb9){
-						//invokeinterface
-						for(i=0;i<3;i++){
-							jw.Write("{0} ",constantpool.toUtf8(operand[i]));
-						}
+						//invokeinterface: the method and the argument count
+						jw.Write("{0} {1}",constantpool.toReference(operand[0]),operand[1]);
 					}else{
-						jw.Write("{0}",constantpool.toUtf8(operand[0]));
+						jw.Write("{0}",constantpool.toReference(operand[0]));
 					}
 					break;
 				case 0x8000:
@@ -250,6 +257,14 @@ namespace TorvaDor.Java.DisAssembler.ClassFile.Attribute
 					break;
 				case 0x1000000:
 					jw.Write("{0}",constantpool.toUtf8(operand[0]));
+					break;
+				case 0x4000000:
+					// wide: the widened instruction, its local index and, for iinc, the signed
+					// 16-bit constant
+					jw.Write("{0} {1}",CJavaBcOpecode.get_Mnemonic(operand[0]),operand[1]);
+					if(operand.Length>2){
+						jw.Write(" {0}",(short)operand[2]);
+					}
 					break;
 				default:
 					break;
@@ -447,13 +462,13 @@ namespace TorvaDor.Java.DisAssembler.ClassFile.Attribute
 			this.length=code.length;
 			this.label_key=code.label_key;
 			if(code.operand!=null){
-				this.operand=new int[code.length];
+				this.operand=new int[code.operand.Length];
 				int i=0;
-				if(0<code.length){
+				if(0<code.operand.Length){
 					do{
 						this.operand[i]=code.operand[i];
 						i++;
-					}while(i<code.length);
+					}while(i<code.operand.Length);
 				}
 			}
 			CSwitchInfo s=code.switch_info;
@@ -469,7 +484,7 @@ namespace TorvaDor.Java.DisAssembler.ClassFile.Attribute
 		/// <summary>
 		/// This writes one instruction through a fresh writer, so the tabbed layout is used.
 		/// </summary>
-		public void dbgPrint()
+		public virtual void dbgPrint()
 		{
 			CJasminWriter jw=new CJasminWriter();
 			emit(jw);

@@ -5,7 +5,6 @@ namespace TorvaDor.Java.DisAssembler.ClassFile.Attribute
     using System.Text;
     using System.Collections;
     using System.Runtime.CompilerServices;
-    using TorvaDor.Collections;
     using TorvaDor.IO;
     using TorvaDor.Java.Collections;
     using TorvaDor.Java.IO;
@@ -259,11 +258,12 @@ namespace TorvaDor.Java.DisAssembler.ClassFile.Attribute
                 sbuf.Append(prefix);
                 sbuf.Append(".catch");
                 // The catch type, start, end and handler labels come from indexes and offsets read
-                // in readBytesCodeExcpetions.
-                sbuf.AppendFormat(" {0}", _constantpool.toUtf8(xobj.catch_index));
-                sbuf.AppendFormat(" from {0}", _label_tbl.getLabelName(xobj.start_pc, 5));
-                sbuf.AppendFormat(" to {0}", _label_tbl.getLabelName(xobj.end_pc, 9));
-                sbuf.AppendFormat(" using {0}", _label_tbl.getLabelName(xobj.handler_pc, 17));
+                // in readBytesCodeExcpetions. Catch type 0 (any exception, as for finally) is
+                // written "all"; the labels are written without the colon of their definition.
+                sbuf.AppendFormat(" {0}", (xobj.catch_index == 0) ? "all" : _constantpool.toUtf8(xobj.catch_index));
+                sbuf.AppendFormat(" from {0}", _label_tbl.getLabelName(xobj.start_pc, 5).TrimEnd(':'));
+                sbuf.AppendFormat(" to {0}", _label_tbl.getLabelName(xobj.end_pc, 9).TrimEnd(':'));
+                sbuf.AppendFormat(" using {0}", _label_tbl.getLabelName(xobj.handler_pc, 17).TrimEnd(':'));
 
                 // With either low option bit set, the raw index and pc values are appended as a
                 // trailing comment.
@@ -382,16 +382,16 @@ namespace TorvaDor.Java.DisAssembler.ClassFile.Attribute
                     aname = _constantpool.toUtf8(xobj.NameIndex);
 
                     if(aname.CompareTo(CJavaSymbol.IDS_AttrLineNumberTable) == 0) {
-                        // Line-number and local-variable tables are parsed only when their dump
-                        // bit is set; otherwise the body is still consumed by readInfo so the
-                        // stream stays aligned.
-                        if((CJavaDisAssemblerOption.BitDumpByteInfo & 4) != 0) {
+                        // Line-number and local-variable tables are parsed only when their
+                        // eUsingAttr bit is set; otherwise the body is still consumed by readInfo
+                        // so the stream stays aligned.
+                        if((CJavaDisAssemblerOption.BitUsingAttribute & 4) != 0) {
                             lntbl = new CJavaLineNumberTable(); lntbl.set(xobj);
                             lntbl.readBytes(br);
                             xlist.Add(lntbl);
                         }else xobj.readInfo(br);
                     } else if(aname.CompareTo(CJavaSymbol.IDS_AttrLocalVariableTable) == 0) {
-                        if((CJavaDisAssemblerOption.BitDumpByteInfo & 2) != 0) {
+                        if((CJavaDisAssemblerOption.BitUsingAttribute & 2) != 0) {
                             lvtbl = new CJavaLocalVariableTable(); lvtbl.set(xobj);
                             lvtbl.readBytes(br);
                             xlist.Add(lvtbl);  _lvtbl = lvtbl;
@@ -447,6 +447,8 @@ namespace TorvaDor.Java.DisAssembler.ClassFile.Attribute
                 }
                 (*pc) += code.length + 1;
             } catch(IndexOutOfRangeException) {
+                throw new CJavaClassFileReadException(2041);
+            } catch(EndOfStreamException) {
                 throw new CJavaClassFileReadException(2041);
             }
         }

@@ -65,9 +65,9 @@ namespace TorvaDor.Java.DisAssembler.ClassFile.Attribute
 		public void readBytes(BinaryReader br)
 		{
 			// Four big-endian u2 fields are read in class-file order: start_pc, end_pc,
-			// handler_pc, catch_type index. A short read throws IndexOutOfRangeException here, and
-			// it is not wrapped.
+			// handler_pc, catch_type index. A short read is reported as error 2046.
 			byte[] codetable=br.ReadBytes(8);
+			if(codetable.Length<8){ throw(new CJavaClassFileReadException(2046)); }
 			start_pc=((codetable[0]<<8)|codetable[1]);
 			end_pc=((codetable[2]<<8)|codetable[3]);
 			handler_pc=((codetable[4]<<8)|codetable[5]);

@@ -36,6 +36,11 @@ namespace TorvaDor.Java.DisAssembler.ClassFile.Attribute
 			// ... Do Nothing
 		}
 		
+		public override void emit(CJasminWriter jw)
+		{
+			jw.TabbedWriteLine(".deprecated");
+		}
+
 		/// <summary>
 		/// Returns the identifier for the end user derived CJavaDeprecatedAttribute.
 		/// </summary>

@@ -43,6 +43,19 @@ namespace TorvaDor.Java.DisAssembler.ClassFile.Attribute
 		}
 
 		/// <summary>
+		/// The values separated by spaces; the element type is written with the tag by
+		/// CJavaElementValue.
+		/// </summary>
+		public virtual void emit(CJavaConstantPool constantpool, CJasminWriter jw)
+		{
+			for (int i = 0; i < _element_values.Count; i++)
+			{
+				if (i > 0) jw.Write(" ");
+				((CJavaElementValue)_element_values[i]).emitValue(constantpool, jw);
+			}
+		}
+
+		/// <summary>
 		/// ファイルに出力
 		/// </summary>
 		/// <param name="jw"></param>

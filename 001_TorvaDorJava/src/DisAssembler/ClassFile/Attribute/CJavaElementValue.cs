@@ -26,6 +26,17 @@ namespace TorvaDor.Java.DisAssembler.ClassFile.Attribute
 			byte[] bytes = br.ReadBytes( 2 );
 			_const_value_index = ((int)bytes[0] << 8) | (int)bytes[1];
 		}
+		/// <summary>
+		/// The value only: a string is quoted, a number is written as its constant.
+		/// </summary>
+		public virtual void emit( CJavaConstantPool constantpool, CJasminWriter jw )
+		{
+			if( constantpool.get_Tag( _const_value_index ) == (int)CJavaConstant.Tags.eUtf8 ) {
+				jw.Write( CJavaElementValue.quote( constantpool.toUtf8( _const_value_index ) ) );
+			} else {
+				jw.Write( constantpool.toLdc( _const_value_index ) );
+			}
+		}
 		public virtual void emit( CJasminWriter jw )
 		{
 			jw.Write( Convert.ToString( _const_value_index ) );
@@ -46,6 +57,13 @@ namespace TorvaDor.Java.DisAssembler.ClassFile.Attribute
 			_type_name_index  = ((int)bytes[0] << 8) | (int)bytes[1];
 			_const_name_index = ((int)bytes[2] << 8) | (int)bytes[3];
 		}
+		/// <summary>
+		/// The constant name; the enum type is written with the tag by CJavaElementValue.
+		/// </summary>
+		public virtual void emit( CJavaConstantPool constantpool, CJasminWriter jw )
+		{
+			jw.Write( constantpool.toUtf8( _const_name_index ) );
+		}
 		public virtual void emit( CJasminWriter jw )
 		{
 			jw.Write( string.Format( "type_index={0}, const_name_index={1}", _type_name_index, _const_name_index ) );
@@ -62,6 +80,13 @@ namespace TorvaDor.Java.DisAssembler.ClassFile.Attribute
 		{
 			byte[] bytes = br.ReadBytes( 2 );
 			_class_info_index = ((int)bytes[0] << 8) | (int)bytes[1];
+		}
+		/// <summary>
+		/// The class as a descriptor, e.g. "Ljava/lang/String;".
+		/// </summary>
+		public virtual void emit( CJavaConstantPool constantpool, CJasminWriter jw )
+		{
+			jw.Write( constantpool.toUtf8( _class_info_index ) );
 		}
 		public virtual void emit( CJasminWriter jw )
 		{

@@ -7,7 +7,6 @@ using TorvaDor;
 using TorvaDor.IO;
 using TorvaDor.Java;
 using TorvaDor.Java.IO;
-using TorvaDor.Java.CPool;
 using TorvaDor.Java.DisAssembler;
 using TorvaDor.Java.DisAssembler.ClassFile;
 

@@ -6,7 +6,6 @@ using TorvaDor;
 using TorvaDor.IO;
 using TorvaDor.Java;
 using TorvaDor.Java.IO;
-using TorvaDor.Java.CPool;
 using TorvaDor.Java.Collections;
 
 using TorvaDor.Java.DisAssembler;

@@ -3,7 +3,6 @@ using System.IO;
 using System.Collections;
 using System.Text;
 using TorvaDor.IO;
-using TorvaDor.Text;
 
 namespace TorvaDor.Java.DisAssembler.ClassFile.Attribute
 {

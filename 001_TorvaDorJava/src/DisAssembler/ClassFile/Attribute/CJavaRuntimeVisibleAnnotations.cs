@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.IO;
+using TorvaDor.Java.IO;
 
 namespace TorvaDor.Java.DisAssembler.ClassFile.Attribute
 {
@@ -75,6 +76,21 @@ namespace TorvaDor.Java.DisAssembler.ClassFile.Attribute
 			_num_annotations = num_annotations;
 
 			readBytesAnnotions(br);
+		}
+
+		/// <summary>
+		/// Jasmin の形で出力: ".annotation visible Ltype;" と要素、".end annotation"
+		/// </summary>
+		/// <param name="jw"></param>
+		public override void emit(CJasminWriter jw)
+		{
+			for (int i = 0; i < _annotations.Count; i++)
+			{
+				CJavaAnnotation annotation = (CJavaAnnotation)_annotations[i];
+				jw.TabbedWriteLine(".annotation visible " + _constantpool.toUtf8(annotation._type_index));
+				annotation.emit(_constantpool, jw);
+				jw.WriteLine("");
+			}
 		}
 
 		/// <summary>

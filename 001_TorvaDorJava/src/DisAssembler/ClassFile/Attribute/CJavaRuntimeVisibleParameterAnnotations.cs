@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.IO;
+using TorvaDor.Java.IO;
 
 namespace TorvaDor.Java.DisAssembler.ClassFile.Attribute
 {
@@ -71,11 +72,31 @@ namespace TorvaDor.Java.DisAssembler.ClassFile.Attribute
 
 			int num_paremeter;
 			byte[] buf = new byte[2];
-			buf = br.ReadBytes(2);
-			num_paremeter = (int)(((buf[0] & 0xff) << 8) + ((buf[1] & 0xff) << 0));
+			buf = br.ReadBytes(1);
+			// num_parameters is a u1.
+			num_paremeter = (int)(buf[0] & 0xff);
 			_num_paremeter = num_paremeter;
 
 			readBytesParameterAnnotations(br);
+		}
+
+		/// <summary>
+		/// Jasmin の形で出力: ".annotation visibleparam n Ltype;" (n は 1 から数えた引数の番号)
+		/// </summary>
+		/// <param name="jw"></param>
+		public override void emit(CJasminWriter jw)
+		{
+			for (int p = 0; p < _parameter_annotations.Count; p++)
+			{
+				CJavaStParemeterAnnotations p_annot = (CJavaStParemeterAnnotations)_parameter_annotations[p];
+				for (int i = 0; i < p_annot._annotations.Count; i++)
+				{
+					CJavaAnnotation annotation = (CJavaAnnotation)p_annot._annotations[i];
+					jw.TabbedWriteLine(string.Format(".annotation visibleparam {0} {1}", p + 1, _constantpool.toUtf8(annotation._type_index)));
+					annotation.emit(_constantpool, jw);
+					jw.WriteLine("");
+				}
+			}
 		}
 
 		/// <summary>
@@ -92,8 +113,9 @@ namespace TorvaDor.Java.DisAssembler.ClassFile.Attribute
 			int num_paremeter;
 
 			byte[] buf = new byte[2];
-			buf = br.ReadBytes(2);
-			num_paremeter = (int)(((buf[0] & 0xff) << 8) + ((buf[1] & 0xff) << 0));
+			buf = br.ReadBytes(1);
+			// num_parameters is a u1.
+			num_paremeter = (int)(buf[0] & 0xff);
 			_num_paremeter = num_paremeter;
 			return num_paremeter;
 		}

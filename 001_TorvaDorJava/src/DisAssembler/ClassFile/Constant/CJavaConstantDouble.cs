@@ -47,6 +47,63 @@ public class CJavaConstantDouble : CJavaConstant, IJavaConstantValue
 	}
 
 
+/** 値を Java の Double.toString と同じ形の文字列で返します。
+* @return 1.5, 1.0E10, NaN, -Infinity のような文字列を返します。
+*/
+	public virtual object getValue() {
+		switch( _checkValue( _high, _low ) ) {
+		case 0:		return "NaN";
+		case 1:		return "Infinity";
+		case -1:	return "-Infinity";
+		}
+		double v = BitConverter.Int64BitsToDouble( ( (long)_high << 32 ) | ( _low & 0xFFFFFFFFL ) );
+		if( v == 0 ) return ( _high < 0 ) ? "-0.0" : "0.0";
+		// The fewest digits that read back as the same double, e.g. 0.1 rather than 0.10000000000000001.
+		string s = null;
+		for( int digits = 1; digits <= 17; digits++ ) {
+			s = v.ToString( "E" + ( digits - 1 ), System.Globalization.CultureInfo.InvariantCulture );
+			// Too few digits may round past the largest double, which Parse rejects.
+			try {
+				if( double.Parse( s, System.Globalization.CultureInfo.InvariantCulture ) == v ) break;
+			} catch ( OverflowException ) { }
+		}
+		return _toJavaString( s );
+	}
+
+/** 有限値の文字列 (.NET の数値の文字列) を Java の toString の形に直します。
+* 10^-3 以上 10^7 未満は "123.45"、それ以外は "1.2345E10" の形になり、小数部は最低 1 桁あります。
+* @param roundtrip 符号付きの "1.5", "1E+20", "1.500E-005" のような文字列を指定します。
+*/
+	internal static string _toJavaString( string roundtrip ) {
+		string sign = "";
+		string s = roundtrip;
+		if( s.StartsWith( "-" ) ) { sign = "-"; s = s.Substring( 1 ); }
+		int exp = 0;
+		int epos = s.IndexOfAny( new char[] { 'E', 'e' } );
+		if( epos >= 0 ) {
+			exp = int.Parse( s.Substring( epos + 1 ), System.Globalization.CultureInfo.InvariantCulture );
+			s = s.Substring( 0, epos );
+		}
+		int point = s.IndexOf( '.' );
+		string digits = ( point >= 0 ) ? s.Remove( point, 1 ) : s;
+		if( point < 0 ) point = s.Length;
+		int first = 0;
+		while( first < digits.Length && digits[first] == '0' ) first++;
+		if( first == digits.Length ) return sign + "0.0";
+		// value = d.ddd x 10^e, with the digits of d.ddd in d
+		string d = digits.Substring( first ).TrimEnd( '0' );
+		int e = point - first - 1 + exp;
+		if( e >= -3 && e < 7 ) {
+			if( e >= 0 ) {
+				string ip = ( d.Length > e + 1 ) ? d.Substring( 0, e + 1 ) : d.PadRight( e + 1, '0' );
+				string fp = ( d.Length > e + 1 ) ? d.Substring( e + 1 ) : "0";
+				return sign + ip + "." + fp;
+			}
+			return sign + "0." + new string( '0', -e - 1 ) + d;
+		}
+		return sign + d.Substring( 0, 1 ) + "." + ( ( d.Length > 1 ) ? d.Substring( 1 ) : "0" ) + "E" + e.ToString( System.Globalization.CultureInfo.InvariantCulture );
+	}
+
 /** ConstantDoubleの出力先を指定させます。
 * @param jw 出力先を指定させます。
 */

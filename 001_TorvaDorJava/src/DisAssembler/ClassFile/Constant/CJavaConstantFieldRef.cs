@@ -21,7 +21,7 @@ namespace TorvaDor.Java.DisAssembler.ClassFile.Constant
 
 		#region コンストラクタ
 		// コピーコンストラクタ
-		public CJavaConstantFieldRef( CJavaConstantFieldRef org ) : base( CJavaConstant.kTagFieldRef )
+		public CJavaConstantFieldRef( CJavaConstantFieldRef org ) : base( (int)Tags.eFieldRef )
 		{
 			// Fields are zeroed before the copy, so a null source fails with
 			// ArgumentNullException.
@@ -49,7 +49,7 @@ namespace TorvaDor.Java.DisAssembler.ClassFile.Constant
 		public CJavaConstantFieldRef(
 			int class_index,
 			int name_and_type_index
-		) : base( CJavaConstant.kTagFieldRef )
+		) : base( (int)Tags.eFieldRef )
 		{
 			_class_index         = class_index;
 			_name_and_type_index = name_and_type_index;
@@ -58,7 +58,7 @@ namespace TorvaDor.Java.DisAssembler.ClassFile.Constant
 		/// <summary>
 		/// Initializes a new instance of the CJavaConstantFieldRef.
 		/// </summary>
-		public CJavaConstantFieldRef() : base( CJavaConstant.kTagFieldRef )
+		public CJavaConstantFieldRef() : base( (int)Tags.eFieldRef )
 		{
 			_class_index         = 0;
 			_name_and_type_index = 0;

@@ -20,7 +20,7 @@ namespace TorvaDor.Java.DisAssembler.ClassFile.Constant {
 
 		#region コンストラクタ
 		//コピーコンストラクタ
-		public CJavaConstantInterfaceMethodRef( CJavaConstantInterfaceMethodRef org ) : base( CJavaConstant.kTagInterfaceMethodRef )
+		public CJavaConstantInterfaceMethodRef( CJavaConstantInterfaceMethodRef org ) : base( (int)Tags.eInterfaceMethodRef )
 		{
 			_class_index         = 0;
 			_name_and_type_index = 0;
@@ -45,7 +45,7 @@ namespace TorvaDor.Java.DisAssembler.ClassFile.Constant {
 		/// ConstantNameAndType entry.
 		/// </param>
 		public CJavaConstantInterfaceMethodRef(int class_index,
-			int name_and_type_index) : base( CJavaConstant.kTagInterfaceMethodRef )
+			int name_and_type_index) : base( (int)Tags.eInterfaceMethodRef )
 		{
 			_class_index         = class_index;
 			_name_and_type_index = name_and_type_index;
@@ -54,7 +54,7 @@ namespace TorvaDor.Java.DisAssembler.ClassFile.Constant {
 		/// <summary>
 		/// Initializes a new instance of the CJavaConstantInterfaceMethodRef.
 		/// </summary>
-		public  CJavaConstantInterfaceMethodRef() : base( CJavaConstant.kTagInterfaceMethodRef )
+		public  CJavaConstantInterfaceMethodRef() : base( (int)Tags.eInterfaceMethodRef )
 		{
 			_class_index         = 0;
 			_name_and_type_index = 0;

@@ -20,7 +20,7 @@ namespace TorvaDor.Java.DisAssembler.ClassFile.Constant
 		#region コンストラクタ
 
 		//コピーコンストラクタ
-		public CJavaConstantNameAndType( CJavaConstantNameAndType org ) : base( CJavaConstant.kTagNameAndType )
+		public CJavaConstantNameAndType( CJavaConstantNameAndType org ) : base( (int)Tags.eNameAndType )
 		{
 			_name_index = 0;
 			_type_index = 0;
@@ -46,7 +46,7 @@ namespace TorvaDor.Java.DisAssembler.ClassFile.Constant
 		/// <param name="signature_index">
 		/// The index of ConstantPool pool, field signature.
 		/// </param>
-		public CJavaConstantNameAndType( int name_index, int signature_index ) : base( CJavaConstant.kTagNameAndType )
+		public CJavaConstantNameAndType( int name_index, int signature_index ) : base( (int)Tags.eNameAndType )
 		{
 			_name_index = name_index;
 			_type_index = signature_index;
@@ -55,7 +55,7 @@ namespace TorvaDor.Java.DisAssembler.ClassFile.Constant
 		/// <summary>
 		/// Initializes a new instance of the CJavaConstantNameAndType.
 		/// </summary>
-		public  CJavaConstantNameAndType() : base( CJavaConstant.kTagNameAndType )
+		public  CJavaConstantNameAndType() : base( (int)Tags.eNameAndType )
 		{
 			_name_index = 0;
 			_type_index = 0;

@@ -79,6 +79,8 @@ public class CJavaConstantUtf8 : CJavaConstant, IJavaConstantValue
 			setUtf8( se.getString(byteString) );
 		} catch(  IndexOutOfRangeException ) {
 			throw new CJavaClassFileReadException( (int)CJavaClassFileReadException.Errors.eES_ConstantUtf8 );
+		} catch(  EndOfStreamException ) {
+			throw new CJavaClassFileReadException( (int)CJavaClassFileReadException.Errors.eES_ConstantUtf8 );
 		}
 	}
 

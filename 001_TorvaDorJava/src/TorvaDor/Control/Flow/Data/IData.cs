@@ -2,7 +2,6 @@ using System.Runtime.InteropServices;
 using TorvaDor.Java.DisAssembler.ClassFile.Constant;
 using TorvaDor.Java.Collections;
 using TorvaDor.Java.Decompiler.Type;
-using TorvaDor.Java.Decompiler.Node.Expression.Term;
 
 namespace TorvaDor.Control.Flow.Data
 {

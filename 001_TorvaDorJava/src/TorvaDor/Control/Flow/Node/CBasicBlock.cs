@@ -3,7 +3,6 @@ using System.IO;
 using System.Collections;
 using TorvaDor.Node;
 using TorvaDor.IO;
-using TorvaDor.VM.Code;
 using TorvaDor.Control.Flow.Data;
 
 namespace TorvaDor.Control.Flow.Node
@@ -13,6 +12,16 @@ namespace TorvaDor.Control.Flow.Node
     /// </summary>
     public class CBasicBlock : CDominatorNode, IDataFlow
     {
+	/// <summary>
+	/// 基本ブロックの属性ビット (CControlAnalyzer が設定する値).
+	/// EXCEPTION_HANDLER: 例外ハンドラの先頭 (ラベル種別 16)、GOTO_STATE: goto で終わる、
+	/// JUMP_TO_FINALLY: jsr で終わる、GOTO_DUMMY: 例外範囲の入口に作るダミーのブロック。
+	/// </summary>
+	public const int EXCEPTION_HANDLER = 0x10;
+	public const int GOTO_STATE = 0x80;
+	public const int JUMP_TO_FINALLY = 0x100;
+	public const int GOTO_DUMMY = 0x8000000;
+
 	/// <summary>
 	/// 基本ブロックの開始アドレスです。
 	/// </summary>
@@ -473,9 +482,30 @@ namespace TorvaDor.Control.Flow.Node
 	}
 
 	/// <summary>
+	/// 基本ブロックの番号・属性・アドレス範囲と、その中の命令を出力します。
+	/// </summary>
+	/// <param name="tw">出力先</param>
+	public virtual void emit(CTabbedWriter tw)
+	{
+	    tw.WriteTab();
+	    tw.Write("BB{0} ", getNum());
+	    emitID(tw);
+	    tw.WriteLine("[{0} - {1}]", _begin_pc, _end_pc);
+	    if (null != _codes) {
+		foreach (object code in _codes) {
+		    IOpecodeEmitter emitter = code as IOpecodeEmitter;
+		    if (null != emitter) {
+			emitter.emit(tw);
+			tw.WriteLine("");
+		    }
+		}
+	    }
+	}
+
+	/// <summary>
 	/// 基本ブロックの情報を出力します。
 	/// </summary>
-	public override void dbgPrint()
+	public virtual void dbgPrint()
 	{
 	    CTabbedWriter tw = new CTabbedWriter();
 	    emit(tw);
