@@ -377,11 +377,6 @@ namespace TorvaDor.Java
 			return _table[op & 0xff].used_bytes;
 		}
 
-		public static int get_PopSize(int op)
-		{
-			return _table[op & 0xff].st_pop_size;
-		}
-
 		public static int get_PushSize(int op)
 		{
 			return _table[op & 0xff].st_push_size;
@@ -398,11 +393,11 @@ namespace TorvaDor.Java
 		}
 
 		/// <summary>
-		/// ローカル変数を使う命令 (load, store, iinc)。
+		/// ローカル変数を読んで書く命令 (iinc)。データフローでは use と def の二項目になる。
 		/// </summary>
 		public static bool isLoadStore(int op)
 		{
-			return (get_Action(op) & (JAVA_BC_OPE_ACTION.LOAD_STORE | JAVA_BC_OPE_ACTION.IINC)) != 0;
+			return get_Action(op) == JAVA_BC_OPE_ACTION.IINC;
 		}
 
 		/// <summary>

@@ -405,8 +405,9 @@ namespace TorvaDor.Java
 				}
 				return method_stmts;
 			}
-			catch(Exception)
+			catch(Exception e)
 			{
+				CMethodDebugger.WriteLine(e);
 				CJavaDecompilerException err = new CJavaDecompilerException(
 					CJavaDecompilerException.Err_IllegalAccess,
 					"\tClass=" + _now_method.Reference.toStringOfClass(1) + 
@@ -722,6 +723,8 @@ namespace TorvaDor.Java
 										dataflow.DataEntries)
 				{
 					IData data = data_info.getData();
+					// Entry 0 of the data flow is a placeholder with no data.
+					if(data == null)continue;
 					if(data.getLocalInfo() == null)
 					{
 						int index = data.getDataIndex();

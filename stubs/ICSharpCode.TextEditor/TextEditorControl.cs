@@ -136,6 +136,17 @@ namespace ICSharpCode.TextEditor
 				}
 				return base.ProcessCmdKey(ref msg, keyData);
 			}
+
+			/// <summary>Mono's TextBox would show its own menu instead of ContextMenuStrip.</summary>
+			protected override void WndProc(ref Message m)
+			{
+				const int WM_CONTEXTMENU = 0x007B;
+				if (m.Msg == WM_CONTEXTMENU && ContextMenuStrip != null) {
+					ContextMenuStrip.Show(this, PointToClient(Cursor.Position));
+					return;
+				}
+				base.WndProc(ref m);
+			}
 		}
 	}
 }

@@ -7,7 +7,7 @@ namespace JavaSeed.Tests
     {
         public static string PathOf(string name)
         {
-            return Path.Combine(Path.GetDirectoryName(typeof(TestData).Assembly.Location), "Data", name);
+            return Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "Data", name);
         }
     }
 }

@@ -11,6 +11,7 @@ namespace TorvaDor.Collections
 	{
 		// 全テーブル共通の 文字列 → キー 表
 		private static Hashtable _key_tbl = new Hashtable();
+		private static Hashtable _used_key_tbl = new Hashtable();
 
 		/// <summary>
 		/// 文字列を登録し，そのキーを返します。登録済みならそのままキーを返します。
@@ -49,7 +50,16 @@ namespace TorvaDor.Collections
 				object key = _key_tbl[s];
 				if (key == null)
 				{
-					key = _key_tbl.Count + 1;
+					// 文字列から散らばった値を作り，他の文字列と重なれば次の値にします。
+					// 小さな連番だとキーの XOR（CJadaReference.UniqueKey）が他のキーと重なるためです。
+					int h = unchecked((int)2166136261);
+					foreach (char c in s)
+						h = unchecked((h ^ c) * 16777619);
+					h &= 0x7fffffff;
+					while (h == 0 || _used_key_tbl.ContainsKey(h))
+						h = (h + 1) & 0x7fffffff;
+					_used_key_tbl.Add(h , s);
+					key = h;
 					_key_tbl.Add(s , key);
 				}
 				return (int)key;

@@ -39,6 +39,8 @@ namespace TorvaDor.Java.Decompiler {
                 || (c != (char)Apostrophe.Refer && c != ID_End && _offset == _chars.Length - 1)){
                 ident = nextType(&dummy_cnt);
             }else{
+                if(_offset > _chars.Length)
+                    _offset = _chars.Length;
                 ident = _descriptor_string.Substring(_offset);
                 _offset = _chars.Length;
             }
@@ -62,6 +64,9 @@ namespace TorvaDor.Java.Decompiler {
                 ident = nextType(&pointer_cnt);
                 if(pointer_cnt < 0)
                     pointer_cnt = 0;
+                // 終端のない参照型は最後まで読んだことにする
+                if(_offset > _chars.Length)
+                    _offset = _chars.Length;
                 args.Add(_createType(isymbol_tbl, ident, pointer_cnt));
             }
             if(c == ')')
@@ -271,7 +276,8 @@ namespace TorvaDor.Java.Decompiler {
             if(c == '>')
                 ++_offset;
 
-            return ret;
+            // 引数のない "<>" は型引数なしとする
+            return (ret._type_args != null) ? ret : null;
         }
 
         /// <summary>

@@ -171,7 +171,8 @@ using TorvaDor.Java.Decompiler.Type;
 		            _syn_analyzer.directory = directory ;
                     _syn_analyzer.analyze( classfile );
                 }
-            } catch(System.Exception) {
+            } catch(System.Exception e) {
+                CJadaDebugger.WriteLine( e );
 		        CSemanticAnalysisException semantic_exc ;
                     semantic_exc = new CSemanticAnalysisException (8000,"シンセティック解析に失敗しました");
                 System.Console.Error.WriteLine ( semantic_exc.Message );
@@ -189,7 +190,8 @@ using TorvaDor.Java.Decompiler.Type;
                     CJavaDecompilerOption.dumpVerbose("During pattern matching analysis");
                     new CPatternMatching().analyze( classfile );
                 }
-            } catch(System.Exception) {
+            } catch(System.Exception e) {
+                CJadaDebugger.WriteLine( e );
 		        CSemanticAnalysisException semantic_exc ;
                     semantic_exc = new CSemanticAnalysisException (8000,"パターンマッチ解析に失敗しました");
                 System.Console.Error.WriteLine ( semantic_exc.Message );
@@ -204,7 +206,8 @@ using TorvaDor.Java.Decompiler.Type;
             try {
                 CJavaDecompilerOption.dumpVerbose("During analysis of a Type");
                 new CTypeAnalysis().analyze( classfile );
-            } catch(System.Exception) {
+            } catch(System.Exception e) {
+                CJadaDebugger.WriteLine( e );
 		        CSemanticAnalysisException semantic_exc ;
                     semantic_exc = new CSemanticAnalysisException (8000,"型解析に失敗しました");
                 System.Console.Error.WriteLine ( semantic_exc.Message );

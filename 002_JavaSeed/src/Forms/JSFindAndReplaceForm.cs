@@ -345,6 +345,8 @@ namespace JavaSeed.Forms
 
 		//１つ置換処理を行います。
 		private void replaceNext() {
+			// エディタがなければ何もしない
+			if (m_editor == null) return;
 			SelectionManager selectionManager = m_editor.ActiveTextAreaControl.SelectionManager;
 			// The selection is replaced only when it already equals the search text, ignoring
 			// case; otherwise this press just moves to the next match without changing anything.
@@ -415,6 +417,7 @@ namespace JavaSeed.Forms
 
 		//すべて置換ボタンをクリックしたときに呼び出されます。
 		private void buttonReplaceAll_Click(object sender, System.EventArgs e) {
+			if (m_editor == null) return;
 			//エディタ情報の取得
 			addFindText();
 			addReplaceText();
@@ -812,6 +815,7 @@ namespace JavaSeed.Forms
 
 		//すべて検索
 		public void FindAll() {
+			if (m_editor == null) return;
 			// 検索
 			addFindText();
 			if (String.IsNullOrEmpty(this.m_textFindString)) {
@@ -938,6 +942,7 @@ namespace JavaSeed.Forms
 		/// 次を検索する処理を行います。
 		/// </summary>
 		public JSTextRange FindNext(SimpleGrep.Mode mask, bool flagMessage) {
+			if (m_editor == null) return null;
 			Caret caret = this.m_editor.ActiveTextAreaControl.Caret;
 			int nOffset;
 			SimpleGrep.Mode menuMode = this.GetGrepMode() & mask;
@@ -1243,6 +1248,8 @@ namespace JavaSeed.Forms
 			this.comboBoxFind.TabIndex = 7;
 			this.comboBoxFind.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.comboBoxFind_KeyPress);
 			this.comboBoxFind.TextChanged += new System.EventHandler(this.comboBoxFind_TextChanged);
+			// 履歴の選択でもボタンを更新する (Mono では履歴を選んだとき TextChanged が来ないことがある)
+			this.comboBoxFind.SelectedIndexChanged += new System.EventHandler(this.comboBoxFind_TextChanged);
 			// 
 			// comboBoxReplace
 			// 

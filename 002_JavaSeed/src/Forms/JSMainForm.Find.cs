@@ -32,6 +32,8 @@ namespace JavaSeed.Forms
                     m_frmFind.BeginProcess += new JSFindAndReplaceForm.BeginProcessEventHandler(findForm_BeginProcess);
                     m_frmFind.ProcessCallback += new JSFindAndReplaceForm.CallbackProcessEventHandler(findForm_ProcessCallback);
                     m_frmFind.EndProcess += new JSFindAndReplaceForm.EndProcessEventHandler(findForm_EndProcess);
+                    // 検索・置換はアクティブなドキュメントに対して行う
+                    dockPanel.ActiveDocumentChanged += new EventHandler(dockPanel_ActiveDocumentChanged);
                 }
                 return m_frmFind;
             }
@@ -51,6 +53,11 @@ namespace JavaSeed.Forms
                 }
                 return m_frmFindResult;
             }
+        }
+
+        private void dockPanel_ActiveDocumentChanged(object sender, EventArgs e)
+        {
+            m_frmFind.Editor = (ActiveDocument != null) ? ActiveDocument.EditCtrl : null;
         }
 
         // 検索・置換ダイアログを表示する (検索・置換はドキュメントが必要)

@@ -320,6 +320,15 @@ namespace JavaSeed.Forms
             {
                 m_frmExplorer.Show(dockPanel);
             }
+            // Mono は自動非表示のストリップ (DockPanel 全体) を Region で切り抜かないので、
+            // 背面に回さないとその下のツールウィンドウが隠れる
+            foreach (Control c in dockPanel.Controls)
+            {
+                if (c is AutoHideStripBase)
+                {
+                    c.SendToBack();
+                }
+            }
         }
 
         private void JSMainForm_FormClosing(object sender, FormClosingEventArgs e)

@@ -92,10 +92,10 @@ namespace JavaSeed.Forms
 			// 
 			// panelButton
 			// 
+			this.panelButton.Size = new System.Drawing.Size(592, 40);
 			this.panelButton.Controls.Add(this.buttonOK);
 			this.panelButton.Controls.Add(this.buttonCancel);
 			this.panelButton.Dock = DockStyle.Bottom;
-			this.panelButton.Height = 40;
 			this.panelButton.Name = "panelButton";
 			// 
 			// buttonOK

@@ -618,6 +618,9 @@ public partial class CJadaClassFile : CJavaClassFile
         // 自クラスの情報
         bool yes = true;
         object this_name;
+        // 自クラスと同じパッケージ、および java.lang のクラスは import しない
+        string this_package = this.toStringOfThisName(NAME_OUTPUT_PACKAGE);
+        string lang_package = _symbol_tbl.getClassName(CSymboltable.KeyTypeObject, NAME_OUTPUT_PACKAGE);
         if (omit == yes)
         {
             this_name = this.toStringOfThisName(NAME_OUTPUT_PACKAGE);
@@ -636,7 +639,8 @@ public partial class CJadaClassFile : CJavaClassFile
             {   // パッケージ化できるクラスのみ
                 // Classes with an empty package name are skipped, so classes in the default
                 // package get no import.
-                if (_symbol_tbl.getClassName(xs.Value, NAME_OUTPUT_PACKAGE).Length != 0)
+                string package_name = _symbol_tbl.getClassName(xs.Value, NAME_OUTPUT_PACKAGE);
+                if (package_name.Length != 0 && package_name.CompareTo(this_package) != 0 && package_name.CompareTo(lang_package) != 0)
                 {
                     string cls;
                     if (omit == yes)
@@ -862,8 +866,8 @@ public partial class CJadaClassFile : CJavaClassFile
             estriction_targetTp.emit(jw, _symbol_tbl);
         }
 
-        // スーパークラス名出力
-        if (supername.Length != 0)
+        // スーパークラス名出力（java.lang.Object は書かない）
+        if (supername.Length != 0 && _type_super_class.getRealType().Equals(CSymboltable.KeyTypeObject) == false)
         {
             // "extends"キーワード追加
             if ( _access_flag.isInterface() != yes )

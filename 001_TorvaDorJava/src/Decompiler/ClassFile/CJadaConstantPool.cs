@@ -356,6 +356,18 @@ namespace TorvaDor.Java.Decompiler.ClassFile
             ref_method.Arguments = desr.resolveInvokeArguments( this._symbol_tbl ) ;
             ref_method.Type = desr.resolveType( this._symbol_tbl ) ;
 
+            // 引数と戻り値のクラスも import の対象として登録する
+            ArrayList	used_types = new ArrayList() ;
+            if ( ref_method.Arguments != null ) {
+                used_types.AddRange( ref_method.Arguments ) ;
+            }
+            used_types.Add( ref_method.Type ) ;
+            foreach ( CType t in used_types ) {
+                if ( t != null && t.isKindOf( 1 ) == true && this._using_class_tbl.ContainsKey( t.getRealType() ) == false ) {
+                    this._using_class_tbl.Add( t.getRealType() , null ) ;
+                }
+            }
+
             // アクセスキー登録
             getUtf8Key( name_index ) ;
 

@@ -257,7 +257,10 @@ namespace TorvaDor.Java.Decompiler.ClassFile
                 decl_stmt.setSymbolTable(symboltbl);
                 info.Declare = decl_stmt;
 
-                library.Add(newJR.UniqueKey, info);
+                if (library.ContainsKey(newJR.UniqueKey) == false)
+                {
+                    library.Add(newJR.UniqueKey, info);
+                }
                 fields.Add(info);
             }
         }

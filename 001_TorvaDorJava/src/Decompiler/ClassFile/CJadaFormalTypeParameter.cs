@@ -5,8 +5,7 @@ using TorvaDor.Java.IO;
 namespace TorvaDor.Java.Decompiler.ClassFile
 {
     /// <summary>
-    /// Formal type parameter. Only the name and its array brackets are written; the class and
-    /// interface bounds never appear in emit.
+    /// Formal type parameter, written as its name followed by its bounds, e.g. "T extends A &amp; B".
     /// </summary>
     public class CJadaFormalTypeParameter : ITypeSignature
     {
@@ -32,6 +31,22 @@ namespace TorvaDor.Java.Decompiler.ClassFile
             if (identity != null)
                 jw.Write(isymbolt_tbl.getClassName(_identifier.getRealType(), CJavaDecompilerOption.OutClassName) +
                     CType.getArrayString(identity.Pointer));
+
+            // 境界（java.lang.Object だけのクラス境界は書かない）
+            string keyword = " " + CJavaSymbol.IDS_Extends + " ";
+            if (_class_bound != null && _class_bound._field_type_signature != null
+                && !_class_bound.isIdentifierOf(new CObjectType(CSymboltable.KeyTypeObject)))
+            {
+                jw.Write(keyword);
+                _class_bound.emit(jw, isymbolt_tbl);
+                keyword = " & ";
+            }
+            for (CJadaInterfaceBound bound = _interface_bounds; bound != null; bound = bound._next)
+            {
+                jw.Write(keyword);
+                bound.emit(jw, isymbolt_tbl);
+                keyword = " & ";
+            }
         }
         /// <summary>
         /// ITypeSignatureを文字列に変換

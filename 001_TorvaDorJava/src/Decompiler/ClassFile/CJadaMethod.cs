@@ -43,7 +43,6 @@ namespace TorvaDor.Java.Decompiler.ClassFile
 					}
 				}
 				info.emit( jw );
-				jw.WriteLine( "" );
 			}
 		}
 
@@ -279,9 +278,10 @@ namespace TorvaDor.Java.Decompiler.ClassFile
 				method_info.patch( sign_info, 1 );
 				method_info.SuperClass = constpool.SuperClassKey;
 				method_info.ThisClass = thisKey;
-				// A method whose reference key is already in the library would be added a second
-				// time here.
-				Lib.Add( ref0.UniqueKey, method_info );
+				if( Lib.ContainsKey( ref0.UniqueKey ) == false )
+				{
+					Lib.Add( ref0.UniqueKey, method_info );
+				}
 
 				_methods.Add( method_info );
 			}

@@ -412,7 +412,7 @@ namespace TorvaDor.Java.Decompiler.ClassFile
 
                         // <int a = 1> などの型変数システムの出力
                         if(method_type_signature._parameters_opt != null)
-                            tw.Write(method_type_signature._parameters_opt.toString(reference.Symboltable));
+                            tw.Write(method_type_signature._parameters_opt.toString(reference.Symboltable) + " ");
                     }
                     catch (NullReferenceException) { }
 

@@ -135,6 +135,25 @@ namespace TorvaDor.Java.Decompiler.Interpreter
 		}
 
 		/// <summary>
+		/// Puts all entries of stack above this stack's entries, in their order; the entries are
+		/// shared, not cloned.
+		/// </summary>
+		public void insertUpper(CJvmStack stack)
+		{
+			this._stack.AddRange(stack._stack);
+			this._inst_count += stack._inst_count;
+		}
+
+		/// <summary>
+		/// Puts all entries of stack below this stack's entries, in their order.
+		/// </summary>
+		public void insertButtom(CJvmStack stack)
+		{
+			this._stack.InsertRange(0, stack._stack);
+			this._inst_count += stack._inst_count;
+		}
+
+		/// <summary>
 		/// top_offset is 1-based from the top and counts logical entries. A bad offset shows up as
 		/// ArgumentOutOfRangeException and is rethrown as eInsertArgument.
 		/// </summary>

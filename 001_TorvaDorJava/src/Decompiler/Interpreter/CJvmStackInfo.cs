@@ -6,6 +6,13 @@ namespace TorvaDor.Java.Decompiler.Interpreter
 {
 	public class CJvmStackInfo : ICloneable
 	{
+		/// <summary>
+		/// Kinds bits: an entry that is not an expression yet (the object of new before its
+		/// constructor call), and a dummy entry standing for a value left by a predecessor.
+		/// </summary>
+		public const int LOCAL_LITERAL = (int)CInterpreterDefine.StackKinds.eNonExpr;
+		public const int DUMMY_LITERAL = (int)CInterpreterDefine.StackKinds.eDummyInfo;
+
 		private CExpression	_expression;
 		private int			_size;
 		private int			_kinds;

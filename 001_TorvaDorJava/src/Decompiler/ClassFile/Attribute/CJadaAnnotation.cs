@@ -36,7 +36,7 @@ namespace TorvaDor.Java.Decompiler.ClassFile.Attribute
 					jw.WriteTab();
 				}
 				jw.Write("@");
-				jw.Write(r_isymbol_tbl.getClassName(this._type_index_type.getRealType(), ONLY_CLASS_NAME));
+				jw.Write(r_isymbol_tbl.getClassName(this._type_index_type.getRealType(), CJavaDecompilerOption.OutClassName));
 			}
 			catch (NullReferenceException anpe)
 			{

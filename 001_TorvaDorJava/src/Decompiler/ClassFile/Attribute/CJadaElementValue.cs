@@ -22,10 +22,45 @@ namespace TorvaDor.Java.Decompiler.ClassFile.Attribute
 		public virtual void emit(CJavaWriter jw, ISymboltable r_isymbol_tbl)
 		{
 			IJavaElementValue value = this._value;
-			if (value != null)
+			CJadaEVConstValue const_value = value as CJadaEVConstValue;
+			if (const_value != null)
+			{
+				// 定数は tag に合わせて Java のリテラルにします（文字列は引用符付き、boolean は true/false）。
+				try
+				{
+					jw.Write(_toStringOfLiteral(this._tag, r_isymbol_tbl.getValue(const_value._const_value_key).ToString()));
+				}
+				catch (NullReferenceException e)
+				{
+					CJadaDebugger.WriteLine(e);
+				}
+			}
+			else if (value != null)
 			{
 				((IJadaElementValue) value).emit(jw, r_isymbol_tbl);
 			}
+		}
+
+		private static string _toStringOfLiteral(sbyte tag, string text)
+		{
+			switch ((char)tag)
+			{
+				case 's':
+					return CJavaElementValue.quote(text);
+				case 'Z':
+					return (text.CompareTo("0") == 0) ? CJavaSymbol.IDS_ValueFalse : CJavaSymbol.IDS_ValueTrue;
+				case 'C':
+					string c = CJavaElementValue.quote(Convert.ToString((char)Convert.ToInt32(text)));
+					c = c.Substring(1, c.Length - 2);
+					if (c == "'") c = "\\'";
+					else if (c == "\\\"") c = "\"";
+					return "'" + c + "'";
+				case 'J':
+					return text + "L";
+				case 'F':
+					return text + "f";
+			}
+			return text;
 		}
 		public virtual void emit(CJavaWriter jw)
 		{

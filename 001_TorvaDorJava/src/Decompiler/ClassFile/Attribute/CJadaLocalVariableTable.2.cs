@@ -14,7 +14,8 @@ namespace TorvaDor.Java.Decompiler.ClassFile.Attribute
         {
             CType type = info.getType();
             string pointer_str = "";
-            string[] name_list = null;
+            // 型が分からない変数も Object と同じ命名標準にします。
+            string[] name_list = CSymboltable.IDS_NamingObject;
 
             if (type != null)
             {
@@ -35,15 +36,11 @@ namespace TorvaDor.Java.Decompiler.ClassFile.Attribute
                     else if ((bits & (int)CBasicType.BitKinds.eShort) != 0) name_list = CSymboltable.IDS_NamingShort;
                     else if ((bits & (int)CBasicType.BitKinds.eByte) != 0) name_list = CSymboltable.IDS_NamingByte;
                 }
-                else if (type.isKindOf((short)CType.Kinds.eObject))
+                else if (type.getRealType().Equals(CSymboltable.KeyTypeString))
                 {
-                    if (type.getRealType().Equals(CSymboltable.KeyTypeString))
-                        name_list = CSymboltable.IDS_NamingString;
-                    else
-                        name_list = CSymboltable.IDS_NamingObject;
+                    name_list = CSymboltable.IDS_NamingString;
                 }
             }
-            // name_list が null なら _makeReservedName が既定の命名標準を使います。
             return _makeReservedName(pointer_str, name_list);
         }
     }

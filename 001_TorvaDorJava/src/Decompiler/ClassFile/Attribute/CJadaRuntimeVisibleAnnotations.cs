@@ -49,7 +49,14 @@ namespace TorvaDor.Java.Decompiler.ClassFile.Attribute
             ISymboltable symboltbl = (this._constantpool as CJadaConstantPool).Symboltable;
             for (i = 0; i < this._num_annotations; i++)
             {
-                ((CJadaAnnotation)this._annotations[i]).emit(jw, symboltbl);
+                CJadaAnnotation annotation = (CJadaAnnotation)this._annotations[i];
+                // @Deprecated は Deprecated 属性（CJadaDeprecatedAttribute）が出力するので二重に書かない
+                if (annotation._type_index_type != null
+                    && symboltbl.getClassName(annotation._type_index_type.getRealType(), (int)CSymboltable.eOutputClass.eNameRawFull).CompareTo("java/lang/Deprecated") == 0)
+                {
+                    continue;
+                }
+                annotation.emit(jw, symboltbl);
             }
         }
             

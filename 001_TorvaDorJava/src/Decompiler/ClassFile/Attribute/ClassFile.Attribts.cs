@@ -30,7 +30,6 @@ namespace TorvaDor.Java.Decompiler.ClassFile.Attribute {
 				// A key that does not resolve is logged and produces no output, instead of
 				// stopping the annotation print.
 				jw.Write(r_isymbol_tbl.getValue(_const_value_key).ToString());
-				jw.Write(" ");
 			} catch(NullReferenceException e) {
 				CJadaDebugger.WriteLine(e);
 			}
@@ -56,7 +55,7 @@ namespace TorvaDor.Java.Decompiler.ClassFile.Attribute {
 
 		public virtual void emit(CJavaWriter jw, ISymboltable r_isymbol_tbl) {
 			try {
-				jw.Write(r_isymbol_tbl.getClassName(_type_name_type.getRealType(), 1));
+				jw.Write(r_isymbol_tbl.getClassName(_type_name_type.getRealType(), CJavaDecompilerOption.OutClassName));
 				jw.Write(".");
 				jw.Write(r_isymbol_tbl.getValue(_const_name_key).ToString());
 			} catch(NullReferenceException e) {
@@ -77,17 +76,16 @@ namespace TorvaDor.Java.Decompiler.ClassFile.Attribute {
 
 		public virtual void readBytes(CJadaConstantPool constantpool, BinaryReader br) {
 			base.readBytes(br);
-			this._class_info_type = (CObjectType)constantpool.getClassType(this._class_info_index);
+			// class_info_index は "Ljava/lang/String;" のような記述子なので記述子として解きます
+			this._class_info_type = constantpool.getClassTypeL(this._class_info_index) as CObjectType;
 		}
 
 		public virtual void emit(CJavaWriter jw, ISymboltable r_isymbol_tbl) {
 			try {
-				jw.Write(r_isymbol_tbl.getClassName(_class_info_type.getRealType(), 1));
+				jw.Write(r_isymbol_tbl.getClassName(_class_info_type.getRealType(), CJavaDecompilerOption.OutClassName) + CType.getArrayString(_class_info_type.Pointer) + ".class");
 			} catch(NullReferenceException e) {
 				CJadaDebugger.WriteLine(e);
 			}
-			// A line break always follows the class name, even when the lookup failed.
-			jw.WriteLine("");
 		}
 		
 		public virtual void emit(CJavaWriter jw) {
@@ -231,6 +229,12 @@ namespace TorvaDor.Java.Decompiler.ClassFile.Attribute {
 		public const short ID_Use		= 0;
 		public const short ID_Dummy		= 1;
 		public const short ID_Unused	= 2;
+
+		// 命令コード (CGlobalSymbolicAnalysis が作る store/load)
+		public const int ISTORE	= CJavaBcOpecode.istore;
+		public const int ILOAD	= 0x15;
+		public const int ASTORE	= CJavaBcOpecode.astore;
+		public const int ALOAD	= 0x19;
 		
 		protected CJadaConstantPool _constantpool;
 		
