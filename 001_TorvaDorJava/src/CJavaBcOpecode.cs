@@ -304,7 +304,7 @@ namespace TorvaDor.Java
 			_set(0x97, "dcmpl",			A_CMP, 0, 0, 4, 1);
 			_set(0x98, "dcmpg",			A_CMP, 0, 0, 4, 1);
 
-			// 分岐先は飛んだ時の条件 (then 側) の演算子を持つ
+			// 条件分岐は分岐する時 (ThenLabelKey 側) の条件の演算子を持つ
 			int[] cond_kind = { JAVA_BC_OPE_ACTION_KINDS.EQ, JAVA_BC_OPE_ACTION_KINDS.NE, JAVA_BC_OPE_ACTION_KINDS.LT,
 								  JAVA_BC_OPE_ACTION_KINDS.GE, JAVA_BC_OPE_ACTION_KINDS.GT, JAVA_BC_OPE_ACTION_KINDS.LE };
 			string[] cond = { "eq", "ne", "lt", "ge", "gt", "le" };

@@ -181,6 +181,7 @@ namespace TorvaDor.Java
 				ArrayList index_list = new ArrayList();
 				ArrayList arg_types = new ArrayList();
 				//local_variableはコンパイラが作成するので有る時と無い時がある
+				_dataflow_flag = false;	// メソッドごとに決め直す
 				if(local_variable == null || CJavaDecompilerOption.usingAttributeOf(2) == 0)
 				{
 					_dataflow_flag = true;

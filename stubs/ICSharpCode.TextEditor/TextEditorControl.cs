@@ -100,6 +100,12 @@ namespace ICSharpCode.TextEditor
 			FileName = fileName;
 		}
 
+		protected override void OnGotFocus(EventArgs e)
+		{
+			base.OnGotFocus(e);
+			box.Focus();
+		}
+
 		protected override void OnContextMenuStripChanged(EventArgs e)
 		{
 			base.OnContextMenuStripChanged(e);

@@ -820,7 +820,7 @@ namespace TorvaDor.Java.Collections
          
 			// An unknown key or a kind that is not listed returns an empty string only if info is
 			// non-null; a null info throws.
-			info = ((CNameInfo) _method_name_tbl.getValue(key));
+			info = (_method_name_tbl.getValue(key) as CNameInfo);
 
 			switch(kind)
 			{
@@ -843,7 +843,7 @@ namespace TorvaDor.Java.Collections
 		{
 			CNameInfo info;
          
-			info = ((CNameInfo) _field_name_tbl.getValue(key));
+			info = (_field_name_tbl.getValue(key) as CNameInfo);
 
 			switch(kind)
 			{

@@ -186,11 +186,11 @@ namespace JavaSeed.Decompiler
 
 			//  標準エラー出力
 			Console.SetError(errorWriter);
-			// The symbol table uses processed names only when renaming is off; with a null Option
+			// The symbol table uses processed names only when renaming is on; with a null Option
 			// neither branch runs and the table keeps its default.
 			if (m_option != null)
 			{
-				if (!m_option.OutputRenameOn)
+				if (m_option.OutputRenameOn)
 				{
 					symboltable.UsingProcessedName = true;
 				}

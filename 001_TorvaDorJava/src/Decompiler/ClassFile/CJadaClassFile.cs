@@ -372,6 +372,8 @@ public partial class CJadaClassFile : CJavaClassFile
                            if (cls.Status != STATUS_SUCCESS){
                                // 読めなかった場合
                                cls._type_this_class = ((CJadaConstantPool)_constantpool).getClassType(cj.inner_class_index) as CObjectType;
+                               // 内部クラスとしての名前（"Outer.Inner" でなく "Inner"）はこのクラスの表で引く
+                               cls._symbol_tbl = _symbol_tbl;
                                Console.Error.WriteLine((cls.Error as Exception).Message);
                            }else{
                                 // synthetic属性が無い場合は付加しておく

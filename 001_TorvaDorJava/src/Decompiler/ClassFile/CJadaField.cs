@@ -36,8 +36,9 @@ namespace TorvaDor.Java.Decompiler.ClassFile
         }
 
         /// <summary>
-        /// フィールド宣言を Java で出力します。解析で隠すことになったもの（Reference._status のビット 1）と、
-        /// synthetic 解析が有効な時の synthetic なフィールドは、ByteInfo の BIT_SYNTHETIC が無ければ出力しません。
+        /// フィールド宣言を Java で出力します。synthetic 解析が有効な時、synthetic なフィールドは
+        /// 出力しません。ただし解析がコードから使われていると見たもの（Reference._status のビット 1）と、
+        /// ByteInfo の BIT_SYNTHETIC が立っている時は出力します。
         /// </summary>
         public virtual void emit(TorvaDor.Java.IO.CJavaWriter jw)
         {
@@ -49,16 +50,12 @@ namespace TorvaDor.Java.Decompiler.ClassFile
                 {
                     continue;
                 }
-                if (CJavaDecompilerOption.outByteInfoOf((int)CJavaDecompilerOption.BitOut.BIT_SYNTHETIC) == 0)
+                if (info.isSynthetic()
+                    && CJavaDecompilerOption.usingAnalysisOf((int)CJavaDecompilerOption.BitKinds.eUsingAnaSynthetic) != 0
+                    && CJavaDecompilerOption.outByteInfoOf((int)CJavaDecompilerOption.BitOut.BIT_SYNTHETIC) == 0
+                    && (info.Reference == null || (info.Reference._status & 1) == 0))
                 {
-                    if (info.Reference != null && (info.Reference._status & CJadaReference.ID_BitSynthetic) != 0)
-                    {
-                        continue;
-                    }
-                    if (info.isSynthetic() && CJavaDecompilerOption.usingAnalysisOf((int)CJavaDecompilerOption.BitKinds.eUsingAnaSynthetic) != 0)
-                    {
-                        continue;
-                    }
+                    continue;
                 }
                 info.emit(jw);
                 written = true;

@@ -31,16 +31,12 @@ namespace TorvaDor.Java.Decompiler.ClassFile
 				{
 					continue;
 				}
-				if( CJavaDecompilerOption.outByteInfoOf( (int)CJavaDecompilerOption.BitOut.BIT_SYNTHETIC ) == 0 )
+				if( info.isSynthetic()
+					&& CJavaDecompilerOption.usingAnalysisOf( (int)CJavaDecompilerOption.BitKinds.eUsingAnaSynthetic ) != 0
+					&& CJavaDecompilerOption.outByteInfoOf( (int)CJavaDecompilerOption.BitOut.BIT_SYNTHETIC ) == 0
+					&& ( info.Reference == null || ( info.Reference._status & 1 ) == 0 ) )
 				{
-					if( info.Reference != null && ( info.Reference._status & CJadaReference.ID_BitSynthetic ) != 0 )
-					{
-						continue;
-					}
-					if( info.isSynthetic() && CJavaDecompilerOption.usingAnalysisOf( (int)CJavaDecompilerOption.BitKinds.eUsingAnaSynthetic ) != 0 )
-					{
-						continue;
-					}
+					continue;
 				}
 				info.emit( jw );
 			}

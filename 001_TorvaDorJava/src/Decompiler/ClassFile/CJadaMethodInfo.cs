@@ -258,7 +258,13 @@ namespace TorvaDor.Java.Decompiler.ClassFile
                             {
                                 jw.Write(access_flag.toString() + " ");
                             }
-                            jw.Write(argument.toStringOfType(CJavaDecompilerOption.OutClassName) + " " + argument.toStringOfName());
+                            string type_name = argument.toStringOfType(CJavaDecompilerOption.OutClassName);
+                            // 可変長引数のメソッドは最後の配列を "..." で書く
+                            if (index == size - 1 && this.access_flag.check((int)CJavaModifier.ACC.eVARARGS) && type_name.EndsWith("[]"))
+                            {
+                                type_name = type_name.Substring(0, type_name.Length - 2) + "...";
+                            }
+                            jw.Write(type_name + " " + argument.toStringOfName());
                         }
                         index++;
                     } while (index < size);

@@ -274,7 +274,7 @@ namespace TorvaDor.Java.Decompiler.Interpreter
 
 		/// <summary>
 		/// 末尾の条件文を、その条件で分岐した二つの値の三項演算子に置き換えてプッシュする。
-		/// left は条件が成り立つ側 (分岐先) の値。
+		/// left は条件が成り立つ側 (分岐先、ThenLabelKey) の値。
 		/// </summary>
 		public void makePushTriminalExpression(CJvmStackInfo left, CJvmStackInfo right)
 		{
@@ -287,8 +287,8 @@ namespace TorvaDor.Java.Decompiler.Interpreter
 		}
 
 		/// <summary>
-		/// 末尾の条件文を三項演算子に置き換えてプッシュする。then_side が true なら分岐先側が
-		/// cond、そうでなければ分岐先側が info の値。
+		/// 末尾の条件文を三項演算子に置き換えてプッシュする。then_side が true なら条件が成り立つ側
+		/// (分岐先) が cond、そうでなければ info の値。
 		/// </summary>
 		public void makePushTriminalExpression(CJvmStackInfo info, CExpression cond, bool then_side)
 		{

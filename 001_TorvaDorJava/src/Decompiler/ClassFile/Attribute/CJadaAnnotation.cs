@@ -42,10 +42,14 @@ namespace TorvaDor.Java.Decompiler.ClassFile.Attribute
 			{
 				CJadaDebugger.WriteLine(anpe);
 			}
-			// An annotation without pairs is written as a marker and ends the line.
+			// An annotation without pairs is written as a marker and ends the line, unless it is
+			// written inline (NO_TAB set) inside another value.
 			if (this._num_element_value_pairs <= 0)
 			{
-				jw.WriteLine("");
+				if (!jw.NO_TAB)
+				{
+					jw.WriteLine("");
+				}
 			}
 			else
 			{

@@ -32,7 +32,11 @@ namespace TorvaDor.Java.Decompiler.ClassFile.Attribute
 			if (value != null)
 			{
 				// Assumes the attribute's constant pool is a CJadaConstantPool.
+				// 注釈の値も同じ行に書くので、その間は字下げと改行をしない。
+				bool no_tab = jw.NO_TAB;
+				jw.NO_TAB = true;
 				value.emit(jw, (this._constantpool as CJadaConstantPool).Symboltable);
+				jw.NO_TAB = no_tab;
 			}
 		}
 

@@ -82,7 +82,7 @@ namespace TorvaDor.Java.Decompiler.ClassFile.Attribute
 					{
 						// When this output option is off, the SourceFile bytes are skipped but the
 						// attribute is not kept.
-						if( CJavaDecompilerOption.outByteInfoOf( 8 ) == 0 )
+						if( CJavaDecompilerOption.outByteInfoOf( (int)CJavaDecompilerOption.BitKinds.eByteSourcefile ) == 0 )
 						{
 							attr.readInfo( br );
 						}

@@ -161,15 +161,15 @@ namespace TorvaDor.Java.Decompiler.Node.Statement
 				//型の名称を表示
 				String strbuf=_symbol_tbl.getClassName(_type.getRealType(),CJavaDecompilerOption.OutClassName);
 				strbuf+=CType.getArrayString(_type.Pointer);
+				// 総称型のシグネチャがあればそれで型を書く（"List<String>[]"、"T" など）
+				CIJadaTypeSignature signature=_type.getSignature() as CIJadaTypeSignature;
+				if(signature!=null)
+					strbuf=signature.toString(_symbol_tbl);
 
 				if(head_acc.CompareTo("")!=0){
 				jw.Write(head_acc+" "+strbuf);
 				}else{
 					jw.Write(strbuf);
-				}
-				CIJadaTypeSignature signature=_type.getSignature() as CIJadaTypeSignature;
-				if(signature!=null){
-					jw.Write(signature.toStringOfSignature(_symbol_tbl));
 				}
 				jw.Write(" ");
 				int t=jw.Tab;

@@ -20,7 +20,7 @@ using TorvaDor.Java.DisAssembler.ClassFile.Constant;
     public sealed class CSyntheticSignature : CSemanticAnalysis
     {
         private CSimpleHashtable _library;
-        private Hashtable _analyzed_ctor_cache;
+        private Hashtable _analyzed_ctor_cache = new Hashtable();
 
 	    /**
 	     * 解析を行います。
