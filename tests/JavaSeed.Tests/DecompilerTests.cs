@@ -34,8 +34,8 @@ namespace JavaSeed.Tests
         {
             JavaDecompiler decompiler = Decompile("NotAClass.class", new JavaDecompilerOption());
 
-            Assert.NotEqual("", decompiler.TextError);
-            Assert.DoesNotContain("class", decompiler.TextProgram.Replace("// File Path", ""));
+            Assert.Contains("CAFEBABE", decompiler.TextError);
+            Assert.DoesNotContain("{", decompiler.TextProgram);
         }
     }
 }

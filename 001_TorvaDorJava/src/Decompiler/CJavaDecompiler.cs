@@ -226,10 +226,19 @@ using TorvaDor.Java.Decompiler.Type;
                 jw.WriteLine("");
                 if (_classfile != null && _classfile.Status == 0) {
                     _classfile.emitPackage(jw);
-                    // OutImport が 0 ならパッケージ単位（"import java.util.*;"）、1 ならクラスごと
-                    _classfile.emitImport(jw, CJavaDecompilerOption.OutImport == 0);
-                    jw.WriteLine("");
+                    // OutImport が 1 ならインポートされるパッケージ名（"import java.util.*;"）を出力し、0 なら出力しない
+                    CJavaStringWriter imports = new CJavaStringWriter();
+                    if (CJavaDecompilerOption.OutImport != 0) {
+                        _classfile.emitImport(imports, true);
+                    }
+                    if (imports.toString().Length != 0) {
+                        jw.Write(imports.toString());
+                        jw.WriteLine("");
+                    }
                     _classfile.emit(jw);
+                } else if (_classfile != null && _classfile.Error != null) {
+                    // 読めなかったクラスファイルは読込エラーを報告する
+                    System.Console.Error.WriteLine( _classfile.Error.ErrorMessage );
                 }
             } catch(System.Exception e) {
                 CJavaDecompilerException decompiler_exc;

@@ -7,13 +7,14 @@ public partial class CJadaClassFile
 {
     /// <summary>
     /// クラス宣言の前に付ける情報をコメントで出力する。
-    /// HeaderInfo のビット 1 でコンパイラのバージョン、ビット 2 で未知の属性。
+    /// HeaderInfo のビット 1 でコンパイラのバージョン（内部クラスでは外側のクラスと同じなので書かない）、
+    /// ビット 2 で未知の属性。
     /// </summary>
     /// <param name="jw">出力ストリーム</param>
     public void emitHeaderInfo(CJavaWriter jw)
     {
         if (CJavaDecompilerOption.outHeaderInfoOf((int)CJavaDecompilerOption.BitKinds.eHeaderVersion) != 0
-            && _major_version != null && _minor_version != null)
+            && _outer_class == null && _major_version != null && _minor_version != null)
         {
             int major = (_major_version[0] << 8) | _major_version[1];
             int minor = (_minor_version[0] << 8) | _minor_version[1];

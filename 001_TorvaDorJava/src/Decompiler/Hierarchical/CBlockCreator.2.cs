@@ -98,6 +98,44 @@ namespace TorvaDor.Java.Decompiler.Hierarchical {
         }
 
         /// <summary>
+        /// for 文の更新部になる文: stmts の末尾の goto と、その前に続く、条件式の変数への代入文。
+        /// stmts の末尾と同じ順序の写しを返す。
+        /// </summary>
+        /// <param name="condition_bb">条件のブロック</param>
+        /// <param name="stmts">バックエッジのブロックの文</param>
+        private ArrayList _getUpdateStatements(CJadaBasicBlock condition_bb, ArrayList stmts) {
+            ArrayList cond_vars = new ArrayList();
+            CConditionStatement cond_st = condition_bb.getLastStatement() as CConditionStatement;
+            if (cond_st != null) {
+                cond_st.setExpression(cond_vars, StatementIdentifier.eOfRightExpression);
+                cond_st.setExpression(cond_vars, StatementIdentifier.eOfLeftExpression);
+            }
+
+            int idx = stmts.Count;
+            while (idx > 0 && stmts[idx - 1] is CGotoStatement) {
+                --idx;
+            }
+            while (idx > 0) {
+                CAssignStatement assign = stmts[idx - 1] as CAssignStatement;
+                if (assign == null) {
+                    break;
+                }
+                bool found = false;
+                foreach (CExpression var in cond_vars) {
+                    if (var.equal(assign.getLeftExpression())) {
+                        found = true;
+                        break;
+                    }
+                }
+                if (!found) {
+                    break;
+                }
+                --idx;
+            }
+            return new ArrayList(stmts.GetRange(idx, stmts.Count - idx));
+        }
+
+        /// <summary>
         /// ハンドラ本体の jsr が呼ぶサブルーチンの先頭ブロックを返す。jsr が無ければ null。
         /// </summary>
         private CJadaBasicBlock _getFinallyEntry(ArrayList handler_body) {

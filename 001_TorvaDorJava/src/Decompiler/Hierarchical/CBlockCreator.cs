@@ -192,10 +192,11 @@ namespace TorvaDor.Java.Decompiler.Hierarchical {
 
 								if (!backedge_bb.isIdentifierOf(CBlockIdentifier.eOfNotContained)) {
 									forblock_info.UpdateBlock = backedge_bb;
-									// The back-edge block's statements are copied into the for
-									// update list and then cleared from the block, so they print
-									// once in the for header and not again in the body.
-									forblock_info.UpdateStatements = new ArrayList(backedge_bb.Statements);
+									// The back-edge block's trailing updates of the condition's
+									// variables (and its goto) are moved into the for update list
+									// and removed from the block, so they print once in the for
+									// header; the body statements before them stay in the block.
+									forblock_info.UpdateStatements = _getUpdateStatements(forblock_info.ConditionBlock, backedge_bb.Statements);
 
 									if (backedge_bb.isIdentifierOf(CBlockIdentifier.eOfPost) == on) {
 										// A post-marked back edge ends in a goto. Its post flag is
@@ -204,7 +205,7 @@ namespace TorvaDor.Java.Decompiler.Hierarchical {
 										backedge_bb.setIdentifier(backedge_bb.getIdentifier() & ~(CBlockIdentifier.eOfPost));
 										((CGotoStatement)forblock_info.UpdateBlock.getLastStatement()).setStatus(StatementStatus.eIgnore);
 									}
-									backedge_bb.Statements.Clear();
+									backedge_bb.Statements.RemoveRange(backedge_bb.Statements.Count - forblock_info.UpdateStatements.Count, forblock_info.UpdateStatements.Count);
 								} else {
 									forblock_info.UpdateStatements = new ArrayList();
 								}

@@ -989,7 +989,15 @@ public sealed class CGlobalSymbolicAnalysis {
     CJvmStackInfo         left_info = left_ls.PopStackInfo();
     CJvmStackInfo         right_info = right_ls.PopStackInfo();
 
-    ls.makePushTriminalExpression(left_info,right_info);
+    // The arm at the condition's then label gives the true operand; after merges the successor
+    // order need not follow the labels.
+    CConditionExpression  tri_cond
+      = (ls.getTailStatement() as CConditionStatement).Expression as CConditionExpression;
+    if ( tri_cond.ThenLabelKey.Equals(right.BeginPC) == true ){
+      ls.makePushTriminalExpression(right_info,left_info);
+    } else {
+      ls.makePushTriminalExpression(left_info,right_info);
+    }
 
     // The arms' gotos are removed, but their codes are kept on bb so no bytecode is dropped.
     l_stat 

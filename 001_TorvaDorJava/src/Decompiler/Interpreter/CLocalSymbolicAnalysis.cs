@@ -530,7 +530,8 @@ namespace TorvaDor.Java.Decompiler.Interpreter
 							int target = Convert.ToInt32(expr.getAccept());
 							int search = Convert.ToInt32(left.getAccept());
 
-							result = PREFIX_INCREMENT;
+							// The entry holds the target's value from before the assignment.
+							result = POSTFIX_INCREMENT;
 							break;
 						}
 					}

@@ -211,8 +211,8 @@ namespace TorvaDor.Java.Decompiler.Node.Statement
     }
 
     /// <summary>
-    /// True for a catch-any clause whose first statement, after skipping invalid, jsr and ret
-    /// statements, is a throw of the caught variable itself, the pattern a finally block leaves in
+    /// True for a catch-any clause whose first statement, after skipping invalid, deleted, jsr and
+    /// ret statements, is a throw of the caught variable itself, the pattern a finally block leaves in
     /// bytecode. A body that is empty or has only skipped statements gives false.
     /// </summary>
     [return: MarshalAs(UnmanagedType.U1)] 
@@ -243,7 +243,7 @@ namespace TorvaDor.Java.Decompiler.Node.Statement
             {
               stmt = (CStatement)body[i];
 
-              if (stmt.isIdentifierOf(IDS_Invalid) == is_)
+              if (stmt.isIdentifierOf(IDS_Invalid) == is_ || stmt.isStatusOf(DELETE) == is_)
               {
                 continue;
               }

@@ -192,9 +192,10 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis
 						try
 						{
 							int id = re_expr.getIdentifier();
-							// A rewrite whose identifier is 1048600 or 1048601 is not stored back,
-							// so the statement keeps its original expression in that case.
-							if (!(id >= 1048600 && id <= 1048601))
+							// A rewrite whose identifier is 1048600 or 1048601 (a class name or a
+							// string concatenation) is not stored back into a call statement, which
+							// must stay a call; a return or throw takes it.
+							if (!(id >= 1048600 && id <= 1048601) || st.getIdentifier() != (int)CStatement.eID.eCall)
 							{
 								st.Expression = re_expr;
 							}
