@@ -745,8 +745,10 @@ namespace TorvaDor.Java.Decompiler.Hierarchical
                     }
                 }
                 // This is reached with several loops or switches passed, or with none. A labelled
-                // break is used when code follows, and otherwise the goto is deleted.
-                return _makeBreakStatementForBlock(goto_stmt, parent_block, next_block);
+                // break is used when code follows or when loops or switches were passed (falling
+                // out of the inner one does not reach the target), and otherwise the goto is
+                // deleted.
+                return _makeBreakStatementForBlock(goto_stmt, parent_block, (loop_pass_cnt + switch_pass_cnt > 0) ? parent_block : next_block);
             }
             return null;
         }

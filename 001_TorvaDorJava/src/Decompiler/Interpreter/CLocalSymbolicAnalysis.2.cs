@@ -273,6 +273,21 @@ namespace TorvaDor.Java.Decompiler.Interpreter
 		}
 
 		/// <summary>
+		/// static フィールドの修飾。super. と this. はインスタンスが要るので、static メソッド
+		/// (0 番に this が無い) ではクラス名で書く 0 を返す。
+		/// </summary>
+		private int _judgeStaticFieldSuperOrThis(CJadaReference @ref)
+		{
+			CJadaLocalVariableInfo info = (_lvtbl.LocalVariableTableLength > 0)? _lvtbl[0] as CJadaLocalVariableInfo: null;
+
+			if( info == null || info.getName() == null || info.getName().Equals(CSymboltable.KeyNameThis) == false )
+			{
+				return 0;
+			}
+			return _judgeFieldSuperOrThis(@ref);
+		}
+
+		/// <summary>
 		/// 末尾の条件文を、その条件で分岐した二つの値の三項演算子に置き換えてプッシュする。
 		/// left は条件が成り立つ側 (分岐先、ThenLabelKey) の値。
 		/// </summary>

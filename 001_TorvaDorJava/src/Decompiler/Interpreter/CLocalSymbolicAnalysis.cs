@@ -1308,7 +1308,7 @@ namespace TorvaDor.Java.Decompiler.Interpreter
 			case CJavaOpecodeStrings.GETSTATIC:
 				CStaticFieldExpression expr = new CStaticFieldExpression(_symbol_tbl, reference);
 
-				expr.AccessKind = _judgeFieldSuperOrThis(reference);
+				expr.AccessKind = _judgeStaticFieldSuperOrThis(reference);
 
 				CType vtype = expr.getType();
 
@@ -1324,7 +1324,7 @@ namespace TorvaDor.Java.Decompiler.Interpreter
 					{
 						CStaticFieldExpression field = new CStaticFieldExpression(_symbol_tbl, reference);
 						field.setAccept( getSirialId());
-						field.AccessKind = _judgeFieldSuperOrThis(reference);
+						field.AccessKind = _judgeStaticFieldSuperOrThis(reference);
 						parseSuccessor(new CAssignStatement(field, objref));
 
 						return STATUS_OK;

@@ -6,20 +6,20 @@ namespace TorvaDor.Util
     partial class CSimpleUtf8Encoder
     {
         /// <summary>
-        /// 文字列への変換方法 (CJavaDisAssemblerOption.Utf8Output): eSystem writes characters
-        /// outside ASCII as \uXXXX escapes, so the text fits the system (ANSI) code page; eJIS
-        /// keeps every character.
+        /// 文字列への変換方法 (CJavaDisAssemblerOption.Utf8Output): eSystem (0, the GUI's UTF8
+        /// option) keeps every character; eJIS (1, ANSI) writes characters outside ASCII as
+        /// \uXXXX escapes and a backslash as two, so the text fits any ANSI code page.
         /// </summary>
         public
         enum EncodingType
         {
-            eSystem = (int)CSimpleEncoder.Encoding.eHex,
-            eJIS = (int)CSimpleEncoder.Encoding.eCharactor
+            eSystem = (int)CSimpleEncoder.Encoding.eCharactor,
+            eJIS = (int)CSimpleEncoder.Encoding.eHex
         };
 
         /// <summary>
         /// Like _getCharactorString, but each character outside ASCII is written as a \uXXXX
-        /// escape, e.g. "t\u00e9st".
+        /// escape and a backslash as two, e.g. "t\u00e9st".
         /// </summary>
         private
         string
@@ -31,7 +31,8 @@ namespace TorvaDor.Util
             StringBuilder sb = new StringBuilder(text.Length);
             foreach (char c in text)
             {
-                if (c < 0x80) sb.Append(c);
+                if (c == '\\') sb.Append("\\\\");
+                else if (c < 0x80) sb.Append(c);
                 else sb.AppendFormat("\\u{0:x4}", (int)c);
             }
             return sb.ToString();

@@ -217,7 +217,8 @@ namespace TorvaDor.Java.Decompiler.Node.Expression
       System.Text.StringBuilder sb = new System.Text.StringBuilder( ) ;
       foreach( char c in text ) {
         switch( c ) {
-        case '\\' : sb.Append( "\\\\" ) ; break ;
+        // With Utf8Output 1 the reader has already escaped backslashes and characters outside ASCII.
+        case '\\' : sb.Append( TorvaDor.Java.DisAssembler.CJavaDisAssemblerOption.Utf8Output == 0 ? "\\\\" : "\\" ) ; break ;
         case '\n' : sb.Append( "\\n" ) ; break ;
         case '\r' : sb.Append( "\\r" ) ; break ;
         case '\t' : sb.Append( "\\t" ) ; break ;

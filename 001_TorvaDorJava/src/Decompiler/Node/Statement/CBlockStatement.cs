@@ -77,8 +77,12 @@ namespace TorvaDor.Java.Decompiler.Node.Statement
         public override void emit(CJavaWriter jw)
         {
             this.emitBody(jw);
-            // Ends the closing brace's line, which emitBody leaves open.
-            jw.WriteLine("");
+            // Ends the closing brace's line, which emitBody leaves open. Without braces the last
+            // statement has ended its own line already.
+            if (this._write_brace)
+            {
+                jw.WriteLine("");
+            }
         }
 #endregion
 #region Depend on method setExpression

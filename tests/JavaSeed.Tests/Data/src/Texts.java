@@ -1,0 +1,5 @@
+public class Texts {
+    public String hello() {
+        return "こんにちは";
+    }
+}
