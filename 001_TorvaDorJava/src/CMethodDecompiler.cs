@@ -740,7 +740,7 @@ namespace TorvaDor.Java
 						// operand byte count plus one for the opcode. A store at PC 10 with one
 						// operand byte gives 12, which falls inside a variable range that begins
 						// just after the store.
-						pc = CJavaBcOpecode.get_UsedByte(code.instruction) + pc + 1;
+						pc = code.length + pc + 1;
 						for(int i=0;i<lvtbl.LocalVariableTableLength;++i)
 						{
 							CJadaLocalVariableInfo tmp = 
@@ -841,12 +841,29 @@ namespace TorvaDor.Java
 						{
 							local_info = 
 								lvtbl[index] as CJadaLocalVariableInfo;
-							// Slots whose entry is already marked as a definition, such as the
-							// arguments made earlier, keep that entry and are not redeclared.
+							// A store that already holds the declaration made for its slot is not
+							// redeclared. Table positions are not slots, so the entry found here
+							// counts only when the store already refers to it.
 							if(local_info != null &&
-								local_info.isKind(IDS.Lvt_Define) == ON)
+								local_info.isKind(IDS.Lvt_Define) == ON &&
+								data_info.getData().getLocalInfo() == local_info)
 							{
 								continue;
+							}
+						}
+						// The control analyzer's stores of the arguments (pc -1) stand for the
+						// argument entries of the table, so those entries reach their uses.
+						if(data_info.getData().getLocalInfo() == null && ((CJadaCode)data_info.getData()).PC == -1)
+						{
+							for(int i=0;i<lvtbl.LocalVariableTableLength;++i)
+							{
+								CJadaLocalVariableInfo arg = lvtbl[i] as CJadaLocalVariableInfo;
+								if(arg != null && arg.tbl_index == index &&
+									arg.isKind(IDS.Lvt_Argument | IDS.CJadaLvt_Member) == ON)
+								{
+									data_info.getData().setLocalInfo(arg);
+									break;
+								}
 							}
 						}
 						if(data_info.getData().getLocalInfo() != null)

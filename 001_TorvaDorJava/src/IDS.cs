@@ -15,9 +15,11 @@ namespace TorvaDor.Java
 
 		// CJadaLocalVariableInfo の状態ビット
 		public const int CJadaLvt_Argument		= (int)CJadaLocalVariableInfo.BitKinds.eArgument;
-		public const int CJadaLvt_Member		= (int)CJadaLocalVariableInfo.BitKinds.eThis;
+		// this は 0 番の暗黙の引数
+		public const int CJadaLvt_Member		= (int)(CJadaLocalVariableInfo.BitKinds.eThis | CJadaLocalVariableInfo.BitKinds.eArgument);
 		public const int Lvt_Argument			= (int)CJadaLocalVariableInfo.BitKinds.eArgument;
-		public const int Lvt_Define				= (int)CJadaLocalVariableInfo.BitKinds.eLocal;
+		// データフローから宣言を作った変数 (新しい変数は eLocal で作られるので別のビット)
+		public const int Lvt_Define				= (int)CJadaLocalVariableInfo.BitKinds.eTemporary;
 
 		// CType.getExtendTypeKind() の値
 		public const int CJadaType_Long			= (int)CBasicType.BitKinds.eLong;

@@ -37,5 +37,48 @@ namespace JavaSeed.Tests
             Assert.Contains("CAFEBABE", decompiler.TextError);
             Assert.DoesNotContain("{", decompiler.TextProgram);
         }
+
+        [Fact]
+        public void GenericSignaturesBecomeJavaTypes()
+        {
+            // Type parameters with bounds, wildcards, nested type arguments, generic arrays and generic methods.
+            string text = Decompile("Generics.class", new JavaDecompilerOption()).TextProgram;
+
+            Assert.Contains("public abstract class Generics<E extends Exception>", text);
+            Assert.Contains("implements Comparable<Generics<E>>", text);
+            Assert.Contains("public Map<String, List<? super Integer>> table;", text);
+            Assert.Contains("public List<? extends Number>[] lists;", text);
+            Assert.Contains("public abstract <K, V extends K> Map<K, List<V>> group(K ", text);
+        }
+
+        [Theory]
+        [InlineData("OutputFullClass", "Basics.class", "private String name;", "private java.lang.String name;")]
+        [InlineData("OutputFullImport", "Shapes.class", "import java.util.*;", null)]
+        [InlineData("OutputUtf8Ansi", "Texts.class", "return \"こんにちは\";", "return \"\\u3053\\u3093\\u306b\\u3061\\u306f\";")]
+        [InlineData("AddInfoCompilerVer", "Basics.class", null, "// Compiler Version : 51.0 (Java SE 7)")]
+        [InlineData("AddInfoByteOpecode", "Basics.class", null, "//     0: aload_0")]
+        [InlineData("AnaSynthetic", "Shapes.class", "return new Shape() {", null)]
+        [InlineData("AnaStmtPatternMatch", "Basics.class", "return \"Basics \" + this.name", "(new StringBuilder()).append(\"Basics \")")]
+        [InlineData("AttrInnerClass", "Shapes.class", "public class Square", null)]
+        [InlineData("AttrSignature", "Shapes.class", "public class Shapes<T extends Comparable<T>>", "private final List items;")]
+        [InlineData("AttrAnnotations", "Shapes.class", "@Deprecated", null)]
+        [InlineData("AttrUnknown", "Basics.class", "// Unknown Attribute : StackMapTable", null)]
+        [InlineData("OutputRenameOn", "Renamed.class", "int dummy_if;", "int if;")]
+        public void EachOptionChangesTheOutputAsNamed(string option, string name, string whenDefault, string whenToggled)
+        {
+            JavaDecompilerOption toggled = new JavaDecompilerOption();
+            System.Reflection.PropertyInfo property = typeof(JavaDecompilerOption).GetProperty(option);
+            property.SetValue(toggled, !(bool)property.GetValue(toggled));
+
+            string byDefault = Decompile(name, new JavaDecompilerOption()).TextProgram;
+            string byToggled = Decompile(name, toggled).TextProgram;
+
+            foreach (string text in new string[] { whenDefault, whenToggled })
+            {
+                if (text == null) continue;
+                Assert.Equal(text == whenDefault, byDefault.Contains(text));
+                Assert.Equal(text == whenToggled, byToggled.Contains(text));
+            }
+        }
     }
 }

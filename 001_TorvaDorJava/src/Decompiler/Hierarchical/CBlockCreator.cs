@@ -848,6 +848,10 @@ namespace TorvaDor.Java.Decompiler.Hierarchical {
 			// 30, default, 20, 10. The switch builder then reverses this to 10, 20, default, 30.
 			for (i=switch_info.length-1; i>=0; i--) {
 				object cur_key = switch_info.get_CaseLabelKey(i);
+				// A case that jumps to the default code (a gap of a tableswitch) adds nothing.
+				if (dflt_info != null && cur_key.Equals(dflt_info.label_key)) {
+					continue;
+				}
 				// A label equal to the previous one is added straight away, with no default test,
 				// so cases sharing a target stay together.
 				if (cur_key.Equals(pre_key) == on) {

@@ -722,7 +722,7 @@ namespace TorvaDor.Java.Decompiler.Interpreter
 		}
 
 		/// <summary>
-		/// iinc adds a signed constant to a local: operand[1] values above 128 are sign-extended
+		/// iinc adds a signed constant to a local: operand[1] values above 127 are sign-extended
 		/// into a negative int.
 		/// </summary>
 		private void _instIIncOperator(CJadaCode code)
@@ -733,8 +733,9 @@ namespace TorvaDor.Java.Decompiler.Interpreter
 
 			int value = code.operand[1];
 
-			// 128 itself stays positive here; only 129 to 255 become -127 to -1.
-			if( value > 128 )
+			// The byte is signed: 128 to 255 become -128 to -1. A wide iinc (5 bytes) already
+			// holds a signed 16-bit constant.
+			if( value > 127 && code.length == 2 )
 			{
 				value = value | unchecked((int)0xFFFFFF00);
 			}

@@ -140,15 +140,15 @@ namespace TorvaDor.Java.Decompiler.Node.Expression
     const short POSTFIX_INCREMENT = 2 ;
 
     /// <summary>
-    /// Writes "l = r". When r is "l op x", outside a declaration, it is written as "l op= x", or
-    /// as "l++" / "l--" for an integral 1; a prefix or postfix increment puts the "++" / "--"
-    /// before or after l.
+    /// Writes "l = r". When r is "l op x", it is written as "l op= x", or as "l++" / "l--" for an
+    /// integral 1; a prefix or postfix increment puts the "++" / "--" before or after l. (A
+    /// declared variable cannot appear in its own initializer, so a declaration never matches.)
     /// </summary>
     public override void emit( CJavaWriter jw ) {
       CExpression lexpr = this._l_expression ;
       CExpression rexpr = this._r_expression ;
       CBinaryOperator binary_operator = null ;
-      if( jw.DECLARE == false && rexpr != null && rexpr.isIdentifierOf( CExpressionIdentifier.BinaryOperator ) == true ) {
+      if( rexpr != null && rexpr.isIdentifierOf( CExpressionIdentifier.BinaryOperator ) == true ) {
         binary_operator = rexpr as CBinaryOperator ;
         if( binary_operator.Operator < 0 || binary_operator.LeftExpression == null || binary_operator.RightExpression == null
          || binary_operator.LeftExpression.equal( lexpr ) == false ) {

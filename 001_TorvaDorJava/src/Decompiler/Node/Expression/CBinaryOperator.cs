@@ -97,21 +97,78 @@ namespace TorvaDor.Java.Decompiler.Node.Expression
     /// True if left expression may to add parentheses.
     /// </returns>
     bool _checkParentheses( CExpression child_expr ) {
-      // Parentheses are added only when a signed-shift child sits under an operator that is not a
-      // signed shift.
+      // Parentheses are added when a signed-shift child sits under an operator that is not a
+      // signed shift, and when the child binds more loosely than this operator.
       CBinaryOperator binary_operator = child_expr as CBinaryOperator ;
       if( binary_operator != null ) {
         if( binary_operator.Operator == CJavaSymbol.LeftSignedShift || binary_operator.Operator == CJavaSymbol.RightSignedShift ) {
           switch( this._operator ) {
           case CJavaSymbol.LeftSignedShift :
           case CJavaSymbol.RightSignedShift :
-            return false ;
+            break ;
           default :
             return true ;
           }
         }
       }
-      return false ;
+      return this._checkParentheses( child_expr , false ) ;
+    }
+
+    /// <summary>
+    /// True when child_expr binds more loosely than this operator, or, as the right operand,
+    /// equally loosely: "(a + b) % 3", "a - (b - c)".
+    /// </summary>
+    bool _checkParentheses( CExpression child_expr , bool right_side ) {
+      int child_level = _getPrecedence( child_expr ) ;
+      int this_level = _getPrecedence( this ) ;
+      if( child_level == 0 || this_level == 0 ) {
+        return false ;
+      }
+      return right_side ? child_level >= this_level : child_level > this_level ;
+    }
+
+    /// <summary>
+    /// Java binding level of a binary node, smaller binds tighter: negation 2, * / % 3, + - 4,
+    /// shifts 5, conditions 7, &amp; 8, ^ 9, | 10, assignment 14; 0 for any other node.
+    /// </summary>
+    static int _getPrecedence( CExpression expr ) {
+      CBinaryOperator binary_operator = expr as CBinaryOperator ;
+      if( binary_operator == null || expr.isIdentifierOf( ( int )eID.eTriminal ) == true ) {
+        return 0 ;
+      }
+      if( expr.isIdentifierOf( CExpressionIdentifier.AssignExpression ) == true ) {
+        return 14 ;
+      }
+      if( expr.isIdentifierOf( ( int )eID.eCondition ) == true ) {
+        return 7 ;
+      }
+      int op = binary_operator._operator ;
+      if( op < 0 || op >= CJavaSymbol.IDS_OPERATORS.Length ) {
+        return 0 ;
+      }
+      if( op == CJavaSymbol.LogicalNegation && binary_operator._l_expression == null ) {
+        return 2 ;
+      }
+      switch( CJavaSymbol.IDS_OPERATORS[op] ) {
+      case "*" :
+      case "/" :
+      case "%" :
+        return 3 ;
+      case "+" :
+      case "-" :
+        return 4 ;
+      case "<<" :
+      case ">>" :
+      case ">>>" :
+        return 5 ;
+      case "&" :
+        return 8 ;
+      case "^" :
+        return 9 ;
+      case "|" :
+        return 10 ;
+      }
+      return 0 ;
     }
 
     public override Object Clone( ) {
@@ -274,7 +331,7 @@ namespace TorvaDor.Java.Decompiler.Node.Expression
         }
         expr_tmp = this._r_expression ;
         if( expr_tmp != null ) {
-          if( this._checkParentheses( expr_tmp ) == true ) {
+          if( this._checkParentheses( expr_tmp ) == true || this._checkParentheses( expr_tmp , true ) == true ) {
             jw.Write( "(" ) ;
             this._r_expression.emit( jw ) ;
             jw.Write( ")" ) ;

@@ -179,7 +179,8 @@ namespace TorvaDor.Java.Decompiler.Node.Expression
       if( bits == ( int )CBasicType.BitKinds.eChar ) {
         int code ;
         if( Int32.TryParse( text , out code ) == true && code >= 0 && code <= 0xFFFF ) {
-          return "'" + _escape( ( ( char )code ).ToString( ) , '\'' ) + "'" ;
+          // A char value comes from a number, so its backslash is never escaped already.
+          return ( code == '\\' ) ? "'\\\\'" : "'" + _escape( ( ( char )code ).ToString( ) , '\'' ) + "'" ;
         }
         return text ;
       }

@@ -76,7 +76,15 @@ namespace TorvaDor.Java.Decompiler.Node.Statement
 
         public override void emit(CJavaWriter jw)
         {
+            // A loop body without braces must stay one statement, so permit bit 1 keeps an if in
+            // it from writing its else part outdented after it.
+            int permit_backup = jw.Permits;
+            if (this._write_brace == false)
+            {
+                jw.Permits = jw.Permits | 1;
+            }
             this.emitBody(jw);
+            jw.Permits = permit_backup;
             // Ends the closing brace's line, which emitBody leaves open. Without braces the last
             // statement has ended its own line already.
             if (this._write_brace)

@@ -265,7 +265,7 @@ namespace TorvaDor.Java.Decompiler.Node.Statement
 				}
 				else {
 					_block.WriteBrace = false;
-					_block.emitBody(jw);
+					_block.emit(jw);
 					jw.WriteTab();
 				}
 				jw.Write(CJavaSymbol.IDS_While);

@@ -348,8 +348,9 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis
 						}
 						// A call statement whose call was rewritten is turned into an assignment.
 						// It becomes a plain assignment if the rewrite is already an assignment.
-						// Otherwise it becomes a declaration of a new local.
-						if (recurrent.id == 2)
+						// Otherwise it becomes a declaration of a new local, except that a rewrite
+						// into another method call (an inlined accessor) stays the call statement.
+						if (recurrent.id == 2 && (_x == null || _x is Expr.CAnonymousClassExpression))
 						{
 							// 静的フィールドから　もしくは構築子の引数から来る代入文
 							if ((analized_expr.isIdentifierOf(1048598) != false))

@@ -1,0 +1,128 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using JavaSeed.Forms;
+using JavaSeed.Util;
+using Xunit;
+
+namespace JavaSeed.Tests
+{
+    /// <summary>Jar and zip archives in the class-file explorer: list, open entries, extract all, passwords.</summary>
+    public class ArchiveTests : IDisposable
+    {
+        readonly Ui.MainWindow _window = new Ui.MainWindow();
+        readonly string _dir = Path.Combine(Path.GetTempPath(), "ArchiveTests-" + Guid.NewGuid().ToString("N"));
+
+        JSMainForm Form
+        {
+            get { return _window.Form; }
+        }
+
+        TreeView Tree
+        {
+            get { return Ui.AllControls(Form.Explorer).OfType<JSExplorerTreeView>().Single(); }
+        }
+
+        public void Dispose()
+        {
+            _window.Dispose();
+            if (Directory.Exists(_dir)) Directory.Delete(_dir, true);
+        }
+
+        // The node at the "/"-separated path of texts under the archive's root node.
+        TreeNode Node(string path)
+        {
+            TreeNode node = Tree.Nodes[0];
+            foreach (string text in path.Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries))
+            {
+                node = node.Nodes.Cast<TreeNode>().Single(n => n.Text == text);
+            }
+            return node;
+        }
+
+        // Raises the tree's mouse event as a click of the left button would.
+        void MouseEvent(string name, TreeNode node, int clicks)
+        {
+            typeof(TreeView).GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(Tree, new object[] { new TreeNodeMouseClickEventArgs(node, MouseButtons.Left, clicks, 0, 0) });
+        }
+
+        [Fact]
+        public void OpeningAJarListsItsFoldersAndEntries()
+        {
+            string jar = TestData.PathOf("sample.jar");
+
+            Form.OpenFiles(new[] { jar });
+            Form.OpenFiles(new[] { jar });
+
+            TreeNode root = Tree.Nodes.Cast<TreeNode>().Single();
+            Assert.Equal("sample", root.Text);
+            Assert.Same(root, Tree.SelectedNode);
+            Assert.Equal(new[] { "sample", "notes.txt" }, root.Nodes.Cast<TreeNode>().Select(n => n.Text));
+            Assert.Equal(new[] { "Greeter.class", "Counter.class" }, Node("sample").Nodes.Cast<TreeNode>().Select(n => n.Text));
+        }
+
+        [Theory]
+        [InlineData("sample/Greeter.class", "// File Path  : {0}/sample/Greeter.class", "public class Greeter")]
+        [InlineData("notes.txt", "Sample archive notes", "The greeter says hello.")]
+        public void OpeningAnEntryShowsItsText(string entry, string first, string second)
+        {
+            string jar = TestData.PathOf("sample.jar");
+            Form.OpenFiles(new[] { jar });
+
+            MouseEvent("OnNodeMouseDoubleClick", Node(entry), 2);
+
+            Assert.True(Ui.PumpUntil(() => Form.ActiveDocument != null));
+            Assert.Contains(string.Format(first, jar), Form.ActiveDocument.EditCtrl.Text);
+            Assert.Contains(second, Form.ActiveDocument.EditCtrl.Text);
+        }
+
+        [Fact]
+        public void ExtractAllWritesTheEntriesAndAJavaFileBesideEachClass()
+        {
+            Directory.CreateDirectory(_dir);
+            string jar = Path.Combine(_dir, "sample.jar");
+            File.Copy(TestData.PathOf("sample.jar"), jar);
+            Form.OpenFiles(new[] { jar });
+            string dst = Path.Combine(_dir, "sample");
+
+            MouseEvent("OnNodeMouseClick", Tree.Nodes[0], 1);
+            using (new Ui.DialogAnswerer(dialog => Ui.Click(dialog, "OK")))
+            {
+                Ui.AllControls(Form.Explorer).OfType<ToolStrip>().Single().Items["toolStripButtonDecompilerZip"].PerformClick();
+                Assert.True(Ui.PumpUntil(() => File.Exists(Path.Combine(dst, "sample", "Counter.java")) && !Form.Decompiler.Active));
+            }
+
+            Assert.Equal(new[] { "notes.txt" }, Directory.GetFiles(dst).Select(Path.GetFileName));
+            Assert.Equal(new[] { "Counter.class", "Counter.java", "Greeter.class", "Greeter.java" },
+                Directory.GetFiles(Path.Combine(dst, "sample")).Select(Path.GetFileName).OrderBy(n => n, StringComparer.Ordinal));
+            Assert.Contains("public class Greeter", File.ReadAllText(Path.Combine(dst, "sample", "Greeter.java")));
+        }
+
+        [Theory]
+        [InlineData(new object[] { new[] { "seed" } })]
+        [InlineData(new object[] { new[] { "wrong", "seed" } })]
+        public void EncryptedEntryAsksForThePasswordUntilRightThenKeepsIt(string[] answers)
+        {
+            Form.OpenFiles(new[] { TestData.PathOf("secret.zip") });
+            int asked = 0;
+
+            using (new Ui.DialogAnswerer(dialog =>
+            {
+                Assert.IsType<JSPasswordForm>(dialog);
+                Ui.AllControls(dialog).OfType<TextBox>().Single().Text = answers[asked++];
+                Ui.Click(dialog, DialogResult.OK);
+            }))
+            {
+                MouseEvent("OnNodeMouseDoubleClick", Node("notes.txt"), 2);
+                Assert.Contains("The greeter says hello.", Form.ActiveDocument.EditCtrl.Text);
+                MouseEvent("OnNodeMouseDoubleClick", Node("notes.txt"), 2);
+            }
+
+            Assert.Equal(answers.Length, asked);
+            Assert.Equal(2, Form.GetDocuments().Length);
+        }
+    }
+}
