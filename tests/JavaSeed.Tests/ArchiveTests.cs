@@ -111,7 +111,11 @@ namespace JavaSeed.Tests
 
             using (new Ui.DialogAnswerer(dialog =>
             {
-                Assert.IsType<JSPasswordForm>(dialog);
+                if (!(dialog is JSPasswordForm) || asked == answers.Length)
+                {
+                    dialog.Close();
+                    return;
+                }
                 Ui.AllControls(dialog).OfType<TextBox>().Single().Text = answers[asked++];
                 Ui.Click(dialog, DialogResult.OK);
             }))

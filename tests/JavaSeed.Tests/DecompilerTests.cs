@@ -64,6 +64,7 @@ namespace JavaSeed.Tests
         [InlineData("AttrAnnotations", "Shapes.class", "@Deprecated", null)]
         [InlineData("AttrUnknown", "Basics.class", "// Unknown Attribute : StackMapTable", null)]
         [InlineData("OutputRenameOn", "Renamed.class", "int dummy_if;", "int if;")]
+        [InlineData("DebugLocalVariable", "Basics.class", "int total = 0;", "public int sum(int i)")]
         public void EachOptionChangesTheOutputAsNamed(string option, string name, string whenDefault, string whenToggled)
         {
             JavaDecompilerOption toggled = new JavaDecompilerOption();

@@ -49,7 +49,10 @@ namespace JavaSeed.Tests
             return doc;
         }
 
-        void Menu(string name) { main.MainMenuStrip.Items.Find(name, true)[0].PerformClick(); }
+        void Menu(string name)
+        {
+            main.MainMenuStrip.Items.Cast<ToolStripMenuItem>().SelectMany(m => m.DropDownItems.Cast<ToolStripItem>()).Single(i => i.Name == name).PerformClick();
+        }
 
         T Find<T>(string name) where T : Control { return Ui.AllControls(main.FindAndReplaceForm).OfType<T>().Single(c => c.Name == name); }
 
