@@ -787,8 +787,10 @@ namespace TorvaDor.Java.Decompiler.ClassFile.Attribute {
 							if(tbl.Current == null) {
 							} else if((local_variable_info.tbl_index == index) && (local_variable_info.getType().isKindOf((short)CType.Kinds.eObject) == check)) {
 								// The signature replaces the type only when it names the same
-								// class as the erased type already recorded.
-								if((local_variable_type._type_signature as CIJadaTypeSignature).isIdentifierOf(local_variable_info.getType()) == check) {
+								// class as the erased type already recorded, or, for a type variable,
+								// when it belongs to the variable that starts at the same pc.
+								CIJadaTypeSignature signature = local_variable_type._type_signature as CIJadaTypeSignature;
+								if(signature.isIdentifierOf(local_variable_info.getType()) == check || (!signature.hasType() && local_variable_info.start_pc == local_variable_type._start_pc)) {
 									(local_variable_info.getType() as CObjectType).setSignature(local_variable_type._type_signature);
 								}
 							}
