@@ -822,6 +822,28 @@ namespace TorvaDor.Java
 						}
 					}
 				}
+				// javac writes one range per assignment path of a variable; ranges of the same slot
+				// joined by a def-use chain are one variable, so their data share the earliest info.
+				foreach(CDataFlowChainInfo data_info in data_entry)
+				{
+					if(data_info.getData() == null)continue;
+					foreach(CDataFlowChainInfo chain in data_info.getChain())
+					{
+						CJadaLocalVariableInfo info1 = data_info.getData().getLocalInfo() as CJadaLocalVariableInfo;
+						CJadaLocalVariableInfo info2 = chain.getData().getLocalInfo() as CJadaLocalVariableInfo;
+						if(info1 == null || info2 == null || info1 == info2 || info1.tbl_index != info2.tbl_index)continue;
+						if(info2.start_pc < info1.start_pc){ info2 = info1; info1 = chain.getData().getLocalInfo() as CJadaLocalVariableInfo; }
+						ArrayList from = r_table[info2.GetHashCode()] as ArrayList;
+						ArrayList to = r_table[info1.GetHashCode()] as ArrayList;
+						if(from == null || to == null)continue;
+						r_table.Remove(info2.GetHashCode());
+						to.AddRange(from);
+						foreach(CDataFlowChainInfo moved in data_entry)
+						{
+							if(moved.getData() != null && moved.getData().getLocalInfo() == info2)moved.getData().setLocalInfo(info1);
+						}
+					}
+				}
 			}
 			else
 			{

@@ -49,6 +49,7 @@ namespace JavaSeed.Tests
             Assert.Contains("public Map<String, List<? super Integer>> table;", text);
             Assert.Contains("public List<? extends Number>[] lists;", text);
             Assert.Contains("public abstract <K, V extends K> Map<K, List<V>> group(K ", text);
+            Assert.Contains("throws E;", text);
         }
 
         [Theory]

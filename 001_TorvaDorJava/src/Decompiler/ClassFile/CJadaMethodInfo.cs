@@ -288,6 +288,14 @@ namespace TorvaDor.Java.Decompiler.ClassFile
                     jw.WriteLine("");
                     jw.TabbedWrite("\t");
                 }
+                // A throws list in the Signature attribute ("^TE;") has every thrown type, type variables included.
+                CJadaSignatureAttribute signature_attr = this.getAttribute(ATTRIBUTE_SIGNATURE) as CJadaSignatureAttribute;
+                CJadaMethodTypeSignature method_sig = (signature_attr != null) ? signature_attr._signature_info as CJadaMethodTypeSignature : null;
+                if (method_sig != null && method_sig._throws_signatures_opt != null && method_sig._throws_signatures_opt._type_signature != null)
+                {
+                    jw.Write(" " + method_sig._throws_signatures_opt.toString(r_symbol_tbl));
+                    return;
+                }
                 ArrayList exit = exceptions._exception_index_table;
                 jw.Write(" " + CJavaSymbol.IDS_Throws + " ");
                 int size = exit.Count;                

@@ -1091,6 +1091,7 @@ namespace TorvaDor.Java.Decompiler.Interpreter
 				CExpression left = _popExpression();
 
 				node = new CInstanceOfExpression(_symbol_tbl, class_type.getRealType(), left);
+				node.InstancePointer = class_type.Pointer;
 				push(1, node);
 
 				return STATUS_OK;

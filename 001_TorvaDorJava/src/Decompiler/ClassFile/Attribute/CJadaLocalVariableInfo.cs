@@ -272,6 +272,9 @@ namespace TorvaDor.Java.Decompiler.ClassFile.Attribute
 			if(builder.Length==0){
 				CType type2=_type;
 				CType type4=type2 as CType;
+				// 候補が複数残った基本型は名前 (_generate_name) と同じく int を優先します。
+				if(type4!=null && type4.isKindOf(CType.BasicType) && (type4.getExtendTypeKind() & CBasicType.ID_int) != 0)
+					type4=new CBasicType(type4, CBasicType.ID_int);
 				if(type4!=null)
 					builder.Append(String.Copy(_symbol_tbl.getClassName(type4.getRealType(),output_kind)));
 				else

@@ -67,6 +67,12 @@ namespace TorvaDor.Java.Decompiler.ClassFile.Attribute
             CJadaLocalVariableInfo info;
             int i;
             ArrayList localvarablearray = this._local_variable_table;
+            // 既存の名前 (デバッグ情報・引数) と重ならないよう、先に予約します。
+            for (i = 0; i < localvarablearray.Count; i++)
+            {
+                info = localvarablearray[i] as CJadaLocalVariableInfo;
+                if (info != null && info.getName() != null && !info.getName().Equals(0)) _same_name(info.getName());
+            }
             for (i = 0; i < localvarablearray.Count; i++)
             {
                 info = localvarablearray[i] as CJadaLocalVariableInfo;

@@ -128,6 +128,8 @@ namespace TorvaDor.Java.Decompiler.Node.Expression
 			str = (System.String)_symbol_tbl.getClassName(type.getRealType(),CJavaDecompilerOption.OutClassName);
 			// $B$b$7G[Ns$N>l9g$K$O(BG [] $B$r4^$a$k(B
 			str += CType.getArrayString(type.Pointer);
+			if(type.getSignature() is ClassFile.CJadaTypeVariableSignature)
+				str = type.getSignature().toString(_symbol_tbl);
 			jw.Write("("+str+")");
 			
 			jw.Write("(");

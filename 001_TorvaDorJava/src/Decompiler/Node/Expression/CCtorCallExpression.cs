@@ -207,9 +207,18 @@ namespace TorvaDor.Java.Decompiler.Node.Expression
 		public override void  emit(CJavaWriter jw)
 		{
 			int out_class_name_option = CJavaDecompilerOption.OutClassName;
+			// A member class made on another instance ("j.new Inner()"): the hidden first argument is that instance.
+			CVariableOperator outer = (ActualArguments != null && ActualArguments.Count > 0) ? ActualArguments[0] as CVariableOperator : null;
+			string raw_name = _invoke_ref.toStringOfClass(5);
+			if (outer != null && !outer.isDisplay() && outer.getType() != null && outer.getType().isKindOf(CType.ObjectType) && outer.getLocalInfo().toStringOfName() != CJavaSymbol.IDS_This
+				&& raw_name.StartsWith(_invoke_ref.Symboltable.getClassName(outer.getType().getRealType(), 5) + "$") && !System.Char.IsDigit(raw_name[raw_name.LastIndexOf('$') + 1]))
+				jw.Write(outer.getLocalInfo().toStringOfName() + ".");
 			jw.Write("new " + _invoke_ref.toStringOfClass(out_class_name_option));
 			ITypeSignature sign = _invoke_ref.getClassTypeSignature();
-			if (sign != null)
+			// The signature is the assigned variable's ("List<Integer>"); only its type arguments follow the class.
+			if (sign is CIJadaTypeSignature)
+				jw.Write(((CIJadaTypeSignature) sign).toStringOfSignature(_invoke_ref.Symboltable));
+			else if (sign != null)
 				jw.Write(sign.toString(_invoke_ref.Symboltable));
 			jw.Write("(");
 			_emitArgument(jw);

@@ -20,7 +20,8 @@ namespace TorvaDor.Java.Decompiler.Node.Expression
 		{
 			eSuper   = 1,
 			eThis    = 2,
-			eDefault = 0
+			eDefault = 0,
+			eName    = 3	// 修飾なしの名前だけ (static {} で代入する static final)
 		}
 
 		protected CExpression			_variable;

@@ -18,6 +18,8 @@ namespace TorvaDor.Java.Decompiler.Node.Expression
 		protected ISymboltable _symbol_tbl;
 
 		protected System.Object _instance_type_key;
+		/// <summary>検査する型の配列の次元 ("instanceof int[]")</summary>
+		public int InstancePointer;
 
 		protected CExpression _variable;
 		protected CType _type;
@@ -151,7 +153,7 @@ namespace TorvaDor.Java.Decompiler.Node.Expression
 				}
 
 				_variable.emit(jw);
-				jw.Write(" " + CJavaSymbol.IDS_Instanceof + " " + _symbol_tbl.getClassName(InstanceTypeKey,(System.Int32)CJavaDecompilerOption.OutClassName));
+				jw.Write(" " + CJavaSymbol.IDS_Instanceof + " " + _symbol_tbl.getClassName(InstanceTypeKey,(System.Int32)CJavaDecompilerOption.OutClassName) + CType.getArrayString(InstancePointer));
 			}
 		}
 
@@ -164,6 +166,7 @@ namespace TorvaDor.Java.Decompiler.Node.Expression
 			_symbol_tbl		= instance._symbol_tbl;
 			
 			_instance_type_key	= instance._instance_type_key;
+			InstancePointer	= instance.InstancePointer;
 			// The operand is cloned without a null check, so the source must have an operand.
 			_variable = instance._variable.Clone() as CExpression;
 		}

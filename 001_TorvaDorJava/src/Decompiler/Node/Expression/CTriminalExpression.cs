@@ -64,10 +64,10 @@ namespace TorvaDor.Java.Decompiler.Node.Expression
 					CBasicType then_basic_type = then_const_operator.getType() as CBasicType;
 					// Both branches must be boolean constants before their values are read as 0 or
 					// 1.
-					if (null != then_basic_type && then_basic_type.getRealType().Equals(CSymboltable.KeyTypeBoolean) == t)
+					if (null != then_basic_type && then_basic_type.getExtendTypeKind() == CBasicType.ID_boolean)
 					{
 						CBasicType else_basic_type = else_const_operator.getType() as CBasicType;
-						if (null != else_basic_type && else_basic_type.getRealType().Equals(CSymboltable.KeyTypeBoolean) == t)
+						if (null != else_basic_type && else_basic_type.getExtendTypeKind() == CBasicType.ID_boolean)
 						{
 							int then_value = Convert.ToInt32(then_const_operator.Value);
 							int else_value = Convert.ToInt32(else_const_operator.Value);

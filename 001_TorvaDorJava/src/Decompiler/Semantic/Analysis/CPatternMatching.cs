@@ -877,6 +877,7 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis
 				if (jd_ref.toStringOfName(CJavaDecompilerOption.OutMethodName).CompareTo(CJavaSymbol.IDS_NameToStringMethod) == 0)
 				{
 					Stack exprs = new Stack();
+					Stack arg_types = new Stack();
 					CCallExpression call_s = call;
 					CCallExpression call_ = call.Variable as CCallExpression;
 					bool matched = true;
@@ -891,6 +892,15 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis
 							break;
 						}
 						CExpression expr = call_.ActualArguments[0] as CExpression;
+						// Constants lose append's parameter type with the call ('c', "c ? 1 : 0", boolean), so they take it here.
+						CFieldType arg_type = call_.Reference.Arguments[0] as CFieldType;
+						CTriminalExpression tri = expr as CTriminalExpression;
+						foreach (CExpression value in (tri != null) ? new CExpression[] { tri.ThenExpression, tri.ElseExpression } : new CExpression[] { expr })
+						{
+							if (value is CConstantOperator && ((CConstantOperator)value).Type != null && ((CConstantOperator)value).Type.isKindOf(CFieldType.BasicType) && arg_type != null && arg_type.isKindOf(CFieldType.BasicType))
+								((CConstantOperator)value).Type.Type = arg_type.Type;
+						}
+						arg_types.Push(arg_type);
 						exprs.Push(expr);
 						call_s = call_;
 						call_ = (call_.Variable as CCallExpression);
@@ -903,6 +913,16 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis
 						switch (ctor_call.ActualArguments.Count)
 						{
 						case 0:
+							// javac flattens "a + (b + \"x\")" into one chain; with no String among the
+							// first two operands, a leading "" keeps the + a concatenation.
+							int string_operands = 0;
+							object[] first_types = arg_types.ToArray();
+							for (int i = 0; i < first_types.Length && i < 2; i++)
+							{
+								CObjectType type = first_types[i] as CObjectType;
+								if (type != null && type.Pointer == 0 && type.getRealType().Equals(CSymboltable.KeyTypeString)) string_operands++;
+							}
+							if (string_operands == 0) exprs.Push(new CConstantOperator(_symbol_tbl, new CObjectType(CSymboltable.KeyTypeString), _symbol_tbl.Add("")));
 							break;
 						case 1:
 							exprs.Push(ctor_call.ActualArguments[0]);

@@ -1212,6 +1212,11 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis
 				if ((left != null))
 				{
 					ClassFile.CJadaFieldInfo _fi = (_library.getValue(left.UniqueKey) as ClassFile.CJadaFieldInfo);
+					// A static final of this class is assigned by its simple name ("D1.X = " does not compile).
+					if (left is Expr.CStaticFieldExpression && _fi != null && _fi.access_flag != null && _fi.access_flag.isFinal() && left.Reference.Class.Equals(_current_classfile.ThisClassType.getRealType()))
+					{
+						left.AccessKind = (int)Expr.CFieldExpression.eAccessKind.eName;
+					}
 					if ((_fi != null) && (_fi.isSynthetic() == _status))
 					{
 						ClassFile.CJadaReference _ref = (_fi.Reference);

@@ -1135,6 +1135,10 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis {
                         if (cTypeSignature != null && rightExpression.isIdentifierOf(2097160)) {
                             ((CCtorCallExpression)rightExpression).setSignature(cTypeSignature);
                         }
+                        // A checkcast to the erasure assigned to a type-variable local casts to the variable ("(T)").
+                        if (cTypeSignature is CJadaTypeVariableSignature && rightExpression is CCastExpression) {
+                            ((CCastExpression)rightExpression).CastType = type;
+                        }
                     }
                     break;
                 }
