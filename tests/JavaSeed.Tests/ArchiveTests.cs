@@ -111,12 +111,12 @@ namespace JavaSeed.Tests
 
             using (new Ui.DialogAnswerer(dialog =>
             {
-                if (!(dialog is JSPasswordForm) || asked == answers.Length)
+                if (!(dialog is JSPasswordForm) || ++asked > answers.Length)
                 {
                     dialog.Close();
                     return;
                 }
-                Ui.AllControls(dialog).OfType<TextBox>().Single().Text = answers[asked++];
+                Ui.AllControls(dialog).OfType<TextBox>().Single().Text = answers[asked - 1];
                 Ui.Click(dialog, DialogResult.OK);
             }))
             {

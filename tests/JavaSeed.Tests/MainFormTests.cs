@@ -24,13 +24,6 @@ namespace JavaSeed.Tests
             if (Directory.Exists(_dir)) Directory.Delete(_dir, true);
         }
 
-        // Clicks the menu item of that name (Mono's Items.Find does not look into the drop-downs).
-        void Menu(string name)
-        {
-            Form.MainMenuStrip.Items.Cast<ToolStripMenuItem>().SelectMany(m => m.DropDownItems.Cast<ToolStripItem>())
-                .Single(i => i.Name == name).PerformClick();
-        }
-
         // Opens Texts.class (copied to the temp dir, so the save dialog opens there) and returns its document.
         JSDocumentForm OpenTexts()
         {
@@ -65,9 +58,9 @@ namespace JavaSeed.Tests
 
             doc.EditCtrl.ActiveTextAreaControl.TextArea.InsertString("// edited\n");
             Assert.Equal("Texts.java*", doc.Text);
-            Menu("menuItemUndo");
+            _window.Menu("menuItemUndo");
             Assert.Equal(original, doc.EditCtrl.Text);
-            Menu("menuItemRedo");
+            _window.Menu("menuItemRedo");
             Assert.Equal("// edited\n" + original, doc.EditCtrl.Text);
         }
 
@@ -86,7 +79,7 @@ namespace JavaSeed.Tests
                 Ui.Click(dialog, "Save");
             }))
             {
-                Menu("menuItemSaveAs");
+                _window.Menu("menuItemSaveAs");
             }
 
             Assert.Equal("Texts.java", proposed);
@@ -104,7 +97,7 @@ namespace JavaSeed.Tests
 
             using (Ui.DialogAnswerer asked = new Ui.DialogAnswerer(dialog => Ui.Click(dialog, answer)))
             {
-                Menu("menuItemClose");
+                _window.Menu("menuItemClose");
                 Assert.Single(asked.Texts);
             }
 
@@ -114,7 +107,7 @@ namespace JavaSeed.Tests
         [Fact]
         public void FileNewOpensAnEmptyDocument()
         {
-            Menu("menuItemNew");
+            _window.Menu("menuItemNew");
 
             Assert.Equal(JSDefines.NAME_NEW_DOCUMENT, Form.ActiveDocument.Text);
             Assert.Equal("", Form.ActiveDocument.EditCtrl.Text);

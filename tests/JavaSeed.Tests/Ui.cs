@@ -39,12 +39,12 @@ namespace JavaSeed.Tests
                 _timer.Interval = 50;
                 _timer.Tick += delegate
                 {
-                    // a dialog object shown again (e.g. after a wrong password) is answered again
-                    _seen.RemoveWhere(f => !f.Visible);
                     foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
                     {
                         if (!form.Modal || !form.Visible || _seen.Contains(form)) continue;
                         _seen.Add(form);
+                        // a dialog object shown again (e.g. after a wrong password) is answered again
+                        form.VisibleChanged += delegate { if (!form.Visible) _seen.Remove(form); };
                         Texts.Add(string.Join(" ", AllControls(form).OfType<Label>().Select(l => l.Text)) + " " + MessageText(form) + " " + form.Text);
                         answer(form);
                     }
@@ -111,7 +111,14 @@ namespace JavaSeed.Tests
                 DeleteSettings();
             }
 
-            static void DeleteSettings()
+            /// <summary>Clicks the main menu's item of that name (Mono's Items.Find does not look into the drop-downs).</summary>
+            public void Menu(string name)
+            {
+                Form.MainMenuStrip.Items.Cast<ToolStripMenuItem>().SelectMany(m => m.DropDownItems.Cast<ToolStripItem>())
+                    .Single(i => i.Name == name).PerformClick();
+            }
+
+            public static void DeleteSettings()
             {
                 string dir = Path.GetDirectoryName(typeof(JSMainForm).Assembly.Location);
                 File.Delete(Path.Combine(dir, JSDefines.IDS_INI_JAVASEED));
