@@ -12,34 +12,22 @@ using Xunit;
 
 namespace JavaSeed.Tests
 {
-    /// <summary>Find and replace through the dialog JSMainForm opens (issue 6), and SimpleGrep's rules.</summary>
+    /// <summary>Find and replace through the dialog JSMainForm opens for the active document, find in a folder or an archive, and the results window (issue 6).</summary>
     public class FindTests : IDisposable
     {
-        readonly JSMainForm main;
+        readonly Ui.MainWindow window = new Ui.MainWindow();
         // every message box is answered and its text kept
         readonly Ui.DialogAnswerer dialogs = new Ui.DialogAnswerer(f => f.Close());
 
-        public FindTests()
+        JSMainForm main
         {
-            DeleteSettings();
-            main = new JSMainForm();
-            main.Show();
+            get { return window.Form; }
         }
 
         public void Dispose()
         {
-            foreach (JSDocumentForm doc in main.GetDocuments()) doc.Modified = false;
-            main.Close();
-            main.Dispose();
+            window.Dispose();
             dialogs.Dispose();
-            DeleteSettings();
-        }
-
-        static void DeleteSettings()
-        {
-            string dir = Path.GetDirectoryName(typeof(JSMainForm).Assembly.Location);
-            File.Delete(Path.Combine(dir, JSDefines.IDS_INI_JAVASEED));
-            File.Delete(Path.Combine(dir, JSDefines.IDS_INI_DOCKCONTEXT));
         }
 
         JSDocumentForm Open(string text)
@@ -47,11 +35,6 @@ namespace JavaSeed.Tests
             JSDocumentForm doc = new JSDocumentForm("test.txt", text, false);
             main.ShowDocument(doc, 0);
             return doc;
-        }
-
-        void Menu(string name)
-        {
-            main.MainMenuStrip.Items.Cast<ToolStripMenuItem>().SelectMany(m => m.DropDownItems.Cast<ToolStripItem>()).Single(i => i.Name == name).PerformClick();
         }
 
         T Find<T>(string name) where T : Control { return Ui.AllControls(main.FindAndReplaceForm).OfType<T>().Single(c => c.Name == name); }
@@ -83,14 +66,14 @@ namespace JavaSeed.Tests
         public void FindNextSelectsEachOccurrenceAndWrapsRound()
         {
             JSDocumentForm doc = Open("foo bar foo baz");
-            Menu("menuItemFind");
+            window.Menu("menuItemFind");
             Find<ComboBox>("comboBoxFind").Text = "foo";
 
             Click("buttonFindNext");
             Assert.Equal(0, SelectedAt(doc));
             Click("buttonFindNext");
             Assert.Equal(8, SelectedAt(doc));
-            Menu("menuItemFindNext");
+            window.Menu("menuItemFindNext");
             Assert.Equal(0, SelectedAt(doc));
             Assert.Empty(dialogs.Texts);
         }
@@ -103,7 +86,7 @@ namespace JavaSeed.Tests
         public void MatchCaseWholeWordAndReverseChangeWhatIsFound(bool matchCase, bool wholeWord, bool reverse, int expected)
         {
             JSDocumentForm doc = Open("Foox fooy Foo foo");
-            Menu("menuItemFind");
+            window.Menu("menuItemFind");
             Find<ComboBox>("comboBoxFind").Text = "foo";
             Find<CheckBox>("checkBoxMatchCase").Checked = matchCase;
             Find<CheckBox>("checkBoxWholeWord").Checked = wholeWord;
@@ -118,7 +101,7 @@ namespace JavaSeed.Tests
         public void FindAllReportsTheCountAndListsEachHitWhichOpensAtItsLine()
         {
             JSDocumentForm doc = Open("one foo\ntwo\nfoo three foo\n");
-            Menu("menuItemFind");
+            window.Menu("menuItemFind");
             Find<ComboBox>("comboBoxFind").Text = "foo";
 
             Click("buttonFindAll");
@@ -134,7 +117,7 @@ namespace JavaSeed.Tests
         public void ReplaceChangesTheSelectedHitAndUndoesAsOneStep()
         {
             JSDocumentForm doc = Open("a foo b foo");
-            Menu("menuItemReplace");
+            window.Menu("menuItemReplace");
             Find<ComboBox>("comboBoxFind").Text = "foo";
             Find<ComboBox>("comboBoxReplace").Text = "bar";
 
@@ -143,7 +126,7 @@ namespace JavaSeed.Tests
             Assert.Equal("a bar b foo", doc.EditCtrl.Text);
             Assert.Equal(8, SelectedAt(doc));
 
-            Menu("menuItemUndo");
+            window.Menu("menuItemUndo");
             Assert.Equal("a foo b foo", doc.EditCtrl.Text);
         }
 
@@ -151,7 +134,7 @@ namespace JavaSeed.Tests
         public void ReplaceAllChangesEveryHitReportsTheCountAndUndoesAsOneStep()
         {
             JSDocumentForm doc = Open("foo x foo\nfoo");
-            Menu("menuItemReplace");
+            window.Menu("menuItemReplace");
             Find<ComboBox>("comboBoxFind").Text = "foo";
             Find<ComboBox>("comboBoxReplace").Text = "foobar";
 
@@ -159,7 +142,7 @@ namespace JavaSeed.Tests
             Assert.Equal("foobar x foobar\nfoobar", doc.EditCtrl.Text);
             Assert.Contains(string.Format(JSDefines.IDS_FIND_REPLACE_ALL_REPLACE, 3), dialogs.Texts.Single());
 
-            Menu("menuItemUndo");
+            window.Menu("menuItemUndo");
             Assert.Equal("foo x foo\nfoo", doc.EditCtrl.Text);
         }
 
@@ -169,7 +152,7 @@ namespace JavaSeed.Tests
         public void EmptyTextDoesNothingAndAbsentTextSaysNotFound(string text, int messages)
         {
             JSDocumentForm doc = Open("foo bar");
-            Menu("menuItemFind");
+            window.Menu("menuItemFind");
             Find<ComboBox>("comboBoxFind").Text = text;
 
             Click("buttonFindNext");
@@ -194,7 +177,7 @@ namespace JavaSeed.Tests
             {
                 if (inJar)
                 {
-                    Menu("menuItemZipFind");
+                    window.Menu("menuItemZipFind");
                     Find<ComboBox>("comboBoxZip").Text = jar;
                 }
                 else
@@ -202,7 +185,7 @@ namespace JavaSeed.Tests
                     Directory.CreateDirectory(dir);
                     File.Copy(TestData.PathOf("sample/Greeter.class"), files[0]);
                     File.WriteAllText(files[1], "Notes\nThe greeter says hello.\n");
-                    Menu("menuItemFolderFind");
+                    window.Menu("menuItemFolderFind");
                     Find<ComboBox>("comboBoxFolder").Text = dir;
                 }
                 Find<ComboBox>("comboBoxFind").Text = "greet";
@@ -227,7 +210,11 @@ namespace JavaSeed.Tests
                 if (Directory.Exists(dir)) Directory.Delete(dir, true);
             }
         }
+    }
 
+    /// <summary>SimpleGrep's rules that find next, find all and the folder and archive finds rest on.</summary>
+    public class SimpleGrepTests
+    {
         [Theory]
         [InlineData("xfoo foo", 0, "foo", SimpleGrep.Mode.WholeWord, 5)]                       // letter before
         [InlineData("foox foo", 0, "foo", SimpleGrep.Mode.WholeWord, 5)]                       // letter after
@@ -239,7 +226,7 @@ namespace JavaSeed.Tests
         [InlineData("foo foo", 0, "foo", SimpleGrep.Mode.Reversed | SimpleGrep.Mode.Around, 4)] // wraps round to the end
         [InlineData("Foo foo", 0, "foo", SimpleGrep.Mode.MatchCase, 4)]
         [InlineData("aab a+b", 0, "a+b", SimpleGrep.Mode.None, 4)]                             // literal, not a pattern
-        public void GrepFindNextFollowsTheModeRules(string text, int offset, string pattern, SimpleGrep.Mode mode, int expected)
+        public void FindNextFollowsTheModeRules(string text, int offset, string pattern, SimpleGrep.Mode mode, int expected)
         {
             Assert.Equal(expected, new SimpleGrep().FindNext(new SimpleGrepRange(text, offset, text.Length), pattern, mode));
         }
