@@ -42,6 +42,13 @@ namespace TorvaDor.Java.Decompiler.Hierarchical {
             if (exception_block == null || handler_bb == null)
                 return;
 
+            // A multi-catch gives one entry per type, all to the same handler.
+            CCatchStatement catch_stmt = handler_bb.getTopStatement() as CCatchStatement;
+            foreach (TorvaDor.Java.Decompiler.ClassFile.Attribute.CJadaCodeException e in _control.getExceptTable()) {
+                if (catch_stmt != null && e.handler_pc == except.handler_pc && e.catch_index != 0)
+                    catch_stmt.addCatchType(e.handler_key);
+            }
+
             // 同じハンドラは一度だけ
             foreach (CHandlerBlockFlow h in exception_block.HandlerBlocks) {
                 if (h.HandlerBlock == handler_bb)

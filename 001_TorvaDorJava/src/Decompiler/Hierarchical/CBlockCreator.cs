@@ -1940,6 +1940,11 @@ namespace TorvaDor.Java.Decompiler.Hierarchical {
 			if( node.isIdentifierOf(CBlockIdentifier.eOfReturn) == on )
 				return false;
 
+			// Code placed after the handler follows the whole try statement (as in an outer try's
+			// finally copy), so it is not taken into this try body.
+			if( node.BeginPC > handler_bb.BeginPC )
+				return false;
+
             CNode node_parent = node.Dominator.getParent();
 
 			if( !node.isAcceptOf(_VisitSign) && node.Dominator.dominate(ex_header.getNum())==on &&

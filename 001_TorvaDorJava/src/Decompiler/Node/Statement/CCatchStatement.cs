@@ -39,6 +39,7 @@ namespace TorvaDor.Java.Decompiler.Node.Statement
       CCatchStatement clone = new CCatchStatement();
       clone.set(this);
       clone._declare_stmt = (_declare_stmt.Clone()) as CDeclareStatement;
+      clone._catch_types = _catch_types;
       CBlockStatement block = _block;
       if (block != null)
       {
@@ -71,6 +72,10 @@ namespace TorvaDor.Java.Decompiler.Node.Statement
         {
           type_name = local_info.toStringOfType(CJavaDecompilerOption.OutClassName);
         }
+        for (int i = (_catch_types == null) ? -1 : _catch_types.Count - 1; i >= 0; i--)
+        {
+          type_name = ((TorvaDor.Control.Flow.Data.ILocalInfo)_catch_types[i]).toStringOfType(CJavaDecompilerOption.OutClassName) + " | " + type_name;
+        }
         jw.WriteTab();
         jw.WriteLine(CJavaSymbol.IDS_Catch + "(" + type_name + " " + local_info.toStringOfName() + ")");
         CBlockStatement block = _block;
@@ -85,6 +90,35 @@ namespace TorvaDor.Java.Decompiler.Node.Statement
     }
 
     private const string IDS_TypeThrowable = "Throwable";
+
+    private ArrayList _catch_types = null;
+
+    /// <summary>
+    /// Adds another caught type of a multi-catch (entries of the exception table that share this
+    /// handler). emit writes them before the declared type, joined by "|".
+    /// </summary>
+    public void addCatchType(object type_key)
+    {
+      TorvaDor.Java.Decompiler.ClassFile.Attribute.CJadaLocalVariableInfo info = _declare_stmt.getLocalInfo() as TorvaDor.Java.Decompiler.ClassFile.Attribute.CJadaLocalVariableInfo;
+      if (info == null || info.getType().getRealType().Equals(type_key))
+      {
+        return;
+      }
+      if (_catch_types == null)
+      {
+        _catch_types = new ArrayList();
+      }
+      foreach (TorvaDor.Java.Decompiler.ClassFile.Attribute.CJadaLocalVariableInfo t in _catch_types)
+      {
+        if (t.getType().getRealType().Equals(type_key))
+        {
+          return;
+        }
+      }
+      info = info.Clone() as TorvaDor.Java.Decompiler.ClassFile.Attribute.CJadaLocalVariableInfo;
+      info.setType(new TorvaDor.Java.Decompiler.Type.CObjectType(type_key));
+      _catch_types.Add(info);
+    }
 
     /// <summary>
     /// Only the body is searched when expressions are collected. The caught-variable declaration is
