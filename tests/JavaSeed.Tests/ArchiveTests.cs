@@ -42,11 +42,11 @@ namespace JavaSeed.Tests
             return node;
         }
 
-        // Raises the tree's mouse event as a click of the left button would.
-        void MouseEvent(string name, TreeNode node, int clicks)
+        // Raises the tree's mouse event as a click of the button (the left one unless named) would.
+        void MouseEvent(string name, TreeNode node, int clicks, MouseButtons button = MouseButtons.Left)
         {
             typeof(TreeView).GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic)
-                .Invoke(Tree, new object[] { new TreeNodeMouseClickEventArgs(node, MouseButtons.Left, clicks, 0, 0) });
+                .Invoke(Tree, new object[] { new TreeNodeMouseClickEventArgs(node, button, clicks, 0, 0) });
         }
 
         [Fact]
@@ -62,6 +62,29 @@ namespace JavaSeed.Tests
             Assert.Same(root, Tree.SelectedNode);
             Assert.Equal(new[] { "sample", "notes.txt" }, root.Nodes.Cast<TreeNode>().Select(n => n.Text));
             Assert.Equal(new[] { "Greeter.class", "Counter.class" }, Node("sample").Nodes.Cast<TreeNode>().Select(n => n.Text));
+        }
+
+        [Fact]
+        public void TheJarsMenuExpandsAndCollapsesAllAndTheDeleteKeyRemovesAClassFile()
+        {
+            Form.OpenFiles(new[] { TestData.PathOf("sample.jar"), TestData.PathOf("Basics.class") });
+            Assert.True(Ui.PumpUntil(() => Form.ActiveDocument != null && !Form.Decompiler.Active));
+            TreeNode jar = Tree.Nodes[0], folder = Node("sample");
+            ContextMenuStrip menu = (ContextMenuStrip)typeof(JSClassfileExplorerDockForm)
+                .GetField("m_contextMenuStripZipFile", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Form.Explorer);
+
+            MouseEvent("OnNodeMouseClick", jar, 1, MouseButtons.Right);
+            Assert.True(menu.Visible);
+            menu.Items.Cast<ToolStripItem>().Single(i => i.Text == JSDefines.IDS_CONTEXT_MENU_EXPAND_ALL).PerformClick();
+            Assert.True(jar.IsExpanded && folder.IsExpanded);
+            menu.Items.Cast<ToolStripItem>().Single(i => i.Text == JSDefines.IDS_CONTEXT_MENU_COLLAPSE_ALL).PerformClick();
+            Assert.False(jar.IsExpanded || folder.IsExpanded);
+            menu.Close();
+
+            Tree.SelectedNode = Tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "Basics.class");
+            typeof(Control).GetMethod("OnKeyUp", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Tree, new object[] { new KeyEventArgs(Keys.Delete) });
+
+            Assert.Same(jar, Tree.Nodes.Cast<TreeNode>().Single());
         }
 
         [Theory]
