@@ -90,7 +90,7 @@ namespace TorvaDor.Java.Collections
 					bool rename;
 					if (count > this_count)
 					{
-						rename = this_count < index;
+						rename = this_count == index && count == this_count + 1;
 					}
 					else if (count == this_count)
 					{
