@@ -140,10 +140,7 @@ namespace TorvaDor.Java.Decompiler.ClassFile.Attribute
 
 								if( names != 0 )
 								{
-									tmpType = constpool.getClassType( names );
-
-									if( null != tmpType )
-										innerInfo.name_key = tmpType.getRealType();
+									innerInfo.name_key = constpool.getValueKey( names );
 								}
 
 								innerClasses.Add( innerInfo );
