@@ -211,6 +211,8 @@ namespace TorvaDor.Java.Decompiler.ClassFile.Attribute
 				;
 			jadalv._type=(_type!=null)?_type.Clone() as CType:null;
 			jadalv._name_key=_name_key;
+			jadalv._kind=_kind;
+			jadalv._accessflag=_accessflag;
 			return jadalv;
 		}
 
