@@ -183,6 +183,9 @@ namespace TorvaDor.Java.Decompiler.ClassFile.Attribute
             catch (IndexOutOfRangeException)
             {
             }
+            catch (DivideByZeroException)
+            {
+            }
             array = CSymboltable.getNamingDefaultList();
             length = array.Length;
             count = 0;
