@@ -432,10 +432,14 @@ public partial class CJadaClassFile : CJavaClassFile
             // 親ディレクトリーの付加
             string dirname = System.IO.Path.GetDirectoryName(_file_path);
             // Relative to this file's folder; with no folder the path from the symbol table is
-            // used as is, without ".class".
+            // used as is, with ".class" added.
             if (dirname.Length != 0)
             {
                 cpath = dirname + "\\" + cpath + ".class";
+            }
+            else
+            {
+                cpath = cpath + ".class";
             }
 
             // デバグ用途で詳細表示する内容を出力する
