@@ -279,7 +279,7 @@ namespace TorvaDor.Java.Decompiler.ClassFile
         private void _emitJavaExceptions(CJavaWriter jw)
         {            
             CJavaExceptionAttribute exceptions = this._exceptions as CJavaExceptionAttribute;
-            if (exceptions != null)
+            if (exceptions != null && exceptions._exception_index_table.Count > 0)
             {
                 ISymboltable r_symbol_tbl = this._invoke_ref.Symboltable;
                 // Non-abstract methods put "throws" on its own indented line.
