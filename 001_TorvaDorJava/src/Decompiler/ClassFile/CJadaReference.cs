@@ -109,9 +109,9 @@ namespace TorvaDor.Java.Decompiler.ClassFile {
             ret._symbol_tbl     = _symbol_tbl;
 
             ret._descriptor_key = _descriptor_key;
-            // This cast assumes the class type's Clone returns an object type. Any other kind of
-            // type would throw here.
-            ret._class_type     = (_class_type != null) ? (DCO)_class_type.Clone() : null;
+            // The class type's Clone may return any kind of type, so it is kept as a general
+            // type here.
+            ret._class_type     = (_class_type != null) ? (DCT)_class_type.Clone() : null;
             ret._name_key       = _name_key;  
             DCT clone_type = _type;
             if(clone_type != null){
