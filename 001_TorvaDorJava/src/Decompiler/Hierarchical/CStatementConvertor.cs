@@ -193,7 +193,7 @@ namespace TorvaDor.Java.Decompiler.Hierarchical
 							// turn it into a declaration, and it is then removed again below to
 							// become the for header.
 							_add(t_list, b.InitStatement as CStatement);
-							_convertLocalInfoToDeclareStatement(bjbb, t_list, 0);
+							_convertLocalInfoToDeclareStatement(bjbb, t_list, 1);
 							// The last entry is taken as the init statement, so the declaration
 							// pass must not add anything after it.
 							stmt = t_list[t_list.Count - 1] as CStatement;
