@@ -1792,7 +1792,7 @@ public sealed class CGlobalSymbolicAnalysis {
         return false;
       }
 
-      if ( stack_num1 == 1 ){
+      if ( stack_size == 0 ){
         anser = true;
         return anser;
       }
