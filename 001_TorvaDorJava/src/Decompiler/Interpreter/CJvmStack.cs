@@ -182,6 +182,7 @@ namespace TorvaDor.Java.Decompiler.Interpreter
 
 				}while(true);
 
+				index -= c.StackSize - 1;
 				stack_info = value as CJvmStackInfo;
 				i = stack_info.StackSize;
 				// Slots are inserted highest-size first at the same index, so they end up ordered
