@@ -365,23 +365,22 @@ namespace TorvaDor.Java.Decompiler.Node.Expression
 			
 			if(null == cond) return false;
 
-			// When the operands differ, a reversed clone is tried. It fails only when both the
-			// operands and both label keys differ, so a match on one label key is enough.
+			// When the operands differ, a reversed clone is tried. It matches only when its
+			// operands and both label keys match.
 			if(!base.equal(expr))
 			{
 				cond = cond.Clone() as CConditionExpression;
 				cond.reverse();
-				// The label keys are compared with Equals and no null check, so a condition built
-				// without labels throws here.
+				// The label keys are compared with object.Equals, so absent keys compare as equal.
 				if(!base.equal(cond)
-					&&!_else_label_key.Equals(cond.ElseLabelKey)
-					&&!_then_label_key.Equals(cond.ThenLabelKey))
+					||!object.Equals(_else_label_key, cond.ElseLabelKey)
+					||!object.Equals(_then_label_key, cond.ThenLabelKey))
 				{
 					return false;
 				}
 			}
-			else if(!_else_label_key.Equals(cond.ElseLabelKey)
-				||!_then_label_key.Equals(cond.ThenLabelKey))
+			else if(!object.Equals(_else_label_key, cond.ElseLabelKey)
+				||!object.Equals(_then_label_key, cond.ThenLabelKey))
 			{
 				return false;
 			}
