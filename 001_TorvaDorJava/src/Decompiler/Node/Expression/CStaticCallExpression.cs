@@ -116,9 +116,9 @@ namespace TorvaDor.Java.Decompiler.Node.Expression
 			
 			var cctor_call_expr = (CCtorCallExpression) (expr as CCtorCallExpression);
 			
-			// Equal only when both the reference and the receiver match; the receiver must be
-			// non-null here.
-			return cctor_call_expr != null && _invoke_ref.equal(cctor_call_expr.Reference) ? _variable.equal(call_expr.Variable) : false;
+			// Equal only when both the reference and the receiver match; two omitted receivers
+			// match each other.
+			return cctor_call_expr != null && _invoke_ref.equal(cctor_call_expr.Reference) ? (_variable == null ? call_expr.Variable == null : _variable.equal(call_expr.Variable)) : false;
 		}
 		
 		public override CType getType()
@@ -140,12 +140,13 @@ namespace TorvaDor.Java.Decompiler.Node.Expression
 		}
 		
 		/// <summary>
-		/// Calls _variable without a null check; the parent-only constructors leave it null.
+		/// Skips _variable when it is null; the parent-only constructors leave it null.
 		/// </summary>
 		public override void  setExpression(ArrayList expr_list, int added_expr_id)
 		{
 			base.setExpression(expr_list, added_expr_id);
-			_variable.setExpression(expr_list, added_expr_id);
+			if (_variable != null)
+				_variable.setExpression(expr_list, added_expr_id);
 		}
 		
 		public override void  emit(CJavaWriter jw)
