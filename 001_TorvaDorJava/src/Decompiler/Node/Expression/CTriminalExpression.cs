@@ -172,7 +172,7 @@ namespace TorvaDor.Java.Decompiler.Node.Expression
 				CTriminalExpression temp_triminal_expression = expr.Clone() as CTriminalExpression;
 				temp_triminal_expression.reverse();
 
-				if (_then_expression.equal(temp_triminal_expression.ThenExpression) == t && _else_expression.equal(temp_triminal_expression.ElseExpression) == t)
+				if (base.equal(temp_triminal_expression) == t && _then_expression.equal(temp_triminal_expression.ThenExpression) == t && _else_expression.equal(temp_triminal_expression.ElseExpression) == t)
 				{
 					return true;
 				}
