@@ -35,7 +35,7 @@ namespace TorvaDor.Java.Decompiler.Node.Statement
 		}
 
 		/// <summary>
-		/// This constructor leaves _block null, so every member except sort_code checks for null
+		/// This constructor leaves _block null, so every member checks for null
 		/// first.
 		/// </summary>
 		public CDefaultStatement(CStatement parent) : base(parent)
@@ -129,11 +129,14 @@ namespace TorvaDor.Java.Decompiler.Node.Statement
 		}
 
 		/// <summary>
-		/// Throws when _block is null; CCaseStatement overrides this with a null check.
+		/// Does nothing when _block is null; CCaseStatement overrides this with a null check.
 		/// </summary>
 		public override void sort_code()
 		{
-			_block.sort_code();
+			if (_block != null)
+			{
+				_block.sort_code();
+			}
 		}
 
 		public override void setStatement(ArrayList stmt_list, int collect_stmt_id)
