@@ -53,7 +53,7 @@ namespace TorvaDor.Java.Decompiler.Node.Statement
 			// Throws when the access flag or type is null; set both before cloning.
 			global._access_flag=_access_flag.Clone() as CJavaFieldAccessflag;
 			global._type=_type.Clone() as CType;
-			global.Expression=_expression.Clone() as CExpression;
+			global._expression=(_expression!=null) ? _expression.Clone() as CExpression : null;
 			return global;
 		}
         
