@@ -113,9 +113,11 @@ namespace TorvaDor.Java.Decompiler.Node.Statement
 		[return : System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
 		public override bool contain(CExpression expr)
 		{
-			// The result for the switch expression itself is thrown away, so only matches inside
-			// the cases return true.
-			_expression.contain(expr);
+			// A match in the switch expression itself or inside any case returns true.
+			if (_expression.contain(expr))
+			{
+				return true;
+			}
 			if (_case_list != null)
 			{
 				for (int i = 0; i < _case_list.Count; i++)
