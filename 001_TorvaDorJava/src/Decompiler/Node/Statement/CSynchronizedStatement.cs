@@ -38,6 +38,9 @@ namespace TorvaDor.Java.Decompiler.Node.Statement
 				} while(e.MoveNext());
 				clone._catch_stmts = c_list;
 			}
+			if(null != _finally_stmt) {
+				clone._finally_stmt = _finally_stmt.Clone() as CFinallyStatement;
+			}
 			return clone;
 		}
 		public override int getIdentifier() {
@@ -238,8 +241,7 @@ namespace TorvaDor.Java.Decompiler.Node.Statement
 		private CBlockStatement	_block;
 		private IStatement		_parent;
 		/// <summary>
-		/// Public fields are set from outside; Clone copies the catches but leaves the finally
-		/// unset on the copy.
+		/// Public fields are set from outside; Clone copies the catches and the finally.
 		/// </summary>
 		public ArrayList		_catch_stmts;
 		public CFinallyStatement	_finally_stmt;
