@@ -172,14 +172,18 @@ using TorvaDor.Java.DisAssembler.ClassFile.Constant;
 	            }
 	            ArrayList super_args = super_ctor.Arguments;
 	            ArrayList ctor_args  = ctor_method.Arguments;
-	            // A kind 16 propagates from the called constructor's argument j to this
-	            // constructor's argument j only when the actual argument j is that same local
-	            // variable.
+	            // A kind 16 propagates from the called constructor's argument j to whichever
+	            // argument of this constructor is the same local variable as the actual
+	            // argument j.
 	            for(int j = 0 ; j < super_args.Count ; j ++){
 	                if ((super_args[j] as CJadaLocalVariableInfo).isKind(16) == TO_ANALYZE) {
 	                    CVariableOperator actual = actual_args[j] as CVariableOperator;
-	                    if (actual != null && actual.getLocalInfo().equal(ctor_args[j]) == TO_ANALYZE) {
-	                        (ctor_args[j] as CJadaLocalVariableInfo).addKind(16);
+	                    if (actual != null) {
+	                        for(int k = 0 ; k < ctor_args.Count ; k ++){
+	                            if (actual.getLocalInfo().equal(ctor_args[k]) == TO_ANALYZE) {
+	                                (ctor_args[k] as CJadaLocalVariableInfo).addKind(16);
+	                            }
+	                        }
 	                    }
 	                }
 	            }
