@@ -524,7 +524,7 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis {
                                 num2 = 1;
                             }
                             else if ((num & 2) != 0) {
-                                num2 = 4;
+                                num2 = 2;
                             }
                             else if ((num & 4) != 0) {
                                 num2 = 4;
@@ -865,11 +865,11 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis {
                 bool flag = false;
                 if (this._type_stack.Count > 0) {
                     flag = true;
-                    // Copying a Stack through its constructor reverses the order of its elements.
-                    // Restoring the copy therefore leaves the saved stacks in reversed order.
-                    type_stack = new Stack(this._type_stack);
-                    cast_enable_stack = new Stack(this._cast_enable_stack);
-                    push_status_stack = new Stack(this._push_status_stack);
+                    // Copying a Stack through its constructor reverses the order of its elements,
+                    // so each copy is made twice to keep the saved stacks in their original order.
+                    type_stack = new Stack(new Stack(this._type_stack));
+                    cast_enable_stack = new Stack(new Stack(this._cast_enable_stack));
+                    push_status_stack = new Stack(new Stack(this._push_status_stack));
                     this._type_stack.Clear();
                     this._cast_enable_stack.Clear();
                     this._push_status_stack.Clear();
