@@ -136,7 +136,7 @@ namespace TorvaDor.Java.Decompiler.Type {
       
       // Equal only when this object's pointer count matches the other object's Pointer and the
       // resolved types match.
-      if (_pointer_cnt == Pointer) {
+      if (_pointer_cnt == far.Pointer) {
         if (getRealType().Equals(far.getRealType())) {
           return true;
         }
