@@ -80,6 +80,7 @@ namespace TorvaDor.Java.DisAssembler.ClassFile.Attribute
 			// The tab string is written both before the header and before each entry, e.g.
 			// "exceptions 2" followed by " #7" lines.
 			builder.AppendFormat("{0}exceptions {1}", tab, this._number_of_exceptions);
+			builder.Append(jw.NewLine);
 			pos = 0;			
 			while(pos < this._number_of_exceptions)
 			{
