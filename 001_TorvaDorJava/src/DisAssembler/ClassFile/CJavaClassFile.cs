@@ -155,6 +155,11 @@ namespace TorvaDor.Java.DisAssembler.ClassFile {
         ts[1] = _major_version[1];
         far._major_version = ts;
 
+        far._access_flag  = _access_flag.Clone() as CJavaClassAccessflag;
+        far._this_class   = _this_class;
+        far._super_class  = _super_class;
+        far._file_path    = _file_path;
+
         far._constantpool  = _constantpool.Clone() as CJavaConstantPool;
         far._interfaces    = _interfaces.Clone() as CJavaInterface;
         far._fields        = _fields.Clone() as CJavaField;
@@ -217,6 +222,10 @@ namespace TorvaDor.Java.DisAssembler.ClassFile {
     /// ClassFile として正当か判定する。
     /// </summary>
     protected void _verifyClassname(String classname, String filename) {
+      // With no file path there is no name to compare against.
+      if (filename == null) {
+        return;
+      }
       int              idx_of_class;
       int              idx_of_file;
       // The arrays are lowered but the lengths come from the original strings; this assumes that
@@ -497,6 +506,11 @@ namespace TorvaDor.Java.DisAssembler.ClassFile {
         br = new BinaryReader(fs);
         readBytes(br);
       } catch (IOException exp) {
+        CJavaClassFileReadException te;
+        te = new CJavaClassFileReadException(CJavaClassFileErrorCode.FILE_IO_ERROR, exp.Message);
+        _error = te;
+        te._filepath = path;
+      } catch (UnauthorizedAccessException exp) {
         CJavaClassFileReadException te;
         te = new CJavaClassFileReadException(CJavaClassFileErrorCode.FILE_IO_ERROR, exp.Message);
         _error = te;
