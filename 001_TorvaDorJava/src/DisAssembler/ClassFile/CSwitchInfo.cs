@@ -157,14 +157,23 @@ namespace TorvaDor.Java.DisAssembler.ClassFile
 			Array.Copy(tbl,0,obj,0,tbl.Length);
 			this.case_info=new ArrayList(obj);
 		}
+		private class KeyComparer : IComparer
+		{
+			public int Compare(object x, object y)
+			{
+				int a=((CSwitchCaseInfo)x).key;
+				int b=((CSwitchCaseInfo)y).key;
+				return ((a<b)?(-1):((a==b)?(0):(+1)));
+			}
+		}
 		/// <summary>
-		/// The sort uses the same CompareTo as sort_FromOffset, so entries end up ordered by
-		/// pc_offset.
+		/// The sort uses a comparer on key, so entries end up ordered by
+		/// key.
 		/// </summary>
 		public void sort_FromKey()
 		{
 			object[] tbl=this.case_info.ToArray();
-			Array.Sort(tbl);
+			Array.Sort(tbl,new KeyComparer());
 			Array obj=Array.CreateInstance(typeof(CSwitchCaseInfo),tbl.Length);
 			Array.Copy(tbl,0,obj,0,tbl.Length);
 			this.case_info=new ArrayList(obj);
