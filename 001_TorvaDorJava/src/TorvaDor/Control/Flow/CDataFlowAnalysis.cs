@@ -104,8 +104,9 @@ public sealed class CDataFlowAnalysis {
 		    CBitCalculation.sub(live_dead_info.kill, same_block_use_set);
 
 		    // Cleared per block because "stored earlier" only applies within one block;
-		    // same_block_use_set is never cleared and keeps growing across blocks.
+		    // same_block_use_set is cleared too, since its uses belong to this block only.
 		    same_block_def_index.Clear();
+		    same_block_use_set.Clear();
 		}
 	    } while (node_enumer.MoveNext());
 	}
