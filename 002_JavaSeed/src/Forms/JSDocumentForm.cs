@@ -430,9 +430,9 @@ namespace JavaSeed.Forms
             if (result == DialogResult.OK)
             {
                 myDoc.FileName = dlg.FileName;
-                // The title is replaced before saving, which removes the "*". If the save then
-                // fails, the document still shows as unmodified.
-                myDoc.Text = Path.GetFileName(dlg.FileName);
+                // The title is replaced before saving and keeps any "*", so a failed save still
+                // shows the document as modified.
+                myDoc.Text = Path.GetFileName(dlg.FileName) + (IsModified(richTextBox) ? "*" : string.Empty);
 
                 //テキストエディタ等に保存
                 try
@@ -447,9 +447,8 @@ namespace JavaSeed.Forms
                 catch (Exception ex)
                 {
                     MessageBox.Show(ex.Message, ex.GetType().Name);
-                    // A failed write returns Abort rather than Cancel, so CheckClose treats it as
-                    // not cancelled and the tab still closes.
-                    result = DialogResult.Abort;
+                    // A failed write returns Cancel, so CheckClose keeps the tab open.
+                    result = DialogResult.Cancel;
                 }
             }
             else
