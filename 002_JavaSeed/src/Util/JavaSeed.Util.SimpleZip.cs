@@ -168,6 +168,11 @@ namespace JavaSeed.Util
 								{
 									password_arg = password;
 								}
+								else if (entry.UsesEncryption && fs.Length != entry.UncompressedSize)
+								{
+									m_text	= String.Empty;
+									break;
+								}
 							}
 
 							Encoding	enc		= SimpleFileChecker.CheckEncoding(strPathOfExtractFile);
