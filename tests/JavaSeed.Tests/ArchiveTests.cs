@@ -151,5 +151,18 @@ namespace JavaSeed.Tests
             Assert.Equal(answers.Length, asked);
             Assert.Equal(2, Form.GetDocuments().Length);
         }
+
+        [Fact]
+        public void CancellingThePasswordOpensNoDocument()
+        {
+            Form.OpenFiles(new[] { TestData.PathOf("secret.zip") });
+
+            using (new Ui.DialogAnswerer(dialog => dialog.Close()))
+            {
+                MouseEvent("OnNodeMouseDoubleClick", Node("notes.txt"), 2);
+            }
+
+            Assert.Empty(Form.GetDocuments());
+        }
     }
 }
