@@ -105,6 +105,34 @@ namespace JavaSeed.Tests
         }
 
         [Fact]
+        public void AFailedSaveOnCloseKeepsTheDocumentAndItsMark()
+        {
+            JSDocumentForm doc = OpenTexts();
+            doc.EditCtrl.ActiveTextAreaControl.TextArea.InsertString("// edited\n");
+            // A folder of the chosen name makes the write fail.
+            Directory.CreateDirectory(Path.Combine(_dir, "Saved.java"));
+
+            // "Yes" to saving, "Saved.java" in the save dialog, then "OK" to the error.
+            using (new Ui.DialogAnswerer(dialog =>
+            {
+                ComboBox name = Ui.AllControls(dialog).OfType<ComboBox>().SingleOrDefault(c => c.DropDownStyle == ComboBoxStyle.DropDown);
+                if (name == null)
+                {
+                    Ui.Click(dialog, Ui.AllControls(dialog).OfType<Button>().Any(b => b.Text == "Yes") ? "Yes" : "OK");
+                    return;
+                }
+                name.Text = "Saved.java";
+                Ui.Click(dialog, "Save");
+            }))
+            {
+                _window.Menu("menuItemClose");
+            }
+
+            Assert.Equal(new[] { doc }, Form.GetDocuments());
+            Assert.Equal("Saved.java*", doc.Text);
+        }
+
+        [Fact]
         public void FileNewOpensAnEmptyDocument()
         {
             _window.Menu("menuItemNew");
