@@ -44,7 +44,7 @@ namespace TorvaDor.Java.DisAssembler.ClassFile
         {
             CJavaMethodInfo	clone = new CJavaMethodInfo();
             // Clone copies the access flags and every attribute, which must implement ICloneable;
-            // _code_attr and _exceptions are not copied.
+            // _code_attr and _exceptions point at their copies.
             clone.access_flag = access_flag.Clone() as CJavaMethodAccessflag;
             clone.name_index = name_index;
             clone.descriptor_index = descriptor_index;
@@ -53,7 +53,9 @@ namespace TorvaDor.Java.DisAssembler.ClassFile
             ArrayList	xary = new ArrayList();
             for(num = 0; num<((a=attributes)!=null ? a.Count : 0); num++) {
                 ICloneable	o = attributes[num] as ICloneable;
-                xary.Add(o.Clone());
+                object c = o.Clone();
+                xary.Add(c);
+                if (o == _code_attr) clone._code_attr = c as CJavaCodeAttribute; else if (o == _exceptions) clone._exceptions = c as CJavaExceptionAttribute;
             }
             clone.attributes = xary;
             return clone;
