@@ -12,7 +12,7 @@ using Xunit;
 
 namespace JavaSeed.Tests
 {
-    /// <summary>Find and replace through the dialog JSMainForm opens for the active document, find in a folder or an archive, and the results window (issue 6).</summary>
+    /// <summary>Find and replace through the dialog JSMainForm opens for the active document, find in a folder or an archive, and the results window.</summary>
     public class FindTests : IDisposable
     {
         readonly Ui.MainWindow window = new Ui.MainWindow();

@@ -9,7 +9,7 @@ using Xunit;
 
 namespace JavaSeed.Tests
 {
-    /// <summary>Options, settings kept in JavaSeed.config between runs, and the licence dialog (issue 7).</summary>
+    /// <summary>Options, settings kept in JavaSeed.config between runs, and the licence dialog.</summary>
     public class SettingsTests : IDisposable
     {
         public SettingsTests()
