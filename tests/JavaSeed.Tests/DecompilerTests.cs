@@ -30,6 +30,18 @@ namespace JavaSeed.Tests
         }
 
         [Fact]
+        public void ConstantsTakeTheTypeTheirUseNeeds()
+        {
+            // A char result keeps a char constant, also beside a call whose argument is a concatenation.
+            Assert.Contains("return (!q ? Basics.first(\"b\" + s) : 'D');", Decompile("Basics.class", new JavaDecompilerOption()).TextProgram);
+
+            // Without the variable table, a local passed as a byte argument is a byte.
+            JavaDecompilerOption option = new JavaDecompilerOption();
+            option.DebugLocalVariable = false;
+            Assert.Contains("byte ch = 7;", Decompile("Basics.class", option).TextProgram);
+        }
+
+        [Fact]
         public void FileThatIsNotAClassFileGivesErrorText()
         {
             JavaDecompiler decompiler = Decompile("NotAClass.class", new JavaDecompilerOption());

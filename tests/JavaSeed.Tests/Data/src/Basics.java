@@ -84,4 +84,21 @@ public class Basics {
     public int callBoth() {
         return twice(count) + name.length();
     }
+
+    static void store(byte b) {
+    }
+
+    public int narrow(int w) {
+        byte k = 7;
+        store(k);
+        return k + w;
+    }
+
+    static char first(String s) {
+        return s.charAt(0);
+    }
+
+    public char letter(String s, boolean q) {
+        return q ? 68 : first("b" + s);
+    }
 }
