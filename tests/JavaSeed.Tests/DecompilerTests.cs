@@ -42,6 +42,17 @@ namespace JavaSeed.Tests
         }
 
         [Fact]
+        public void LocalClassKeepsItsNameAndItsConstructorCall()
+        {
+            Assert.Contains("\tCounter c = new ", Decompile("Basics.class", new JavaDecompilerOption()).TextProgram);
+
+            // Counter() calls Counter(int), which takes the captured variable as one more argument.
+            JavaDecompiler local = Decompile("Basics$1Counter.class", new JavaDecompilerOption());
+            Assert.Contains("this(5);", local.TextProgram);
+            Assert.Equal("", local.TextError);
+        }
+
+        [Fact]
         public void FileThatIsNotAClassFileGivesErrorText()
         {
             JavaDecompiler decompiler = Decompile("NotAClass.class", new JavaDecompilerOption());

@@ -101,4 +101,14 @@ public class Basics {
     public char letter(String s, boolean q) {
         return q ? 68 : first("b" + s);
     }
+
+    public Object counter(final int cap) {
+        class Counter {
+            int a;
+            Counter() { this(5); }
+            Counter(int a) { this.a = a + cap; }
+        }
+        Counter c = new Counter();
+        return c;
+    }
 }
