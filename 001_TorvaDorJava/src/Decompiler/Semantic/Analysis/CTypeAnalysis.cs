@@ -82,13 +82,13 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis {
                         Console.Error.Write("Type Analyzing: " + cJadaInvokeReference.toStringOfType(0) + " " + cJadaInvokeReference.toStringOfClass(1) + "/" + cJadaInvokeReference.toStringOfName(1));
                         Console.Error.Write("(");
                         ArrayList arguments = cJadaInvokeReference.Arguments;
-                        int num = 0;
+                        int argIndex = 0;
                         if (0 < arguments.Count) {
                             do {
-                                CType cType = arguments[num] as CType;
+                                CType cType = arguments[argIndex] as CType;
                                 Console.Error.Write(cJadaInvokeReference.Symboltable.getClassName(cType.getRealType(), 1) + " ");
-                                num = num + 1;
-                            } while (num < arguments.Count);
+                                argIndex = argIndex + 1;
+                            } while (argIndex < arguments.Count);
                         }
                         Console.Error.WriteLine(")");
                     }
@@ -228,11 +228,11 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis {
                                 break;
                             }
                             case 2: {
-                                int num = body.Count - 1;
-                                while (num >= 0) {
-                                    CStatement cStatement2 = (CStatement)body[num];
+                                int index = body.Count - 1;
+                                while (index >= 0) {
+                                    CStatement cStatement2 = (CStatement)body[index];
                                     _analyzeStatement(cStatement2);
-                                    num--;
+                                    index--;
                                 }
                                 break;
                             }
@@ -276,11 +276,11 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis {
                             // widened into a mask of acceptable types. If none of the low four
                             // bits are set, the value is complemented and shifted left by one.
                             if (cType.isKindOf(2) && cType.Pointer == 0) {
-                                int type2 = Convert.ToInt32(cType.Type);
-                                if ((type2 & 15) == 0) {
-                                    type2 = ~type2 << 1;
+                                int castMask = Convert.ToInt32(cType.Type);
+                                if ((castMask & 15) == 0) {
+                                    castMask = ~castMask << 1;
                                 }
-                                cType2 = new CBasicType(type2);
+                                cType2 = new CBasicType(castMask);
                             }
                             else if (cType.isKindOf(1)) {
                                 cType2 = cType;
@@ -392,9 +392,9 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis {
                 // Identifiers in this family other than 2097163 are constructor calls. Pass 1
                 // types their arguments, and pass 3 wraps them in casts.
                 if (expr.getIdentifier() != 2097163) {
-                    int analysis_id2 = _analysis_id;
-                    if (analysis_id2 != 1) {
-                        if (analysis_id2 == 3) {
+                    int analysis_id = _analysis_id;
+                    if (analysis_id != 1) {
+                        if (analysis_id == 3) {
                             CCtorCallExpression cCtorCallExpression = (CCtorCallExpression)expr;
                             _castArguments(cCtorCallExpression.ActualArguments, cCtorCallExpression.ArgumentType);
                         }
@@ -411,14 +411,14 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis {
             if (expr.isIdentifierKindOf(8388626)) {
                 if (expr.getIdentifier() == 8388626) {
                     CFieldExpression cFieldExpression = expr as CFieldExpression;
-                    int num2 = _analysis_id;
-                    if (num2 <= 0) {
+                    int analysis_id = _analysis_id;
+                    if (analysis_id <= 0) {
                         return;
                     }
                     // Passes 1 and 2 push the field's declaring class as the expected type of the
                     // receiver. Pass 3 may instead cast the receiver to that class.
-                    if (num2 > 2) {
-                        if (num2 == 3) {
+                    if (analysis_id > 2) {
+                        if (analysis_id == 3) {
                             CExpression variable2 = cFieldExpression.Variable;
                             if (_enableCast(variable2)) {
                                 CType classType = cFieldExpression.ClassType;
@@ -518,36 +518,36 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis {
                         CBasicType cBasicType = cType.Clone() as CBasicType;
                         CType cType3;
                         if (cType2.isKindOf(2)) {
-                            int num = Convert.ToInt32(cBasicType.Type);
-                            int num2;
-                            if ((num & 1) != 0) {
-                                num2 = 1;
+                            int parameterBits = Convert.ToInt32(cBasicType.Type);
+                            int castMask;
+                            if ((parameterBits & 1) != 0) {
+                                castMask = 1;
                             }
-                            else if ((num & 2) != 0) {
-                                num2 = 2;
+                            else if ((parameterBits & 2) != 0) {
+                                castMask = 2;
                             }
-                            else if ((num & 4) != 0) {
-                                num2 = 4;
+                            else if ((parameterBits & 4) != 0) {
+                                castMask = 4;
                             }
-                            else if ((num & 16) != 0) {
-                                num2 = 30;
+                            else if ((parameterBits & 16) != 0) {
+                                castMask = 30;
                             }
-                            else if ((num & 128) != 0) {
-                                num2 = 254;
+                            else if ((parameterBits & 128) != 0) {
+                                castMask = 254;
                             }
-                            else if ((num & 32) != 0) {
-                                num2 = 62;
+                            else if ((parameterBits & 32) != 0) {
+                                castMask = 62;
                             }
-                            else if ((num & 64) != 0) {
-                                num2 = 126;
+                            else if ((parameterBits & 64) != 0) {
+                                castMask = 126;
                             }
-                            else if ((num & 8) != 0) {
-                                num2 = 10;
+                            else if ((parameterBits & 8) != 0) {
+                                castMask = 10;
                             }
                             else {
-                                num2 = num;
+                                castMask = parameterBits;
                             }
-                            cType3 = new CBasicType(num2);
+                            cType3 = new CBasicType(castMask);
                         }
                         else {
                             // A non-primitive argument passed to a primitive parameter is narrowed
@@ -628,25 +628,25 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis {
                         }
                         else if (cType.isKindOf(2) && type.isKindOf(2)) {
                             CBasicType cBasicType = cType as CBasicType;
-                            int num = Convert.ToInt32(type.Type);
-                            int num2 = Convert.ToInt32(cBasicType.Type);
+                            int constBits = Convert.ToInt32(type.Type);
+                            int expectedBits = Convert.ToInt32(cBasicType.Type);
                             // Keeps only the bits common to the constant and the expected type. If
                             // that leaves nothing within the low nine bits and the expectation
                             // includes the 224 group, the constant falls back to its bit 16 only.
-                            int num3 = num2 & num;
-                            if ((num3 & 511) != 0) {
-                                type.Type = num3;
+                            int commonBits = expectedBits & constBits;
+                            if ((commonBits & 511) != 0) {
+                                type.Type = commonBits;
                             }
-                            else if ((num2 & 224) != 0) {
-                                int num4 = num & 16;
-                                if ((num4 & 511) != 0) {
-                                    type.Type = num4;
+                            else if ((expectedBits & 224) != 0) {
+                                int constIntBit = constBits & 16;
+                                if ((constIntBit & 511) != 0) {
+                                    type.Type = constIntBit;
                                 }
                             }
                             // Bit 512 in the expectation is always carried over onto the constant,
                             // whatever the narrowing above did.
-                            if ((num2 & 512) != 0) {
-                                type.Type = (num | 512);
+                            if ((expectedBits & 512) != 0) {
+                                type.Type = (constBits | 512);
                             }
                         }
                     }
@@ -666,8 +666,8 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis {
                 if (!localInfo.isKind(108) && this._cast_enable_stack.Count != 0) {
                     CType type = cVariableOperator.Type;
                     CType cType = this._cast_enable_stack.Peek() as CType;
-                    int num = Convert.ToInt32(this._push_status_stack.Peek());
-                    if (num != 8 && cType != null) {
+                    int pushStatus = Convert.ToInt32(this._push_status_stack.Peek());
+                    if (pushStatus != 8 && cType != null) {
                         if (cType.isKindOf(2)) {
                             if (type.isKindOf(1)) {
                                 // An object-typed local with no store shadows takes the primitive
@@ -701,8 +701,8 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis {
                                 // contexts (statuses 4 and 5) record use shadows. When a shadow's
                                 // array depth conflicts with the new one, all shadows collapse to
                                 // a single object entry with depth 0.
-                                if (num != 2) {
-                                    if (num > 3 && num <= 5) {
+                                if (pushStatus != 2) {
+                                    if (pushStatus > 3 && pushStatus <= 5) {
                                         ArrayList useShadows3 = cObjectType.UseShadows;
                                         if (useShadows3 != null && useShadows3.Count > 0 && ((CType)useShadows3[0]).Pointer != cType.Pointer) {
                                             cObjectType.UseShadows.Clear();
@@ -731,7 +731,7 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis {
                                 // An untyped local (kind 3) gets a fresh object type whose shadow
                                 // kind is chosen by status: 2 is store, 4 and 5 are use, and 6 and
                                 // 7 are ref.
-                                switch (num - 2) {
+                                switch (pushStatus - 2) {
                                     case 0: {
                                         cObjectType2.addStoreShadow(cType);
                                         break;
@@ -755,7 +755,7 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis {
                             }
                             else if (type.isKindOf(2)) {
                                 CObjectType cObjectType3 = new CObjectType();
-                                if (num == 2) {
+                                if (pushStatus == 2) {
                                     if (type.Pointer > 0) {
                                         cObjectType3.addStoreShadow(new CObjectType(CSymboltable.KeyTypeObject));
                                         cObjectType3.Pointer = 0;
@@ -780,8 +780,8 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis {
                 CExpression leftExpression = cBinaryOperator.LeftExpression;
                 CExpression rightExpression = cBinaryOperator.RightExpression;
                 int @operator = cBinaryOperator.Operator;
-                int num = 0;
-                int num2 = 0;
+                int castMask = 0;
+                int typeMask = 0;
                 CType cType = null;
                 CType cBasicType;
                 // A missing left operand with operator 9 is treated as unary. Its expected mask
@@ -789,8 +789,8 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis {
                 if (leftExpression == null && @operator == 9) {
                     cBasicType = rightExpression.getType() as CBasicType;
                     if (cBasicType != null) {
-                        num = 496;
-                        num2 = 496;
+                        castMask = 496;
+                        typeMask = 496;
                     }
                 }
                 else {
@@ -799,49 +799,49 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis {
                     if (cBasicType.isKindOf(2) && cType.isKindOf(2)) {
                         int num3 = @operator;
                         if (num3 != 7 && num3 != 8) {
-                            num = 510;
-                            num2 = 510;
+                            castMask = 510;
+                            typeMask = 510;
                         }
                         else {
-                            int num4 = Convert.ToInt32(cBasicType.Type);
-                            int num5 = Convert.ToInt32(cType.Type);
-                            if ((num5 & num4 & 1) != 0) {
-                                num = 511;
-                                num2 = 1023;
+                            int rightBits = Convert.ToInt32(cBasicType.Type);
+                            int leftBits = Convert.ToInt32(cType.Type);
+                            if ((leftBits & rightBits & 1) != 0) {
+                                castMask = 511;
+                                typeMask = 1023;
                             }
                             else {
-                                num = 510;
-                                num2 = 1022;
+                                castMask = 510;
+                                typeMask = 1022;
                             }
                         }
                     }
                 }
-                int num6 = num2;
-                int num7 = num;
+                int leftTypeBits = typeMask;
+                int leftCastBits = castMask;
                 if (cBasicType != null) {
-                    int num8 = Convert.ToInt32(cBasicType.Type);
+                    int rightBits = Convert.ToInt32(cBasicType.Type);
                     // Example: a right operand of type 16 under mask 510 gives the left side an
                     // expected type of (16|512)&1022, which is 528, and a cast target of 16&510,
                     // which is 16.
-                    num6 = (num8 | 512) & num2;
-                    num7 = num8 & num;
+                    leftTypeBits = (rightBits | 512) & typeMask;
+                    leftCastBits = rightBits & castMask;
                 }
-                _type_stack.Push(new CBasicType(num6));
-                _cast_enable_stack.Push(new CBasicType(num7));
+                _type_stack.Push(new CBasicType(leftTypeBits));
+                _cast_enable_stack.Push(new CBasicType(leftCastBits));
                 _push_status_stack.Push(7);
                 _analyzeExpression(leftExpression);
                 _type_stack.Pop();
                 _cast_enable_stack.Pop();
                 _push_status_stack.Pop();
-                int num9 = num2;
-                int num10 = num;
+                int rightTypeBits = typeMask;
+                int rightCastBits = castMask;
                 if (cType != null) {
-                    int num11 = Convert.ToInt32(cType.Type);
-                    num9 = ((num11 | 512) & num2);
-                    num10 = (num11 & num);
+                    int leftBits = Convert.ToInt32(cType.Type);
+                    rightTypeBits = ((leftBits | 512) & typeMask);
+                    rightCastBits = (leftBits & castMask);
                 }
-                _type_stack.Push(new CBasicType(num9));
-                _cast_enable_stack.Push(new CBasicType(num10));
+                _type_stack.Push(new CBasicType(rightTypeBits));
+                _cast_enable_stack.Push(new CBasicType(rightCastBits));
                 _push_status_stack.Push(1);
                 _analyzeExpression(rightExpression);
                 _type_stack.Pop();
@@ -862,9 +862,9 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis {
                 CBinaryOperator cBinaryOperator = expr as CBinaryOperator;
                 CExpression leftExpression = cBinaryOperator.LeftExpression;
                 CExpression rightExpression = cBinaryOperator.RightExpression;
-                bool flag = false;
+                bool stacksSaved = false;
                 if (this._type_stack.Count > 0) {
-                    flag = true;
+                    stacksSaved = true;
                     // Copying a Stack through its constructor reverses the order of its elements,
                     // so each copy is made twice to keep the saved stacks in their original order.
                     type_stack = new Stack(new Stack(this._type_stack));
@@ -876,7 +876,7 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis {
                 }
                 _analyzeExpression(leftExpression);
                 _analyzeExpression(rightExpression);
-                if (flag) {
+                if (stacksSaved) {
                     this._type_stack = type_stack;
                     this._cast_enable_stack = cast_enable_stack;
                     this._push_status_stack = push_status_stack;
@@ -974,22 +974,22 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis {
         /// skipped and never wrapped in a cast.
         /// </summary>
         private void _castArguments(ArrayList arguments, ArrayList argument_type_list) {
-            int num = 0;
+            int index = 0;
             if (0 < arguments.Count) {
                 do {
-                    CExpression cExpression = arguments[num] as CExpression;
+                    CExpression cExpression = arguments[index] as CExpression;
                     if (!cExpression.isDisable()) {
                         _analyzeExpression(cExpression);
                         CExpression cExpression2;
-                        CType cType = argument_type_list[num] as CType;
+                        CType cType = argument_type_list[index] as CType;
                         cExpression2 = _convertObjectTypeToCastExpression(cType, cExpression);
                         if (cExpression2 != null) {
-                            arguments[num] = cExpression2;
+                            arguments[index] = cExpression2;
                         }
                     }
-                    num++;
+                    index++;
                 }
-                while (num < arguments.Count);
+                while (index < arguments.Count);
             }
         }
 
