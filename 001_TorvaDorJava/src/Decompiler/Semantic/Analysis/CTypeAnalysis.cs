@@ -85,8 +85,8 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis {
                         int argIndex = 0;
                         if (0 < arguments.Count) {
                             do {
-                                CType cType = arguments[argIndex] as CType;
-                                Console.Error.Write(cJadaInvokeReference.Symboltable.getClassName(cType.getRealType(), 1) + " ");
+                                CType argType = arguments[argIndex] as CType;
+                                Console.Error.Write(cJadaInvokeReference.Symboltable.getClassName(argType.getRealType(), 1) + " ");
                                 argIndex = argIndex + 1;
                             } while (argIndex < arguments.Count);
                         }
@@ -188,15 +188,15 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis {
                             }
                             ArrayList defaultHandlerList = finallyStatement.getDefaultHandlerList();
                             if (defaultHandlerList != null) {
-                                IEnumerator enumerator2 = defaultHandlerList.GetEnumerator();
-                                while (enumerator2.MoveNext()) {
-                                    _analyzeStatement(((CCatchStatement)enumerator2.Current).Block);
+                                IEnumerator handlerEnumerator = defaultHandlerList.GetEnumerator();
+                                while (handlerEnumerator.MoveNext()) {
+                                    _analyzeStatement(((CCatchStatement)handlerEnumerator.Current).Block);
                                 }
                             }
                         }
-                        IEnumerator enumerator3 = cExceptionStatement.getCatchStatement().GetEnumerator();
-                        while (enumerator3.MoveNext()) {
-                            _analyzeStatement(((CCatchStatement)enumerator3.Current).Block);
+                        IEnumerator catchEnumerator = cExceptionStatement.getCatchStatement().GetEnumerator();
+                        while (catchEnumerator.MoveNext()) {
+                            _analyzeStatement(((CCatchStatement)catchEnumerator.Current).Block);
                         }
                         return;
                     }
@@ -205,9 +205,9 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis {
                         _analyzeStatement(cSynchronizedStatement.Block);
                         ArrayList catchList = cSynchronizedStatement._catch_stmts;
                         if (catchList != null) {
-                            IEnumerator enumerator4 = catchList.GetEnumerator();
-                            while (enumerator4.MoveNext()) {
-                                _analyzeStatement(((CCatchStatement)enumerator4.Current).Block);
+                            IEnumerator catchEnumerator = catchList.GetEnumerator();
+                            while (catchEnumerator.MoveNext()) {
+                                _analyzeStatement(((CCatchStatement)catchEnumerator.Current).Block);
                             }
                         }
                         return;
@@ -221,9 +221,9 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis {
                         switch (_analysis_id) {
                             case 1:
                             case 3: {
-                                IEnumerator enumerator5 = body.GetEnumerator();
-                                while (enumerator5.MoveNext()) {
-                                    _analyzeStatement((CStatement)enumerator5.Current);
+                                IEnumerator statementEnumerator = body.GetEnumerator();
+                                while (statementEnumerator.MoveNext()) {
+                                    _analyzeStatement((CStatement)statementEnumerator.Current);
                                 }
                                 break;
                             }
@@ -256,7 +256,7 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis {
                 else {
                     // A return statement with no expression is skipped entirely.
                     CReturnStatement cReturnStatement = (CReturnStatement)cStatement;
-                    CType cType = _return_type;
+                    CType returnType = _return_type;
                     CExpression expression = cReturnStatement.Expression;
                     if (expression != null) {
                         int analysis_id = _analysis_id;
@@ -264,29 +264,29 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis {
                             if (analysis_id == 3) {
                                 _analyzeExpression(cReturnStatement.Expression);
                                 CType type = _return_type;
-                                CExpression cExpression = _convertObjectTypeToCastExpression(type, expression);
-                                if (cExpression != null) {
-                                    cReturnStatement.Expression = cExpression;
+                                CExpression castExpression = _convertObjectTypeToCastExpression(type, expression);
+                                if (castExpression != null) {
+                                    cReturnStatement.Expression = castExpression;
                                 }
                             }
                         }
                         else {
-                            CType cType2 = null;
+                            CType castType = null;
                             // For a primitive, non-array return type, the expected basic type is
                             // widened into a mask of acceptable types. If none of the low four
                             // bits are set, the value is complemented and shifted left by one.
-                            if (cType.isKindOf(2) && cType.Pointer == 0) {
-                                int castMask = Convert.ToInt32(cType.Type);
+                            if (returnType.isKindOf(2) && returnType.Pointer == 0) {
+                                int castMask = Convert.ToInt32(returnType.Type);
                                 if ((castMask & 15) == 0) {
                                     castMask = ~castMask << 1;
                                 }
-                                cType2 = new CBasicType(castMask);
+                                castType = new CBasicType(castMask);
                             }
-                            else if (cType.isKindOf(1)) {
-                                cType2 = cType;
+                            else if (returnType.isKindOf(1)) {
+                                castType = returnType;
                             }
                             _type_stack.Push(_return_type);
-                            _cast_enable_stack.Push(cType2);
+                            _cast_enable_stack.Push(castType);
                             _push_status_stack.Push(5);
                             // Status 5 (return) makes a returned object local record the return
                             // type as a use shadow.
@@ -400,8 +400,8 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis {
                         }
                     }
                     else {
-                        CCtorCallExpression cCtorCallExpression2 = expr as CCtorCallExpression;
-                        _resolveArgumentTypes(cCtorCallExpression2.ActualArguments, cCtorCallExpression2.ArgumentType);
+                        CCtorCallExpression cCtorCallExpression = expr as CCtorCallExpression;
+                        _resolveArgumentTypes(cCtorCallExpression.ActualArguments, cCtorCallExpression.ArgumentType);
                     }
                     return;
                 }
@@ -419,20 +419,20 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis {
                     // receiver. Pass 3 may instead cast the receiver to that class.
                     if (analysis_id > 2) {
                         if (analysis_id == 3) {
-                            CExpression variable2 = cFieldExpression.Variable;
-                            if (_enableCast(variable2)) {
+                            CExpression variable = cFieldExpression.Variable;
+                            if (_enableCast(variable)) {
                                 CType classType = cFieldExpression.ClassType;
-                                CExpression cExpression = _convertObjectTypeToCastExpression(classType, variable2);
-                                if (cExpression != null) {
-                                    cFieldExpression.Variable = cExpression;
+                                CExpression castExpression = _convertObjectTypeToCastExpression(classType, variable);
+                                if (castExpression != null) {
+                                    cFieldExpression.Variable = castExpression;
                                 }
                             }
                         }
                         return;
                     }
-                    CType cType3 = cFieldExpression.ClassType;
-                    _type_stack.Push(cType3);
-                    _cast_enable_stack.Push(cType3);
+                    CType receiverType = cFieldExpression.ClassType;
+                    _type_stack.Push(receiverType);
+                    _cast_enable_stack.Push(receiverType);
                     _push_status_stack.Push(4);
                     _analyzeExpression(cFieldExpression.Variable);
                     _type_stack.Pop();
@@ -445,12 +445,12 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis {
                 int identifier = expr.getIdentifier();
                 if (identifier == 4194306) {
                     CInitArrayExpression cInitArrayExpression = (CInitArrayExpression)expr;
-                    CType type3 = cInitArrayExpression.getType();
+                    CType elementType = cInitArrayExpression.getType();
                     // The element type is one pointer level below the array type. Note that this
                     // decrement changes the object returned by getType().
-                    type3.Pointer--;
-                    _type_stack.Push(type3);
-                    _cast_enable_stack.Push(type3);
+                    elementType.Pointer--;
+                    _type_stack.Push(elementType);
+                    _cast_enable_stack.Push(elementType);
                     _push_status_stack.Push(2);
                     // Nested initializer lists are handled by stepping through _type_stack's top
                     // one pointer level at a time.
@@ -464,27 +464,27 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis {
                     _resolveIndexTypes(expr3.IndexList);
                 }
                 else if (identifier == 4194308) {
-                    CArrayExpression expr2 = (CArrayExpression)expr;
-                    CType type2 = expr2.getType();
+                    CArrayExpression arrayExpression = (CArrayExpression)expr;
+                    CType receiverType = arrayExpression.getType();
                     // The receiver of an indexing expression must have as many extra array
                     // dimensions as there are indices. Example: x[i][j] on an int element makes x
                     // expected to be int with Pointer + 2.
-                    type2.Pointer += expr2.IndexList.Count;
-                    _type_stack.Push(type2);
-                    _cast_enable_stack.Push(type2);
+                    receiverType.Pointer += arrayExpression.IndexList.Count;
+                    _type_stack.Push(receiverType);
+                    _cast_enable_stack.Push(receiverType);
                     // For array.length (status 8), the variable analysis skips retyping, because
                     // the element type is unknown.
-                    if (expr2.LengthFlag) {
+                    if (arrayExpression.LengthFlag) {
                         _push_status_stack.Push(8);
                     }
                     else {
                         _push_status_stack.Push(1);
                     }
-                    _analyzeExpression(expr2.Variable);
+                    _analyzeExpression(arrayExpression.Variable);
                     _type_stack.Pop();
                     _cast_enable_stack.Pop();
                     _push_status_stack.Pop();
-                    _resolveIndexTypes(expr2.IndexList);
+                    _resolveIndexTypes(arrayExpression.IndexList);
                 }
             }
         }
@@ -504,21 +504,21 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis {
         /// nothing.
         /// </summary>
         private void _resolveArgumentTypes(ArrayList args, ArrayList argument_type_list) {
-            IEnumerator enumerator = args.GetEnumerator();
-            IEnumerator enumerator2 = argument_type_list.GetEnumerator();
-            if (enumerator.MoveNext()) {
-                while (enumerator2.MoveNext()) {
-                    CExpression cExpression = enumerator.Current as CExpression;
-                    CType cType = enumerator2.Current as CType;
-                    CType cType2 = cExpression.getType().Clone() as CType;
+            IEnumerator argEnumerator = args.GetEnumerator();
+            IEnumerator typeEnumerator = argument_type_list.GetEnumerator();
+            if (argEnumerator.MoveNext()) {
+                while (typeEnumerator.MoveNext()) {
+                    CExpression argument = argEnumerator.Current as CExpression;
+                    CType parameterType = typeEnumerator.Current as CType;
+                    CType argumentType = argument.getType().Clone() as CType;
                     // For a primitive, non-array parameter, a primitive argument may be any type
                     // that widens into the parameter. The mask built below lists those types, and
                     // the 'if' order decides which single bit wins.
-                    if (cType.isKindOf(2) && cType.Pointer == 0) {
-                        CBasicType cBasicType = cType.Clone() as CBasicType;
-                        CType cType3;
-                        if (cType2.isKindOf(2)) {
-                            int parameterBits = Convert.ToInt32(cBasicType.Type);
+                    if (parameterType.isKindOf(2) && parameterType.Pointer == 0) {
+                        CBasicType basicParameterType = parameterType.Clone() as CBasicType;
+                        CType castType;
+                        if (argumentType.isKindOf(2)) {
+                            int parameterBits = Convert.ToInt32(basicParameterType.Type);
                             int castMask;
                             if ((parameterBits & 1) != 0) {
                                 castMask = 1;
@@ -547,31 +547,31 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis {
                             else {
                                 castMask = parameterBits;
                             }
-                            cType3 = new CBasicType(castMask);
+                            castType = new CBasicType(castMask);
                         }
                         else {
                             // A non-primitive argument passed to a primitive parameter is narrowed
                             // straight to the parameter type.
-                            cType3 = cType;
+                            castType = parameterType;
                         }
-                        _type_stack.Push(cType);
-                        _cast_enable_stack.Push(cType3);
+                        _type_stack.Push(parameterType);
+                        _cast_enable_stack.Push(castType);
                         _push_status_stack.Push(4);
-                        _analyzeExpression(cExpression);
+                        _analyzeExpression(argument);
                         _type_stack.Pop();
                         _cast_enable_stack.Pop();
                         _push_status_stack.Pop();
                     }
-                    else if (cType.isKindOf(1)) {
-                        _type_stack.Push(cType);
-                        _cast_enable_stack.Push(cType);
+                    else if (parameterType.isKindOf(1)) {
+                        _type_stack.Push(parameterType);
+                        _cast_enable_stack.Push(parameterType);
                         _push_status_stack.Push(4);
-                        _analyzeExpression(cExpression);
+                        _analyzeExpression(argument);
                         _type_stack.Pop();
                         _cast_enable_stack.Pop();
                         _push_status_stack.Pop();
                     }
-                    if (!enumerator.MoveNext()) {
+                    if (!argEnumerator.MoveNext()) {
                         break;
                     }
                 }
@@ -587,22 +587,22 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis {
                 IEnumerator enumerator = initialize_list.GetEnumerator();
                 if (enumerator.MoveNext()) {
                     do {
-                        CExpression cExpression = enumerator.Current as CExpression;
-                        if (cExpression != null) {
-                            _analyzeExpression(cExpression);
+                        CExpression element = enumerator.Current as CExpression;
+                        if (element != null) {
+                            _analyzeExpression(element);
                         }
                         else {
                             // Elements that are neither an expression nor a list, including nulls,
                             // are skipped.
-                            ArrayList arrayList = enumerator.Current as ArrayList;
-                            if (arrayList != null) {
-                                CType cType = _type_stack.Peek() as CType;
+                            ArrayList nestedList = enumerator.Current as ArrayList;
+                            if (nestedList != null) {
+                                CType expectedType = _type_stack.Peek() as CType;
                                 // The Pointer change is made on the object at the stack top
                                 // itself, so the matching increment after the recursion is
                                 // required to restore it.
-                                cType.Pointer--;
-                                _analyzeInitArrayInitValues(cType, arrayList);
-                                cType.Pointer++;
+                                expectedType.Pointer--;
+                                _analyzeInitArrayInitValues(expectedType, nestedList);
+                                expectedType.Pointer++;
                             }
                         }
                     }
@@ -619,34 +619,34 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis {
             if (_analysis_id == 1 || _analysis_id == 2) {
                 Stack type_stack = _type_stack;
                 if (type_stack.Count > 0) {
-                    CType cType = type_stack.Peek() as CType;
-                    if (cType != null) {
+                    CType expectedType = type_stack.Peek() as CType;
+                    if (expectedType != null) {
                         CConstantOperator cConstantOperator = expr as CConstantOperator;
-                        CType type = cConstantOperator.Type;
-                        if (type == null) {
-                            cConstantOperator.Type = cType;
+                        CType constType = cConstantOperator.Type;
+                        if (constType == null) {
+                            cConstantOperator.Type = expectedType;
                         }
-                        else if (cType.isKindOf(2) && type.isKindOf(2)) {
-                            CBasicType cBasicType = cType as CBasicType;
-                            int constBits = Convert.ToInt32(type.Type);
-                            int expectedBits = Convert.ToInt32(cBasicType.Type);
+                        else if (expectedType.isKindOf(2) && constType.isKindOf(2)) {
+                            CBasicType expectedBasicType = expectedType as CBasicType;
+                            int constBits = Convert.ToInt32(constType.Type);
+                            int expectedBits = Convert.ToInt32(expectedBasicType.Type);
                             // Keeps only the bits common to the constant and the expected type. If
                             // that leaves nothing within the low nine bits and the expectation
                             // includes the 224 group, the constant falls back to its bit 16 only.
                             int commonBits = expectedBits & constBits;
                             if ((commonBits & 511) != 0) {
-                                type.Type = commonBits;
+                                constType.Type = commonBits;
                             }
                             else if ((expectedBits & 224) != 0) {
                                 int constIntBit = constBits & 16;
                                 if ((constIntBit & 511) != 0) {
-                                    type.Type = constIntBit;
+                                    constType.Type = constIntBit;
                                 }
                             }
                             // Bit 512 in the expectation is always carried over onto the constant,
                             // whatever the narrowing above did.
                             if ((expectedBits & 512) != 0) {
-                                type.Type = (constBits | 512);
+                                constType.Type = (constBits | 512);
                             }
                         }
                     }
@@ -664,102 +664,102 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis {
                 CVariableOperator cVariableOperator = expr as CVariableOperator;
                 CJadaLocalVariableInfo localInfo = cVariableOperator.getLocalInfo();
                 if (!localInfo.isKind(108) && this._cast_enable_stack.Count != 0) {
-                    CType type = cVariableOperator.Type;
-                    CType cType = this._cast_enable_stack.Peek() as CType;
+                    CType variableType = cVariableOperator.Type;
+                    CType castType = this._cast_enable_stack.Peek() as CType;
                     int pushStatus = Convert.ToInt32(this._push_status_stack.Peek());
-                    if (pushStatus != 8 && cType != null) {
-                        if (cType.isKindOf(2)) {
-                            if (type.isKindOf(1)) {
+                    if (pushStatus != 8 && castType != null) {
+                        if (castType.isKindOf(2)) {
+                            if (variableType.isKindOf(1)) {
                                 // An object-typed local with no store shadows takes the primitive
                                 // type. If it does have store shadows and an array expectation, it
                                 // falls back to the object type.
-                                if ((type as CObjectType).StoreShadows == null) {
-                                    localInfo.setType(cType);
+                                if ((variableType as CObjectType).StoreShadows == null) {
+                                    localInfo.setType(castType);
                                 }
-                                else if (!type.getRealType().Equals(CSymboltable.KeyTypeObject) && cType.Pointer > 0) {
-                                    type.Type = CSymboltable.KeyTypeObject;
+                                else if (!variableType.getRealType().Equals(CSymboltable.KeyTypeObject) && castType.Pointer > 0) {
+                                    variableType.Type = CSymboltable.KeyTypeObject;
                                 }
                             }
-                            else if (type.isKindOf(2)) {
+                            else if (variableType.isKindOf(2)) {
                                 // A primitive local used with a different array depth cannot be
                                 // either type, so it becomes the object type.
-                                if (type.Pointer != cType.Pointer) {
+                                if (variableType.Pointer != castType.Pointer) {
                                     localInfo.setType(new CObjectType(CSymboltable.KeyTypeObject));
                                 }
                                 else {
-                                    localInfo.updateType(cType);
+                                    localInfo.updateType(castType);
                                 }
                             }
                             else {
-                                localInfo.setType(cType);
+                                localInfo.setType(castType);
                             }
                         }
-                        else if (cType.isKindOf(1)) {
-                            if (type.isKindOf(1)) {
-                                CObjectType cObjectType = type as CObjectType;
+                        else if (castType.isKindOf(1)) {
+                            if (variableType.isKindOf(1)) {
+                                CObjectType cObjectType = variableType as CObjectType;
                                 // Stores (status 2) record store shadows, and ref or return
                                 // contexts (statuses 4 and 5) record use shadows. When a shadow's
                                 // array depth conflicts with the new one, all shadows collapse to
                                 // a single object entry with depth 0.
                                 if (pushStatus != 2) {
                                     if (pushStatus > 3 && pushStatus <= 5) {
-                                        ArrayList useShadows3 = cObjectType.UseShadows;
-                                        if (useShadows3 != null && useShadows3.Count > 0 && ((CType)useShadows3[0]).Pointer != cType.Pointer) {
+                                        ArrayList useShadows = cObjectType.UseShadows;
+                                        if (useShadows != null && useShadows.Count > 0 && ((CType)useShadows[0]).Pointer != castType.Pointer) {
                                             cObjectType.UseShadows.Clear();
                                             cObjectType.UseShadows.Add(new CObjectType(CSymboltable.KeyTypeObject));
                                             cObjectType.Pointer = 0;
                                             return;
                                         }
-                                        cObjectType.addUseShadow(cType);
+                                        cObjectType.addUseShadow(castType);
                                         return;
                                     }
                                 }
                                 else {
-                                    ArrayList storeShadows2 = cObjectType.StoreShadows;
-                                    if (storeShadows2 != null && storeShadows2.Count > 0 && ((CType)storeShadows2[0]).Pointer != cType.Pointer) {
+                                    ArrayList storeShadows = cObjectType.StoreShadows;
+                                    if (storeShadows != null && storeShadows.Count > 0 && ((CType)storeShadows[0]).Pointer != castType.Pointer) {
                                         cObjectType.StoreShadows.Clear();
                                         cObjectType.StoreShadows.Add(new CObjectType(CSymboltable.KeyTypeObject));
                                         cObjectType.Pointer = 0;
                                         return;
                                     }
-                                    cObjectType.addStoreShadow(cType);
+                                    cObjectType.addStoreShadow(castType);
                                     return;
                                 }
                             }
-                            else if (type.isKindOf(3)) {
-                                CObjectType cObjectType2 = new CObjectType();
+                            else if (variableType.isKindOf(3)) {
+                                CObjectType newType = new CObjectType();
                                 // An untyped local (kind 3) gets a fresh object type whose shadow
                                 // kind is chosen by status: 2 is store, 4 and 5 are use, and 6 and
                                 // 7 are ref.
                                 switch (pushStatus - 2) {
                                     case 0: {
-                                        cObjectType2.addStoreShadow(cType);
+                                        newType.addStoreShadow(castType);
                                         break;
                                     }
                                     case 2:
                                     case 3: {
-                                        cObjectType2.addUseShadow(cType);
+                                        newType.addUseShadow(castType);
                                         break;
                                     }
                                     case 4:
                                     case 5: {
-                                        cObjectType2.addRefShadow(cType);
+                                        newType.addRefShadow(castType);
                                         break;
                                     }
                                 }
-                                if (cType.getSignature() != null) {
-                                    cObjectType2.setSignature(cType.getSignature());
+                                if (castType.getSignature() != null) {
+                                    newType.setSignature(castType.getSignature());
                                 }
-                                localInfo.setType(cObjectType2);
+                                localInfo.setType(newType);
                                 return;
                             }
-                            else if (type.isKindOf(2)) {
-                                CObjectType cObjectType3 = new CObjectType();
+                            else if (variableType.isKindOf(2)) {
+                                CObjectType newType = new CObjectType();
                                 if (pushStatus == 2) {
-                                    if (type.Pointer > 0) {
-                                        cObjectType3.addStoreShadow(new CObjectType(CSymboltable.KeyTypeObject));
-                                        cObjectType3.Pointer = 0;
-                                        localInfo.setType(cObjectType3);
+                                    if (variableType.Pointer > 0) {
+                                        newType.addStoreShadow(new CObjectType(CSymboltable.KeyTypeObject));
+                                        newType.Pointer = 0;
+                                        localInfo.setType(newType);
                                     }
                                 }
                             }
@@ -782,29 +782,29 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis {
                 int @operator = cBinaryOperator.Operator;
                 int castMask = 0;
                 int typeMask = 0;
-                CType cType = null;
-                CType cBasicType;
+                CType leftType = null;
+                CType rightType;
                 // A missing left operand with operator 9 is treated as unary. Its expected mask
                 // 496 covers only the bits 16 through 256.
                 if (leftExpression == null && @operator == 9) {
-                    cBasicType = rightExpression.getType() as CBasicType;
-                    if (cBasicType != null) {
+                    rightType = rightExpression.getType() as CBasicType;
+                    if (rightType != null) {
                         castMask = 496;
                         typeMask = 496;
                     }
                 }
                 else {
-                    cBasicType = rightExpression.getType();
-                    cType = leftExpression.getType();
-                    if (cBasicType.isKindOf(2) && cType.isKindOf(2)) {
+                    rightType = rightExpression.getType();
+                    leftType = leftExpression.getType();
+                    if (rightType.isKindOf(2) && leftType.isKindOf(2)) {
                         int num3 = @operator;
                         if (num3 != 7 && num3 != 8) {
                             castMask = 510;
                             typeMask = 510;
                         }
                         else {
-                            int rightBits = Convert.ToInt32(cBasicType.Type);
-                            int leftBits = Convert.ToInt32(cType.Type);
+                            int rightBits = Convert.ToInt32(rightType.Type);
+                            int leftBits = Convert.ToInt32(leftType.Type);
                             if ((leftBits & rightBits & 1) != 0) {
                                 castMask = 511;
                                 typeMask = 1023;
@@ -818,8 +818,8 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis {
                 }
                 int leftTypeBits = typeMask;
                 int leftCastBits = castMask;
-                if (cBasicType != null) {
-                    int rightBits = Convert.ToInt32(cBasicType.Type);
+                if (rightType != null) {
+                    int rightBits = Convert.ToInt32(rightType.Type);
                     // Example: a right operand of type 16 under mask 510 gives the left side an
                     // expected type of (16|512)&1022, which is 528, and a cast target of 16&510,
                     // which is 16.
@@ -835,8 +835,8 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis {
                 _push_status_stack.Pop();
                 int rightTypeBits = typeMask;
                 int rightCastBits = castMask;
-                if (cType != null) {
-                    int leftBits = Convert.ToInt32(cType.Type);
+                if (leftType != null) {
+                    int leftBits = Convert.ToInt32(leftType.Type);
                     rightTypeBits = ((leftBits | 512) & typeMask);
                     rightCastBits = (leftBits & castMask);
                 }
@@ -959,12 +959,12 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis {
             // The receiver is analyzed before any cast is considered, so casts nested inside it
             // are inserted first.
             _analyzeExpression(cCallExpression.Variable);
-            CExpression variable2 = cCallExpression.Variable;
-            if (_enableCast(variable2)) {
+            CExpression receiver = cCallExpression.Variable;
+            if (_enableCast(receiver)) {
                 CType classType2 = cCallExpression.ClassType;
-                CExpression cExpression = _convertObjectTypeToCastExpression(classType2, variable2);
-                if (cExpression != null) {
-                    cCallExpression.Variable = (cExpression);
+                CExpression castExpression = _convertObjectTypeToCastExpression(classType2, receiver);
+                if (castExpression != null) {
+                    cCallExpression.Variable = (castExpression);
                 }
             }
         }
@@ -977,14 +977,14 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis {
             int index = 0;
             if (0 < arguments.Count) {
                 do {
-                    CExpression cExpression = arguments[index] as CExpression;
-                    if (!cExpression.isDisable()) {
-                        _analyzeExpression(cExpression);
-                        CExpression cExpression2;
+                    CExpression argument = arguments[index] as CExpression;
+                    if (!argument.isDisable()) {
+                        _analyzeExpression(argument);
+                        CExpression castExpression;
                         CType cType = argument_type_list[index] as CType;
-                        cExpression2 = _convertObjectTypeToCastExpression(cType, cExpression);
-                        if (cExpression2 != null) {
-                            arguments[index] = cExpression2;
+                        castExpression = _convertObjectTypeToCastExpression(cType, argument);
+                        if (castExpression != null) {
+                            arguments[index] = castExpression;
                         }
                     }
                     index++;
@@ -997,13 +997,13 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis {
         /// Array indices are expected to have type 16, and may be narrowed to any type in mask 286.
         /// </summary>
         private void _resolveIndexTypes(ArrayList indexs) {
-            CType cType = new CBasicType(16);
-            _type_stack.Push(cType);
-            CType cType2 = new CBasicType(286);
-            _cast_enable_stack.Push(cType2);
+            CType indexType = new CBasicType(16);
+            _type_stack.Push(indexType);
+            CType castType = new CBasicType(286);
+            _cast_enable_stack.Push(castType);
             _push_status_stack.Push(1);
-            cType.Pointer = 0;
-            cType2.Pointer = 0;
+            indexType.Pointer = 0;
+            castType.Pointer = 0;
             IEnumerator enumerator = indexs.GetEnumerator();
             if (enumerator.MoveNext()) {
                 do {
@@ -1069,9 +1069,9 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis {
         private void _resolvePointer(CExpression expr1, CExpression expr2) { }
 
         private bool _castBasicType(CType type, CExpression expr, bool type_big) {
-            CBasicType cBasicType = type as CBasicType;
-            CBasicType cBasicType2 = expr.getType() as CBasicType;
-            return cBasicType != null && cBasicType2 != null;
+            CBasicType basicType = type as CBasicType;
+            CBasicType exprBasicType = expr.getType() as CBasicType;
+            return basicType != null && exprBasicType != null;
         }
 
         private void _setLocalTypeObjectAndBasePattern(CJadaLocalVariableInfo local_info) { }
@@ -1092,24 +1092,24 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis {
             switch (_analysis_id) {
                 case 1: {
                     _analyzeExpression(rightExpression);
-                    CType cType = leftExpression.getType();
-                    CType cType2 = rightExpression.getType();
+                    CType leftType = leftExpression.getType();
+                    CType storeType = rightExpression.getType();
                     // A primitive right side from a binary or conditional expression (1048581 or
                     // 1048583) is narrowed before being pushed. If bit 1 is set it becomes exactly
                     // 1, and otherwise, if any of the bits 2, 4 or 8 are set, it keeps only the
                     // bits in 240.
-                    if (!cType.isKindOf(3) && !cType2.isKindOf(3) && cType2.isKindOf(2) && (rightExpression.isIdentifierOf(1048581) || rightExpression.isIdentifierOf(1048583))) {
-                        int rightType = Convert.ToInt32(cType2.Type);
+                    if (!leftType.isKindOf(3) && !storeType.isKindOf(3) && storeType.isKindOf(2) && (rightExpression.isIdentifierOf(1048581) || rightExpression.isIdentifierOf(1048583))) {
+                        int rightType = Convert.ToInt32(storeType.Type);
                         int booleanBit = rightType & 1;
                         if (booleanBit != 0) {
-                            cType2.Type = booleanBit;
+                            storeType.Type = booleanBit;
                         }
                         else if ((rightType & 14) != 0) {
-                            cType2.Type = rightType & 240;
+                            storeType.Type = rightType & 240;
                         }
                     }
-                    _type_stack.Push(cType2);
-                    _cast_enable_stack.Push(cType2);
+                    _type_stack.Push(storeType);
+                    _cast_enable_stack.Push(storeType);
                     _push_status_stack.Push(2);
                     _analyzeExpression(leftExpression);
                     _type_stack.Pop();
@@ -1119,10 +1119,10 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis {
                 }
                 case 2: {
                     _analyzeExpression(leftExpression);
-                    CType type = leftExpression.getType();
-                    if (type.isKindOf(2)) {
-                        CType castType = type.Clone() as CType;
-                        _type_stack.Push(type);
+                    CType leftType = leftExpression.getType();
+                    if (leftType.isKindOf(2)) {
+                        CType castType = leftType.Clone() as CType;
+                        _type_stack.Push(leftType);
                         _cast_enable_stack.Push(castType);
                         _push_status_stack.Push(CTypeAnalysis.PushStatusSource);
                         _analyzeExpression(rightExpression);
@@ -1130,14 +1130,14 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis {
                         _cast_enable_stack.Pop();
                         _push_status_stack.Pop();
                     }
-                    else if (type.isKindOf(1)) {
-                        ITypeSignature cTypeSignature = ((CObjectType)type).getSignature();
+                    else if (leftType.isKindOf(1)) {
+                        ITypeSignature cTypeSignature = ((CObjectType)leftType).getSignature();
                         if (cTypeSignature != null && rightExpression.isIdentifierOf(2097160)) {
                             ((CCtorCallExpression)rightExpression).setSignature(cTypeSignature);
                         }
                         // A checkcast to the erasure assigned to a type-variable local casts to the variable ("(T)").
                         if (cTypeSignature is CJadaTypeVariableSignature && rightExpression is CCastExpression) {
-                            ((CCastExpression)rightExpression).CastType = type;
+                            ((CCastExpression)rightExpression).CastType = leftType;
                         }
                     }
                     break;
