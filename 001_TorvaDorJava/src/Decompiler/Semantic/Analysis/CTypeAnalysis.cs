@@ -133,8 +133,8 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis {
             }
             // Only identifiers carrying bit 2097152 are compound statements. Every other statement
             // falls out of the loop and is handled as a simple statement below.
-            while ((cStatement.getIdentifier() & 2097152) != 0) {
-                switch (cStatement.getIdentifier() - 2097163) {
+            while ((cStatement.getIdentifier() & (int)CStatement.eID.eKindBlock) != 0) {
+                switch (cStatement.getIdentifier() - (int)CStatement.eID.eIf) {
                     case 0: {
                         CIfStatement cIfStatement = (CIfStatement)cStatement;
                         _analyzeExpression(cIfStatement.Expression);
@@ -249,8 +249,8 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis {
                 }
             }
             int identifier = cStatement.getIdentifier();
-            if (identifier != 1048578) {
-                if (identifier != 4194312) {
+            if (identifier != (int)CStatement.eID.eDeclare) {
+                if (identifier != (int)CStatement.eID.eReturn) {
                     _analyzeExpression(cStatement.Expression);
                 }
                 else {
@@ -302,7 +302,7 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis {
                 CDeclareStatement cDeclareStatement = (CDeclareStatement)cStatement;
                 // Declarations whose expression is a plain variable (1048597) are not analyzed, so
                 // a bare declared name never receives a type from context.
-                if (cDeclareStatement.Expression != null && !cDeclareStatement.Expression.isIdentifierOf(1048597)) {
+                if (cDeclareStatement.Expression != null && !cDeclareStatement.Expression.isIdentifierOf((int)CExpression.eID.eVariable)) {
                     _analyzeExpression(cDeclareStatement.Expression);
                 }
             }
@@ -323,10 +323,10 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis {
                 if (expr.isDisable()) {
                     return;
                 }
-                if (!expr.isIdentifierKindOf(1048576)) {
+                if (!expr.isIdentifierKindOf((int)CExpression.eID.eKindDefault)) {
                     break;
                 }
-                switch (expr.getIdentifier() - 1048581) {
+                switch (expr.getIdentifier() - (int)CExpression.eID.eBinary) {
                     case 0: {
                         _analyzeBinaryOperator(expr);
                         return;
@@ -388,10 +388,10 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis {
                     }
                 }
             }
-            if (expr.isIdentifierKindOf(2097163)) {
+            if (expr.isIdentifierKindOf((int)CExpression.eID.eCall)) {
                 // Identifiers in this family other than 2097163 are constructor calls. Pass 1
                 // types their arguments, and pass 3 wraps them in casts.
-                if (expr.getIdentifier() != 2097163) {
+                if (expr.getIdentifier() != (int)CExpression.eID.eCall) {
                     int analysis_id = _analysis_id;
                     if (analysis_id != 1) {
                         if (analysis_id == 3) {
@@ -408,8 +408,8 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis {
                 _analyzeCallExpression(expr);
                 return;
             }
-            if (expr.isIdentifierKindOf(8388626)) {
-                if (expr.getIdentifier() == 8388626) {
+            if (expr.isIdentifierKindOf((int)CExpression.eID.eField)) {
+                if (expr.getIdentifier() == (int)CExpression.eID.eField) {
                     CFieldExpression cFieldExpression = expr as CFieldExpression;
                     int analysis_id = _analysis_id;
                     if (analysis_id <= 0) {
@@ -441,9 +441,9 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis {
                 }
                 return;
             }
-            if (expr.isIdentifierKindOf(4194308)) {
+            if (expr.isIdentifierKindOf((int)CExpression.eID.eArray)) {
                 int identifier = expr.getIdentifier();
-                if (identifier == 4194306) {
+                if (identifier == (int)CExpression.eID.eInitArray) {
                     CInitArrayExpression cInitArrayExpression = (CInitArrayExpression)expr;
                     CType elementType = cInitArrayExpression.getType();
                     // The element type is one pointer level below the array type. Note that this
@@ -459,11 +459,11 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis {
                     _cast_enable_stack.Pop();
                     _push_status_stack.Pop();
                 }
-                else if (identifier == 4194307) {
+                else if (identifier == (int)CExpression.eID.eNewArray) {
                     CNewArrayExpression expr3 = (CNewArrayExpression)expr;
                     _resolveIndexTypes(expr3.IndexList);
                 }
-                else if (identifier == 4194308) {
+                else if (identifier == (int)CExpression.eID.eArray) {
                     CArrayExpression arrayExpression = (CArrayExpression)expr;
                     CType receiverType = arrayExpression.getType();
                     // The receiver of an indexing expression must have as many extra array
@@ -940,7 +940,7 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis {
                 CType classType = (CType)cCallExpression.ClassType.Clone();
                 // A receiver with identifier 1048601 gets no context, and neither do the call's
                 // arguments, because the method returns early.
-                if (!variable.isIdentifierOf(1048601)) {
+                if (!variable.isIdentifierOf((int)CExpression.eID.eBinaryString)) {
                     _type_stack.Push(classType);
                     _cast_enable_stack.Push(classType);
                     _push_status_stack.Push(4);
@@ -1025,7 +1025,7 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis {
         /// </summary>
         private CExpression _convertObjectTypeToCastExpression(CType cast_type, CExpression expr) {
             try {
-                if (cast_type.isKindOf(1) && !expr.isIdentifierOf(1048596)) {
+                if (cast_type.isKindOf(1) && !expr.isIdentifierOf((int)CExpression.eID.eConstantValue)) {
                     object realType = cast_type.getRealType();
                     if (!realType.Equals(CSymboltable.KeyTypeObject) && !realType.Equals(CSymboltable.KeyTypeString) && !realType.Equals(CSymboltable.KeyTypeVoid)) {
                         CType exprType = expr.getType();
@@ -1048,13 +1048,13 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis {
         /// </summary>
         private bool _enableCast(CExpression expr) {
             try {
-                if (expr.isIdentifierOf(1048597)) {
+                if (expr.isIdentifierOf((int)CExpression.eID.eVariable)) {
                     if (((CVariableOperator)expr).getLocalInfo().isKind(44)) {
                         return false;
                     }
                     return true;
                 }
-                if (expr.isIdentifierOf(1048598)) {
+                if (expr.isIdentifierOf((int)CExpression.eID.eAssign)) {
                     CExpression leftExpression = ((CAssignExpression)expr).LeftExpression;
                     if (_enableCast(leftExpression)) {
                         return false;
@@ -1098,7 +1098,7 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis {
                     // 1048583) is narrowed before being pushed. If bit 1 is set it becomes exactly
                     // 1, and otherwise, if any of the bits 2, 4 or 8 are set, it keeps only the
                     // bits in 240.
-                    if (!leftType.isKindOf(3) && !storeType.isKindOf(3) && storeType.isKindOf(2) && (rightExpression.isIdentifierOf(1048581) || rightExpression.isIdentifierOf(1048583))) {
+                    if (!leftType.isKindOf(3) && !storeType.isKindOf(3) && storeType.isKindOf(2) && (rightExpression.isIdentifierOf((int)CExpression.eID.eBinary) || rightExpression.isIdentifierOf((int)CExpression.eID.eTriminal))) {
                         int rightType = Convert.ToInt32(storeType.Type);
                         int booleanBit = rightType & 1;
                         if (booleanBit != 0) {
@@ -1132,7 +1132,7 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis {
                     }
                     else if (leftType.isKindOf(1)) {
                         ITypeSignature cTypeSignature = ((CObjectType)leftType).getSignature();
-                        if (cTypeSignature != null && rightExpression.isIdentifierOf(2097160)) {
+                        if (cTypeSignature != null && rightExpression.isIdentifierOf((int)CExpression.eID.eCtorCall)) {
                             ((CCtorCallExpression)rightExpression).setSignature(cTypeSignature);
                         }
                         // A checkcast to the erasure assigned to a type-variable local casts to the variable ("(T)").
