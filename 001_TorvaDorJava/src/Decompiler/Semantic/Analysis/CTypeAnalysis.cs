@@ -230,8 +230,7 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis {
                             case 2: {
                                 int index = body.Count - 1;
                                 while (index >= 0) {
-                                    CStatement cStatement2 = (CStatement)body[index];
-                                    _analyzeStatement(cStatement2);
+                                    _analyzeStatement((CStatement)body[index]);
                                     index--;
                                 }
                                 break;
@@ -263,8 +262,7 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis {
                         if (analysis_id != 1) {
                             if (analysis_id == 3) {
                                 _analyzeExpression(cReturnStatement.Expression);
-                                CType type = _return_type;
-                                CExpression castExpression = _convertObjectTypeToCastExpression(type, expression);
+                                CExpression castExpression = _convertObjectTypeToCastExpression(_return_type, expression);
                                 if (castExpression != null) {
                                     cReturnStatement.Expression = castExpression;
                                 }
@@ -421,8 +419,7 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis {
                         if (analysis_id == 3) {
                             CExpression variable = cFieldExpression.Variable;
                             if (_enableCast(variable)) {
-                                CType classType = cFieldExpression.ClassType;
-                                CExpression castExpression = _convertObjectTypeToCastExpression(classType, variable);
+                                CExpression castExpression = _convertObjectTypeToCastExpression(cFieldExpression.ClassType, variable);
                                 if (castExpression != null) {
                                     cFieldExpression.Variable = castExpression;
                                 }
@@ -460,8 +457,7 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis {
                     _push_status_stack.Pop();
                 }
                 else if (identifier == (int)CExpression.eID.eNewArray) {
-                    CNewArrayExpression expr3 = (CNewArrayExpression)expr;
-                    _resolveIndexTypes(expr3.IndexList);
+                    _resolveIndexTypes(((CNewArrayExpression)expr).IndexList);
                 }
                 else if (identifier == (int)CExpression.eID.eArray) {
                     CArrayExpression arrayExpression = (CArrayExpression)expr;
@@ -797,8 +793,7 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis {
                     rightType = rightExpression.getType();
                     leftType = leftExpression.getType();
                     if (rightType.isKindOf(2) && leftType.isKindOf(2)) {
-                        int num3 = @operator;
-                        if (num3 != 7 && num3 != 8) {
+                        if (@operator != 7 && @operator != 8) {
                             castMask = 510;
                             typeMask = 510;
                         }
@@ -961,8 +956,7 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis {
             _analyzeExpression(cCallExpression.Variable);
             CExpression receiver = cCallExpression.Variable;
             if (_enableCast(receiver)) {
-                CType classType2 = cCallExpression.ClassType;
-                CExpression castExpression = _convertObjectTypeToCastExpression(classType2, receiver);
+                CExpression castExpression = _convertObjectTypeToCastExpression(cCallExpression.ClassType, receiver);
                 if (castExpression != null) {
                     cCallExpression.Variable = (castExpression);
                 }
@@ -981,8 +975,7 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis {
                     if (!argument.isDisable()) {
                         _analyzeExpression(argument);
                         CExpression castExpression;
-                        CType cType = argument_type_list[index] as CType;
-                        castExpression = _convertObjectTypeToCastExpression(cType, argument);
+                        castExpression = _convertObjectTypeToCastExpression(argument_type_list[index] as CType, argument);
                         if (castExpression != null) {
                             arguments[index] = castExpression;
                         }
@@ -1007,8 +1000,7 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis {
             IEnumerator enumerator = indexs.GetEnumerator();
             if (enumerator.MoveNext()) {
                 do {
-                    CExpression cExpression = enumerator.Current as CExpression;
-                    _analyzeExpression(cExpression);
+                    _analyzeExpression(enumerator.Current as CExpression);
                 }
                 while (enumerator.MoveNext());
             }
@@ -1028,11 +1020,9 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis {
                 if (cast_type.isKindOf(1) && !expr.isIdentifierOf((int)CExpression.eID.eConstantValue)) {
                     object realType = cast_type.getRealType();
                     if (!realType.Equals(CSymboltable.KeyTypeObject) && !realType.Equals(CSymboltable.KeyTypeString) && !realType.Equals(CSymboltable.KeyTypeVoid)) {
-                        CType exprType = expr.getType();
-                        object exprRealType = exprType.getRealType();
+                        object exprRealType = expr.getType().getRealType();
                         if (!exprRealType.Equals(realType)) {
-                            CCastExpression cCastExpression = new CCastExpression(this._symbol_tbl, cast_type, expr);
-                            return cCastExpression;
+                            return new CCastExpression(this._symbol_tbl, cast_type, expr);
                         }
                     }
                 }
@@ -1055,8 +1045,7 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis {
                     return true;
                 }
                 if (expr.isIdentifierOf((int)CExpression.eID.eAssign)) {
-                    CExpression leftExpression = ((CAssignExpression)expr).LeftExpression;
-                    if (_enableCast(leftExpression)) {
+                    if (_enableCast(((CAssignExpression)expr).LeftExpression)) {
                         return false;
                     }
                 }
