@@ -285,7 +285,7 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis {
                             }
                             _type_stack.Push(_return_type);
                             _cast_enable_stack.Push(castType);
-                            _push_status_stack.Push(5);
+                            _push_status_stack.Push(CTypeAnalysis.PushStatusReturn);
                             // Status 5 (return) makes a returned object local record the return
                             // type as a use shadow.
                             _analyzeExpression(cReturnStatement.Expression);
@@ -358,7 +358,7 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis {
                         // keeps the operand's local from being retyped by this use.
                         _type_stack.Push(new CNullType());
                         _cast_enable_stack.Push(new CNullType());
-                        _push_status_stack.Push(1);
+                        _push_status_stack.Push(CTypeAnalysis.PushStatusDummy);
                         _analyzeExpression(cInstanceOfExpression.Variable);
                         _type_stack.Pop();
                         _cast_enable_stack.Pop();
@@ -430,7 +430,7 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis {
                     CType receiverType = cFieldExpression.ClassType;
                     _type_stack.Push(receiverType);
                     _cast_enable_stack.Push(receiverType);
-                    _push_status_stack.Push(4);
+                    _push_status_stack.Push(CTypeAnalysis.PushStatusRef);
                     _analyzeExpression(cFieldExpression.Variable);
                     _type_stack.Pop();
                     _cast_enable_stack.Pop();
@@ -448,7 +448,7 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis {
                     elementType.Pointer--;
                     _type_stack.Push(elementType);
                     _cast_enable_stack.Push(elementType);
-                    _push_status_stack.Push(2);
+                    _push_status_stack.Push(CTypeAnalysis.PushStatusStore);
                     // Nested initializer lists are handled by stepping through _type_stack's top
                     // one pointer level at a time.
                     _analyzeInitArrayInitValues(cInitArrayExpression.getType(), cInitArrayExpression.getInitList());
@@ -471,10 +471,10 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis {
                     // For array.length (status 8), the variable analysis skips retyping, because
                     // the element type is unknown.
                     if (arrayExpression.LengthFlag) {
-                        _push_status_stack.Push(8);
+                        _push_status_stack.Push(CTypeAnalysis.PushStatusArrayLength);
                     }
                     else {
-                        _push_status_stack.Push(1);
+                        _push_status_stack.Push(CTypeAnalysis.PushStatusDummy);
                     }
                     _analyzeExpression(arrayExpression.Variable);
                     _type_stack.Pop();
@@ -552,7 +552,7 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis {
                         }
                         _type_stack.Push(parameterType);
                         _cast_enable_stack.Push(castType);
-                        _push_status_stack.Push(4);
+                        _push_status_stack.Push(CTypeAnalysis.PushStatusRef);
                         _analyzeExpression(argument);
                         _type_stack.Pop();
                         _cast_enable_stack.Pop();
@@ -561,7 +561,7 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis {
                     else if (parameterType.isKindOf(1)) {
                         _type_stack.Push(parameterType);
                         _cast_enable_stack.Push(parameterType);
-                        _push_status_stack.Push(4);
+                        _push_status_stack.Push(CTypeAnalysis.PushStatusRef);
                         _analyzeExpression(argument);
                         _type_stack.Pop();
                         _cast_enable_stack.Pop();
@@ -663,7 +663,7 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis {
                     CType variableType = cVariableOperator.Type;
                     CType castType = this._cast_enable_stack.Peek() as CType;
                     int pushStatus = Convert.ToInt32(this._push_status_stack.Peek());
-                    if (pushStatus != 8 && castType != null) {
+                    if (pushStatus != CTypeAnalysis.PushStatusArrayLength && castType != null) {
                         if (castType.isKindOf(2)) {
                             if (variableType.isKindOf(1)) {
                                 // An object-typed local with no store shadows takes the primitive
@@ -697,7 +697,7 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis {
                                 // contexts (statuses 4 and 5) record use shadows. When a shadow's
                                 // array depth conflicts with the new one, all shadows collapse to
                                 // a single object entry with depth 0.
-                                if (pushStatus != 2) {
+                                if (pushStatus != CTypeAnalysis.PushStatusStore) {
                                     if (pushStatus > 3 && pushStatus <= 5) {
                                         ArrayList useShadows = cObjectType.UseShadows;
                                         if (useShadows != null && useShadows.Count > 0 && ((CType)useShadows[0]).Pointer != castType.Pointer) {
@@ -751,7 +751,7 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis {
                             }
                             else if (variableType.isKindOf(2)) {
                                 CObjectType newType = new CObjectType();
-                                if (pushStatus == 2) {
+                                if (pushStatus == CTypeAnalysis.PushStatusStore) {
                                     if (variableType.Pointer > 0) {
                                         newType.addStoreShadow(new CObjectType(CSymboltable.KeyTypeObject));
                                         newType.Pointer = 0;
@@ -823,7 +823,7 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis {
                 }
                 _type_stack.Push(new CBasicType(leftTypeBits));
                 _cast_enable_stack.Push(new CBasicType(leftCastBits));
-                _push_status_stack.Push(7);
+                _push_status_stack.Push(CTypeAnalysis.PushStatusBinary);
                 _analyzeExpression(leftExpression);
                 _type_stack.Pop();
                 _cast_enable_stack.Pop();
@@ -837,7 +837,7 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis {
                 }
                 _type_stack.Push(new CBasicType(rightTypeBits));
                 _cast_enable_stack.Push(new CBasicType(rightCastBits));
-                _push_status_stack.Push(1);
+                _push_status_stack.Push(CTypeAnalysis.PushStatusDummy);
                 _analyzeExpression(rightExpression);
                 _type_stack.Pop();
                 _cast_enable_stack.Pop();
@@ -938,7 +938,7 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis {
                 if (!variable.isIdentifierOf((int)CExpression.eID.eBinaryString)) {
                     _type_stack.Push(classType);
                     _cast_enable_stack.Push(classType);
-                    _push_status_stack.Push(4);
+                    _push_status_stack.Push(CTypeAnalysis.PushStatusRef);
                     _analyzeExpression(cCallExpression.Variable);
                     _type_stack.Pop();
                     _cast_enable_stack.Pop();
@@ -994,7 +994,7 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis {
             _type_stack.Push(indexType);
             CType castType = new CBasicType(286);
             _cast_enable_stack.Push(castType);
-            _push_status_stack.Push(1);
+            _push_status_stack.Push(CTypeAnalysis.PushStatusDummy);
             indexType.Pointer = 0;
             castType.Pointer = 0;
             IEnumerator enumerator = indexs.GetEnumerator();
@@ -1099,7 +1099,7 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis {
                     }
                     _type_stack.Push(storeType);
                     _cast_enable_stack.Push(storeType);
-                    _push_status_stack.Push(2);
+                    _push_status_stack.Push(CTypeAnalysis.PushStatusStore);
                     _analyzeExpression(leftExpression);
                     _type_stack.Pop();
                     _cast_enable_stack.Pop();
