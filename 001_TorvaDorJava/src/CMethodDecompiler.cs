@@ -86,7 +86,7 @@ namespace TorvaDor.Java
 			_stmt_convertor = new CStatementConvertor();
 
 			//メソッドフローチャートをコンソールに表示するかどうか
-			_symbolic.SaveCodeFlag = (CJavaDecompilerOption.outByteInfoOf(2) != 0) ? true : false;
+			_symbolic.SaveCodeFlag = (CJavaDecompilerOption.outByteInfoOf((int)CJavaDecompilerOption.BitOut.BIT_BYTECODE) != 0) ? true : false;
 			// Each pass marks visited nodes with its own sign, so block creation and scope
 			// analysis need different values.
 			_block_creator.VisitSign = 13;
@@ -182,7 +182,7 @@ namespace TorvaDor.Java
 				ArrayList arg_types = new ArrayList();
 				//local_variableはコンパイラが作成するので有る時と無い時がある
 				_dataflow_flag = false;	// メソッドごとに決め直す
-				if(local_variable == null || CJavaDecompilerOption.usingAttributeOf(2) == 0)
+				if(local_variable == null || CJavaDecompilerOption.usingAttributeOf(CJavaDecompilerOption.USING_LocalVariableTable) == 0)
 				{
 					_dataflow_flag = true;
 					_makeLocalVariableTableArgumentOnly(

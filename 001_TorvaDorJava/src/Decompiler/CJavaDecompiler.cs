@@ -133,7 +133,7 @@ using TorvaDor.Java.Decompiler.Type;
 	            if(iterator.MoveNext() == true){
 		            do {
 		                CJadaMethodInfo mthinfo = (iterator.Current as CJadaMethodInfo);
-                        if (CJavaDecompilerOption.behaviorOf(2) != 0) {
+                        if (CJavaDecompilerOption.behaviorOf((int)CJavaDecompilerOption.BitKinds.eBehaviorVerbose) != 0) {
                             CJadaInvokeReference reference = mthinfo.Reference as CJadaInvokeReference;
                             System.Console.Error.Write("Decompiling: "
                               + reference.toStringOfType(0)
@@ -164,7 +164,7 @@ using TorvaDor.Java.Decompiler.Type;
             // Synthetic analysis runs only when analysis flag 1 is set; the signature pass runs
             // before CSyntheticAnalysis, whose results can depend on the kinds it marks.
             try {
-                if (CJavaDecompilerOption.usingAnalysisOf(1) != 0) {
+                if (CJavaDecompilerOption.usingAnalysisOf((int)CJavaDecompilerOption.BitKinds.eUsingAnaSynthetic) != 0) {
                     CJavaDecompilerOption.dumpVerbose("During analysis of a Synthetic attribute");
                     new CSyntheticSignature().analyze( classfile );
                     CSyntheticAnalysis _syn_analyzer = new CSyntheticAnalysis();
@@ -186,7 +186,7 @@ using TorvaDor.Java.Decompiler.Type;
             try {
                 // Pattern matching runs only when analysis flag 4 is set; its failures are
                 // reported and swallowed like the others.
-                if (CJavaDecompilerOption.usingAnalysisOf(4) != 0) {
+                if (CJavaDecompilerOption.usingAnalysisOf((int)CJavaDecompilerOption.BitKinds.eUsingAnaPattern) != 0) {
                     CJavaDecompilerOption.dumpVerbose("During pattern matching analysis");
                     new CPatternMatching().analyze( classfile );
                 }

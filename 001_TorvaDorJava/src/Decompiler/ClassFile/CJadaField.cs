@@ -160,7 +160,7 @@ namespace TorvaDor.Java.Decompiler.ClassFile
                         {
                             // When option bit 128 is off, the signature body is skipped as raw
                             // bytes so the stream stays aligned.
-                            if (CJavaDecompilerOption.usingAttributeOf(128) == 0)
+                            if (CJavaDecompilerOption.usingAttributeOf((int)CJavaDecompilerOption.BitKinds.eUsingAttrSignature) == 0)
                             {
                                 attr.readInfo(br);
                                 continue;

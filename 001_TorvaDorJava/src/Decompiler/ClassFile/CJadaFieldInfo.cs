@@ -117,7 +117,7 @@ namespace TorvaDor.Java.Decompiler.ClassFile
             int i;
             // Annotations are printed only when option bit 64 is on. Attribute kind 0x400000
             // selects the annotation attributes from this field's list.
-            if (CJavaDecompilerOption.usingAttributeOf(64) != 0)
+            if (CJavaDecompilerOption.usingAttributeOf((int)CJavaDecompilerOption.BitKinds.eUsingAttrAnnotate) != 0)
             {
                 ArrayList annot_attributes = CJavaAttribute.getAttributeByKind(this.attributes, 0x400000);
                 annot_count = annot_attributes.Count;

@@ -102,7 +102,7 @@ namespace TorvaDor.Java.Decompiler.ClassFile
 				ref0.ClassType = new CObjectType( thisKey );
 				method_info.Reference = ref0;
 
-				if( 0 != ( CJavaDecompilerOption.behaviorOf( 2 ) ) )
+				if( 0 != ( CJavaDecompilerOption.behaviorOf( (int)CJavaDecompilerOption.BitKinds.eBehaviorVerbose ) ) )
 				{
 					Console.Error.WriteLine( "Reading: {0}/{1}", ref0.toStringOfClass( 1 ), ref0.toStringOfName( 1 ) );
 				}
@@ -130,7 +130,7 @@ namespace TorvaDor.Java.Decompiler.ClassFile
 						{
 							// When this attribute kind is switched off, its bytes are still read
 							// and dropped so the stream stays aligned for the next attribute.
-							if( 0 == ( CJavaDecompilerOption.usingAttributeOf( 1 ) ) )
+							if( 0 == ( CJavaDecompilerOption.usingAttributeOf( (int)CJavaDecompilerOption.BitKinds.eUsingAttrCode ) ) )
 							{
 								attr.readInfo( br );
 							}
@@ -187,7 +187,7 @@ namespace TorvaDor.Java.Decompiler.ClassFile
 						}
 						else if( key.Equals( CSymboltable.KeyAttrSignature ) == TRUE )
 						{
-							if( 0 == ( CJavaDecompilerOption.usingAttributeOf( 128 ) ) )
+							if( 0 == ( CJavaDecompilerOption.usingAttributeOf( (int)CJavaDecompilerOption.BitKinds.eUsingAttrSignature ) ) )
 							{
 								attr.readInfo( br );
 							}

@@ -100,7 +100,7 @@ namespace TorvaDor.Java.Decompiler.ClassFile.Attribute
 						// The inner class table is parsed if either the inner-class option or the
 						// byte-info option is on; only when both are off are its bytes skipped.
 						if( ( CJavaDecompilerOption.usingAttributeOf( ID_InnerClassInstance ) == 0 )
-							&& ( CJavaDecompilerOption.outByteInfoOf( 8 ) == 0 ) )
+							&& ( CJavaDecompilerOption.outByteInfoOf( (int)CJavaDecompilerOption.BitKinds.eByteInner ) == 0 ) )
 						{
 							attr.readInfo( br );
 						}
@@ -160,7 +160,7 @@ namespace TorvaDor.Java.Decompiler.ClassFile.Attribute
 					}
 					else if( nameKey.Equals( CSymboltable.KeyAttrSignature ) == TRUE )
 					{
-						if( CJavaDecompilerOption.usingAttributeOf( 128 ) == 0 )
+						if( CJavaDecompilerOption.usingAttributeOf( (int)CJavaDecompilerOption.BitKinds.eUsingAttrSignature ) == 0 )
 						{
 							attr.readInfo( br );
 						}
@@ -360,7 +360,7 @@ namespace TorvaDor.Java.Decompiler.ClassFile.Attribute
 		public void emitAnnotations( CJavaWriter jw )
 		{
 			// Annotations are only printed when annotation output is switched on.
-			if( CJavaDecompilerOption.usingAttributeOf( 64 ) == 0 )
+			if( CJavaDecompilerOption.usingAttributeOf( (int)CJavaDecompilerOption.BitKinds.eUsingAttrAnnotate ) == 0 )
 			{
 				return;
 			}

@@ -227,7 +227,7 @@ namespace TorvaDor.Java.Decompiler.Node.Expression
 					qualified = true;
 					if(1 == (bit&1))
 					{
-						byte emit_boolean_kind = (byte)(0 == CJavaDecompilerOption.outByteInfoOf(1) ? 0 : 1);
+						byte emit_boolean_kind = (byte)(0 == CJavaDecompilerOption.outByteInfoOf((int)CJavaDecompilerOption.BitOut.BIT_SYNTHETIC) ? 0 : 1);
 						if(1 != emit_boolean_kind)
 						{
 							qualified = false;

@@ -145,7 +145,7 @@ namespace TorvaDor.Java.Decompiler.Node.Expression
 			{
 				if(1 == (bit&1))
 				{
-					byte emit_boolean_kind = (byte)(0 == CJavaDecompilerOption.outByteInfoOf(1) ? 0 : 1);
+					byte emit_boolean_kind = (byte)(0 == CJavaDecompilerOption.outByteInfoOf((int)CJavaDecompilerOption.BitOut.BIT_SYNTHETIC) ? 0 : 1);
 					if(1 != emit_boolean_kind)
 					{
 						return;

@@ -133,7 +133,7 @@ namespace TorvaDor.Java.Decompiler.Node.Statement
         public override void writeCode(CTabbedWriter jw)
         {
             // Statement bytecode is written only when output option bit 2 is set.
-            if (CJavaDecompilerOption.outByteInfoOf(2) != 0)
+            if (CJavaDecompilerOption.outByteInfoOf((int)CJavaDecompilerOption.BitOut.BIT_BYTECODE) != 0)
             {
                 for (IEnumerator enumerator = this._block.GetEnumerator(); enumerator.MoveNext(); )
                 {

@@ -43,7 +43,7 @@ namespace TorvaDor.Java.Decompiler.Node.Statement
 			{
 				if ((bit_st & 1) != 0)
 				{
-					if (CJavaDecompilerOption.outByteInfoOf(1) != 0)
+					if (CJavaDecompilerOption.outByteInfoOf((int)CJavaDecompilerOption.BitOut.BIT_SYNTHETIC) != 0)
 					{
 						if (getLabeling())
 						{

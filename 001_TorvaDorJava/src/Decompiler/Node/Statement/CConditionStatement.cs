@@ -102,7 +102,7 @@ namespace TorvaDor.Java.Decompiler.Node.Statement
 			{
 				if ((bit_st & 1) != 0)
 				{
-					if (CJavaDecompilerOption.outByteInfoOf(1) != 0)
+					if (CJavaDecompilerOption.outByteInfoOf((int)CJavaDecompilerOption.BitOut.BIT_SYNTHETIC) != 0)
 					{
 						CJavaStringWriter sw = new CJavaStringWriter();
 						sw.Tab = tab;
@@ -143,7 +143,7 @@ namespace TorvaDor.Java.Decompiler.Node.Statement
 		{
 			bool truth = true;
 
-			if (_codes != null && CJavaDecompilerOption.outByteInfoOf(2) != 0)
+			if (_codes != null && CJavaDecompilerOption.outByteInfoOf((int)CJavaDecompilerOption.BitOut.BIT_BYTECODE) != 0)
 			{
 				if (((CConditionExpression)_expression).NotFlag == truth)
 				{

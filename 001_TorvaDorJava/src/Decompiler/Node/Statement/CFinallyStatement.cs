@@ -70,7 +70,7 @@ namespace TorvaDor.Java.Decompiler.Node.Statement
 					if(c_catch.isFinallyCatch() == false) {
 						// Non-finally handlers are shown only as commented-out text, and only when
 						// output option 2 is on.
-						if(0 != CJavaDecompilerOption.outByteInfoOf(2)) {
+						if(0 != CJavaDecompilerOption.outByteInfoOf((int)CJavaDecompilerOption.BitOut.BIT_BYTECODE)) {
 							jw.WriteLine("/*");
 							c_catch.emit(jw);
 							jw.WriteLine("");

@@ -66,7 +66,7 @@ namespace TorvaDor.Java.Decompiler.Node.Statement
     {
       // Option 2 set to zero prints plain Java. Any other value prints Java with the bytecode of
       // each part beside it.
-      if (CJavaDecompilerOption.outByteInfoOf(2) == 0)
+      if (CJavaDecompilerOption.outByteInfoOf((int)CJavaDecompilerOption.BitOut.BIT_BYTECODE) == 0)
       {
         _emit(jw);
       }

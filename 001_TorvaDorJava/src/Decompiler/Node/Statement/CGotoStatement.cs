@@ -90,7 +90,7 @@ namespace TorvaDor.Java.Decompiler.Node.Statement
 			{
 				if ((bit_st & 1) != 0)
 				{
-					if (CJavaDecompilerOption.outByteInfoOf(1) != 0)
+					if (CJavaDecompilerOption.outByteInfoOf((int)CJavaDecompilerOption.BitOut.BIT_SYNTHETIC) != 0)
 					{
 						return CJavaSymbol.IDS_Goto + " " + _label_tbl.getLabelName(_label_key) + " // " + System.Convert.ToString(_label_key);
 					}

@@ -68,7 +68,7 @@ namespace TorvaDor.Java.Decompiler.Node.Statement
 		{
 			// When option 2 is zero only Java text is written; otherwise each statement is
 			// followed by its bytecode.
-			if (CJavaDecompilerOption.outByteInfoOf(2) == 0) {
+			if (CJavaDecompilerOption.outByteInfoOf((int)CJavaDecompilerOption.BitOut.BIT_BYTECODE) == 0) {
 				_emit(jw);
 			}
 			else {
@@ -273,7 +273,7 @@ namespace TorvaDor.Java.Decompiler.Node.Statement
 				// Bits 2 and 4 on the then block force the else branch; bit 1 does too unless
 				// option 1 allows it.
 				if ((then_bit_status&6) == 0) {
-					Byte permit_break_continue_condition = (CJavaDecompilerOption.outByteInfoOf(1)==0)?(Byte)0:(Byte)1;
+					Byte permit_break_continue_condition = (CJavaDecompilerOption.outByteInfoOf((int)CJavaDecompilerOption.BitOut.BIT_SYNTHETIC)==0)?(Byte)0:(Byte)1;
 					if ((then_bit_status&1)!=0 && (permit_break_continue_condition!=(Byte)1)) {
 						else_block.WriteBrace = false;
 						else_block.emit(jw);
@@ -379,7 +379,7 @@ namespace TorvaDor.Java.Decompiler.Node.Statement
 
 				Int32 then_bit_status = then_block._bit_status;
 				if ((then_bit_status&6) == 0) {
-					Byte permit_break_continue_condition = (CJavaDecompilerOption.outByteInfoOf(1)==0)?(Byte)0:(Byte)1;
+					Byte permit_break_continue_condition = (CJavaDecompilerOption.outByteInfoOf((int)CJavaDecompilerOption.BitOut.BIT_SYNTHETIC)==0)?(Byte)0:(Byte)1;
 					if (((then_bit_status&1)==0) || (permit_break_continue_condition==(Byte)1)) {
 						then_block.emit(jw);
 					}
@@ -398,7 +398,7 @@ namespace TorvaDor.Java.Decompiler.Node.Statement
 				Int32 else_bit_status = else_block._bit_status;
 				if ((else_bit_status & 6) == 0)
 				{
-					Byte permit_break_continue_condition = (CJavaDecompilerOption.outByteInfoOf(1)==0)?(Byte)0:(Byte)1;
+					Byte permit_break_continue_condition = (CJavaDecompilerOption.outByteInfoOf((int)CJavaDecompilerOption.BitOut.BIT_SYNTHETIC)==0)?(Byte)0:(Byte)1;
 					if (((else_bit_status & 1)==0)		|| (permit_break_continue_condition==(Byte)1)) {
 						jw.TabbedWriteLine("//" + CJavaSymbol.IDS_Else);
 						else_block.emit(jw);

@@ -17,7 +17,7 @@ namespace TorvaDor.Java.Decompiler.Node.Statement
 
 		public override void emit(CJavaWriter jw)
 		{
-			if (CJavaDecompilerOption.outByteInfoOf(2) != 0)
+			if (CJavaDecompilerOption.outByteInfoOf((int)CJavaDecompilerOption.BitOut.BIT_BYTECODE) != 0)
 			{
 				emitBody(jw);
 				jw.WriteLine("");
