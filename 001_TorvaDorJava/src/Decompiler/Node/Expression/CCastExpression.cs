@@ -61,7 +61,7 @@ namespace TorvaDor.Java.Decompiler.Node.Expression
 
 		public override System.Int32 getIdentifier() 
 		{
-			return 1048592;
+			return (int)eID.eCast;
 		}
 
 		/// <summary>

@@ -221,10 +221,10 @@ namespace TorvaDor.Java.Decompiler.Node.Expression
 		/// </summary>
 		public  void  _emit(CJavaWriter jw,CExpression expr)
 		{
-			if (!expr.isIdentifierOf(1048581)
-				&& !expr.isIdentifierOf(1048598)
-				&& !expr.isIdentifierOf(1048583)
-				&& !expr.isIdentifierOf(1048593)) 
+			if (!expr.isIdentifierOf((int)eID.eBinary)
+				&& !expr.isIdentifierOf((int)eID.eAssign)
+				&& !expr.isIdentifierOf((int)eID.eTriminal)
+				&& !expr.isIdentifierOf((int)eID.eInstanceof)) 
 			{
 				expr.emit(jw);
 			}
@@ -240,7 +240,7 @@ namespace TorvaDor.Java.Decompiler.Node.Expression
 		{
 			try
 			{
-				if(expr.isIdentifierOf(1048582))
+				if(expr.isIdentifierOf((int)eID.eCondition))
 				{
 					if(_checkParentheses(expr,not_flag))
 					{
@@ -253,8 +253,8 @@ namespace TorvaDor.Java.Decompiler.Node.Expression
 						(expr as CConditionExpression).emit(jw,not_flag);
 					}
 				}
-				else if(expr.isIdentifierOf(1048598)
-					||expr.isIdentifierOf(1048581))
+				else if(expr.isIdentifierOf((int)eID.eAssign)
+					||expr.isIdentifierOf((int)eID.eBinary))
 				{
 					jw.Write("(");
 					expr.emit(jw);
@@ -281,7 +281,7 @@ namespace TorvaDor.Java.Decompiler.Node.Expression
 
 		public override System.Int32 getIdentifier() 
 		{
-			return 1048582;
+			return (int)eID.eCondition;
 		}
 
 		public virtual CLabeltable LabelTable 
@@ -434,17 +434,17 @@ namespace TorvaDor.Java.Decompiler.Node.Expression
 
 			switch(expr.getIdentifier())
 			{
-				case 1048598:
+				case (int)eID.eAssign:
 					list.Add(((CAssignExpression)expr).LeftExpression);
 					break;
-				case 1048582:
+				case (int)eID.eCondition:
 					ArrayList tmp = ((CConditionExpression)expr).getConditionVariables();
 					list.InsertRange( list.Count,tmp );
 					break;
-				case 1048597:
+				case (int)eID.eVariable:
 					list.Add(expr);
 					break;
-				case 8388626:
+				case (int)eID.eField:
 					list.Add(expr);
 					break;
 				default:break;

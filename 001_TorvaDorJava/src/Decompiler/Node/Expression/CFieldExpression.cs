@@ -95,7 +95,7 @@ namespace TorvaDor.Java.Decompiler.Node.Expression
 
 		public override System.Int32 getIdentifier() 
 		{
-			return 8388626;
+			return (int)eID.eField;
 		}
 
 		/// <summary>
@@ -327,7 +327,7 @@ namespace TorvaDor.Java.Decompiler.Node.Expression
 
 		public override System.Int32 getIdentifier() 
 		{
-			return 8388627;
+			return (int)eID.eStaticField;
 		}
 
 		public  override void emit(CJavaWriter jw)
@@ -405,7 +405,7 @@ namespace TorvaDor.Java.Decompiler.Node.Expression
 
 		public override System.Int32 getIdentifier() 
 		{
-			return 1048600;
+			return (int)eID.eStaticClassFiled;
 		}
 
 		public  override void emit(CJavaWriter jw)

@@ -80,7 +80,7 @@ namespace TorvaDor.Java.Decompiler.Node.Expression
 
 		public override System.Int32 getIdentifier() 
 		{
-			return 1048593;
+			return (int)eID.eInstanceof;
 		}
 
 		/// <summary>
