@@ -54,7 +54,7 @@ namespace TorvaDor.Java.Decompiler.Node.Statement
 
         public override int getIdentifier()
         {
-            return 0x20001F;
+            return (int)eID.eAnonymousBlock;
         }
         #endregion
 

@@ -71,7 +71,7 @@ namespace TorvaDor.Java.Decompiler.Node.Statement
 
         public override int getIdentifier()
         {
-            return 0x20001E;
+            return (int)eID.eBlock;
         }
 
         public override void emit(CJavaWriter jw)
@@ -197,12 +197,12 @@ namespace TorvaDor.Java.Decompiler.Node.Statement
             stmt_tmp = getLastStatementNoDisable();
             if (stmt_tmp != null)
             {
-                if ((stmt_tmp.getIdentifier() & bit_kind & -1048576) != 0)
+                if ((stmt_tmp.getIdentifier() & bit_kind & (int)eID.eKindMask) != 0)
                 {
                     is_goto = ((stmt_tmp as CGotoStatement) == null) ? true : false;
                     return is_goto;
                 }
-                if ((stmt_tmp.getIdentifier() & 2097152) != 0)
+                if ((stmt_tmp.getIdentifier() & (int)eID.eKindBlock) != 0)
                 {
                     return stmt_tmp.lastStatementIs(bit_kind);
                 }

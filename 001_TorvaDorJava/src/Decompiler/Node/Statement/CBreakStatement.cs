@@ -19,7 +19,7 @@ namespace TorvaDor.Java.Decompiler.Node.Statement
 
 		public override int getIdentifier()
 		{
-			return 4194325;
+			return (int)eID.eBreak;
 		}
 
 		public override void emit(CJavaWriter jw)

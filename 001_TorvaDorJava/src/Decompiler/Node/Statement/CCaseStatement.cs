@@ -38,7 +38,7 @@ namespace TorvaDor.Java.Decompiler.Node.Statement
 
 		public override int getIdentifier()
 		{
-			return 2097168;
+			return (int)eID.eSwitchCase;
 		}
 
 		public override void sort_code()

@@ -51,7 +51,7 @@ namespace TorvaDor.Java.Decompiler.Node.Statement
 
     public override int getIdentifier()
     {
-      return 2097178;
+      return (int)eID.eCatch;
     }
 
     /// <summary>

@@ -44,7 +44,7 @@ namespace TorvaDor.Java.Decompiler.Node.Statement
 
 		public override int getIdentifier()
 		{
-			return 8388618;
+			return (int)eID.eCondition;
 		}
 
 		public override void setExpression(ArrayList expr_list, int added_expr_id)

@@ -19,7 +19,7 @@ namespace TorvaDor.Java.Decompiler.Node.Statement
 
 		public override int getIdentifier()
 		{
-			return 4194326;
+			return (int)eID.eContinue;
 		}
 
 		public override void emit(CJavaWriter jw)

@@ -57,7 +57,7 @@ namespace TorvaDor.Java.Decompiler.Node.Statement
 
     public override int getIdentifier()
     {
-      return 1048578;
+      return (int)eID.eDeclare;
     }
 
     public override void emit(CJavaWriter jw)

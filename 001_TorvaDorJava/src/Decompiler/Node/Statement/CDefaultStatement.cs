@@ -23,7 +23,7 @@ namespace TorvaDor.Java.Decompiler.Node.Statement
 
 			if (block != null)
 			{
-				if (block.contains(1048578) == truth)
+				if (block.contains((int)eID.eDeclare) == truth)
 				{
 					block.WriteBrace = true;
 				}
@@ -58,7 +58,7 @@ namespace TorvaDor.Java.Decompiler.Node.Statement
 
 		public override int getIdentifier()
 		{
-			return 2097167;
+			return (int)eID.eSwitchDefault;
 		}
 
 		/// <summary>
@@ -230,7 +230,7 @@ namespace TorvaDor.Java.Decompiler.Node.Statement
 
 				if (value != null)
 				{
-					if (value.contains(1048578) == truth)
+					if (value.contains((int)eID.eDeclare) == truth)
 					{
 						value.WriteBrace = true;
 					}

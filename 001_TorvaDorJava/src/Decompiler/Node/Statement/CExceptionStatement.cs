@@ -49,7 +49,7 @@ namespace TorvaDor.Java.Decompiler.Node.Statement
 			}
 		}
 		public override int getIdentifier() {
-			return 2097180;
+			return (int)eID.eException;
 		}
 		public override void setExpression(ArrayList expr_list, int added_expr_id)
 		{

@@ -91,7 +91,7 @@ namespace TorvaDor.Java.Decompiler.Node.Statement
 			}
 		}
 		public override int getIdentifier() {
-			return 2097179;
+			return (int)eID.eFinally;
 		}
 		public override void setExpression(ArrayList expr_list, int added_expr_id)
 		{

@@ -78,7 +78,7 @@ namespace TorvaDor.Java.Decompiler.Node.Statement
 
     public override int getIdentifier()
     {
-      return 2097166;
+      return (int)eID.eFor;
     }
 
     public override void setExpression(ArrayList expr_list, int added_expr_id)

@@ -54,7 +54,7 @@ namespace TorvaDor.Java.Decompiler.Node.Statement
 
 		public override int getIdentifier()
 		{
-			return 4194324;
+			return (int)eID.eGoto;
 		}
 
 		/// <summary>

@@ -62,7 +62,7 @@ namespace TorvaDor.Java.Decompiler.Node.Statement
 		{
 			// This value is what isIdentifierOf compares against, and _emit uses the same number
 			// to detect an else block holding only another if.
-			return 2097163;
+			return (int)eID.eIf;
 		}
 		public override void emit(CJavaWriter jw)
 		{
@@ -314,7 +314,7 @@ namespace TorvaDor.Java.Decompiler.Node.Statement
 
 					// When the then block ends with kind 4194304 and permit bit 1 is clear, the
 					// else body follows outdented without an else keyword.
-					if ( ((jw.Permits&1)==0)&&(_then_block.lastStatementIs(4194304)==true_object) ) {
+					if ( ((jw.Permits&1)==0)&&(_then_block.lastStatementIs((int)eID.eKindJump)==true_object) ) {
 						_then_block.WriteBrace = true;
 						_then_block.emit(jw);
 						jw.Tab = jw.Tab-1;
@@ -334,7 +334,7 @@ namespace TorvaDor.Java.Decompiler.Node.Statement
 							try {
 								// An else holding just one non-disabled if is printed as else if:
 								// one tab out, no braces, with permit bit 1 set for the nested if.
-								if ((_else_block.CountWithoutDisable == 1) && (_else_block.getFirstStatementNoDisable().isIdentifierOf(2097163) == true_object)) {
+								if ((_else_block.CountWithoutDisable == 1) && (_else_block.getFirstStatementNoDisable().isIdentifierOf((int)eID.eIf) == true_object)) {
 									Int32 tab = jw.Tab;
 									jw.Tab = tab-1;
 									jw.Permits = jw.Permits|1;
@@ -443,7 +443,7 @@ namespace TorvaDor.Java.Decompiler.Node.Statement
 					_then_block.WriteBrace = true;
 					_then_block.emit(jw);
 
-					if ( ( (jw.Permits&1)==0)&&(_then_block.lastStatementIs(4194304)==true_object) ) {
+					if ( ( (jw.Permits&1)==0)&&(_then_block.lastStatementIs((int)eID.eKindJump)==true_object) ) {
 						jw.Tab = jw.Tab-1;
 						_else_block.WriteBrace = false;
 						_else_block.emitBody(jw);
@@ -453,7 +453,7 @@ namespace TorvaDor.Java.Decompiler.Node.Statement
 						if (_else_block.Count > 0) {
 							jw.TabbedWriteLine(CJavaSymbol.IDS_Else);
 							try {
-								if ( (_else_block.CountWithoutDisable==1)&&(_else_block.getFirstStatementNoDisable().isIdentifierOf(2097163)==true_object) ) {
+								if ( (_else_block.CountWithoutDisable==1)&&(_else_block.getFirstStatementNoDisable().isIdentifierOf((int)eID.eIf)==true_object) ) {
 									Int32 tab = jw.Tab;
 									jw.Tab = tab-1;
 									jw.Permits = jw.Permits|1;

@@ -50,7 +50,7 @@ namespace TorvaDor.Java.Decompiler.Node.Statement
 
     public override int getIdentifier()
     {
-      return 8388631;
+      return (int)eID.eJsr;
     }
 
     /// <summary>

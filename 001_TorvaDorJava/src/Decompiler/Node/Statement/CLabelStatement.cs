@@ -29,7 +29,7 @@ namespace TorvaDor.Java.Decompiler.Node.Statement
 			return clone;
 		}
 		public override int getIdentifier() {
-			return 1048595;
+			return (int)eID.eLabel;
 		}
 		public override void emit(CJavaWriter jw)
 		{

@@ -41,7 +41,7 @@ namespace TorvaDor.Java.Decompiler.Node.Statement
 
     public override int getIdentifier()
     {
-      return 4194328;
+      return (int)eID.eRet;
     }
 
     public override void setExpression(ArrayList expr_list, int added_expr_id)

@@ -95,7 +95,7 @@ namespace TorvaDor.Java.Decompiler.Node.Statement
 
 		public override int getIdentifier()
 		{
-			return 2097169;
+			return (int)eID.eSwitch;
 		}
 
 		public override void setExpression(ArrayList expr_list, int added_expr_id)

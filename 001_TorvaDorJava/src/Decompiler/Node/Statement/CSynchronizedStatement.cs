@@ -44,7 +44,7 @@ namespace TorvaDor.Java.Decompiler.Node.Statement
 			return clone;
 		}
 		public override int getIdentifier() {
-			return 2097181;
+			return (int)eID.eSynchronized;
 		}
 		/// <summary>
 		/// Every member that reads _expression needs it non-null; the parameterless and parent

@@ -27,7 +27,7 @@ namespace TorvaDor.Java.Decompiler.Node.Statement
 
 		public override int getIdentifier()
 		{
-			return 1048594;
+			return (int)eID.eTriminal;
 		}
 
 		public override void setExpression(ArrayList expr_list, int added_expr_id)

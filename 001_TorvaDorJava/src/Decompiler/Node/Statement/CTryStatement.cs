@@ -65,7 +65,7 @@ namespace TorvaDor.Java.Decompiler.Node.Statement
 
     public override int getIdentifier()
     {
-      return 2097177;
+      return (int)eID.eTry;
     }
 
     public override void setExpression(ArrayList expr_list, int added_expr_id)

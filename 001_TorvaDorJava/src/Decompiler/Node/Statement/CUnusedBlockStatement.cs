@@ -27,7 +27,7 @@ namespace TorvaDor.Java.Decompiler.Node.Statement
 
 		public override int getIdentifier()
 		{
-			return 1048577;
+			return (int)eID.eUnused;
 		}
 	}
 }

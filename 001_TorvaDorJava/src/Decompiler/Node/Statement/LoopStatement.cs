@@ -51,7 +51,7 @@ namespace TorvaDor.Java.Decompiler.Node.Statement
 			}
 		}
 		public override Int32 getIdentifier() {
-			return 2097164;
+			return (int)eID.eWhile;
 		}
 		public override void setExpression(ArrayList expr_list, Int32 added_expr_id) {
 			_expression.setExpression(expr_list, added_expr_id);
@@ -280,7 +280,7 @@ namespace TorvaDor.Java.Decompiler.Node.Statement
 			writeCode(jw);
 		}
 		public override Int32 getIdentifier() {
-			return 2097165;
+			return (int)eID.eDoWhile;
 		}
 		public override void setExpression(ArrayList expr_list, Int32 added_expr_id) {
 			_expression.setExpression(expr_list, added_expr_id);
