@@ -97,7 +97,7 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis
 						jd_method = enumerator.Current as CJavaMethodInfo;
 						// Trace output only. It prints the method signature to stderr when
 						// behavior option 2 is on, and has no effect on the rewrite.
-						if (CJavaDecompilerOption.behaviorOf(2) != 0)
+						if (CJavaDecompilerOption.behaviorOf((int)CJavaDecompilerOption.BitKinds.eBehaviorVerbose) != 0)
 						{
 							CJavaInvokeReference jd_ref;
 							if (null != (jd_ref = jd_method.Reference as CJavaInvokeReference))
@@ -183,7 +183,7 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis
 			{
 				// Statements without the 2097152 kind bit are simple expression statements. Only
 				// their expression is analyzed, and no nested block exists.
-				if ((st.getIdentifier() & 2097152) == 0)
+				if ((st.getIdentifier() & (int)CStatement.eID.eKindBlock) == 0)
 				{
 					resultOfExpression = this._analyzeExpression(st.Expression);
 					CExpression re_expr;
@@ -195,7 +195,7 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis
 							// A rewrite whose identifier is 1048600 or 1048601 (a class name or a
 							// string concatenation) is not stored back into a call statement, which
 							// must stay a call; a return or throw takes it.
-							if (!(id >= 1048600 && id <= 1048601) || st.getIdentifier() != (int)CStatement.eID.eCall)
+							if (!(id >= (int)CExpression.eID.eStaticClassFiled && id <= (int)CExpression.eID.eBinaryString) || st.getIdentifier() != (int)CStatement.eID.eCall)
 							{
 								st.Expression = re_expr;
 							}
@@ -208,7 +208,7 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis
 				}
                 switch (st.getIdentifier())
                 {
-                    case 2097163:
+                    case (int)CStatement.eID.eIf:
                         {
                             CIfStatement ifst;
                             ifst = (CIfStatement)st;
@@ -221,7 +221,7 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis
                             this._analyzeStatement(ifst.getElseBlockStmt());
                             break;
                         }
-                    case 2097164:
+                    case (int)CStatement.eID.eWhile:
                         {
                             CWhileStatement wst;
                             wst = (CWhileStatement)st;
@@ -229,7 +229,7 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis
                             this._analyzeStatement(wst.Block);
                             break;
                         }
-                    case 2097165:
+                    case (int)CStatement.eID.eDoWhile:
                         {
                             CDoWhileStatement dwst;
                             dwst = (CDoWhileStatement)st;
@@ -237,7 +237,7 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis
                             this._analyzeStatement(dwst.Block);
                             break;
                         }
-                    case 2097166:
+                    case (int)CStatement.eID.eFor:
                         {
                             CForStatement fst;
                             fst = (CForStatement)st;
@@ -249,10 +249,10 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis
                             this._analyzeStatement(fst._update_block);
                             break;
                         }
-                    case 2097167:
-                    case 2097168:
+                    case (int)CStatement.eID.eSwitchDefault:
+                    case (int)CStatement.eID.eSwitchCase:
                         break;
-                    case 2097169:
+                    case (int)CStatement.eID.eSwitch:
                         {
                             CSwitchStatement swst;
                             swst = (CSwitchStatement)st;
@@ -270,11 +270,11 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis
                     case 2097174:
                     case 2097175:
                     case 2097176:
-                    case 2097177:
-                    case 2097178:
-                    case 2097179:
+                    case (int)CStatement.eID.eTry:
+                    case (int)CStatement.eID.eCatch:
+                    case (int)CStatement.eID.eFinally:
                         break;
-                    case 2097180:
+                    case (int)CStatement.eID.eException:
                         {
                             CExceptionStatement est;
                             est = (CExceptionStatement)st;
@@ -291,7 +291,7 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis
                             }
                             break;
                         }
-                    case 2097181:
+                    case (int)CStatement.eID.eSynchronized:
                         {
                             CSynchronizedStatement synst;
                             synst = (st as CSynchronizedStatement);
@@ -313,8 +313,8 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis
                             }
                             break;
                         }
-                    case 2097182:
-                    case 2097183:
+                    case (int)CStatement.eID.eBlock:
+                    case (int)CStatement.eID.eAnonymousBlock:
                         {
                             CBlockStatement bst;
                             bst = (CBlockStatement)st;
@@ -336,15 +336,15 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis
                                     // When two consecutive statements both fall in the 4194325 to
                                     // 4194326 identifier range, the second one is flagged with
                                     // status 2.
-                                    if (null != palst && 4194325 <= palst.getIdentifier() && palst.getIdentifier() <= 4194326 && 4194325 <= stm.getIdentifier() && stm.getIdentifier() <= 4194326)
+                                    if (null != palst && (int)CStatement.eID.eBreak <= palst.getIdentifier() && palst.getIdentifier() <= (int)CStatement.eID.eContinue && (int)CStatement.eID.eBreak <= stm.getIdentifier() && stm.getIdentifier() <= (int)CStatement.eID.eContinue)
                                     {
-                                        stm.addStatus(2);
+                                        stm.addStatus(CStatement.DELETE);
                                     }
                                     palst = stm;
                                     // Detects "throw null" inside an if whose condition compares
                                     // something with null. This is the shape of a
                                     // compiler-inserted null check.
-                                    if (stm.isIdentifierOf(4194313))
+                                    if (stm.isIdentifierOf((int)CStatement.eID.eThrow))
                                     {
                                         CConstantOperator expr;
                                         if (null != (expr = ((stm as CThrowStatement).Expression as CConstantOperator)) && expr.ConstantKey.Equals(CSymboltable.KeyValueNull))
@@ -363,18 +363,18 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis
                                                         // Matches x == null where x is a local of kind 4, or
                                                         // null == x in the mirrored branch. The if gets
                                                         // status 8 and the block gets status 2.
-                                                        if (null != (expr3_ = (cexpr.LeftExpression as CVariableOperator)) && expr3_.getLocalInfo().isKind(4))
+                                                        if (null != (expr3_ = (cexpr.LeftExpression as CVariableOperator)) && expr3_.getLocalInfo().isKind((int)ClassFile.Attribute.CJadaLocalVariableInfo.BitKinds.eThis))
                                                         {
-                                                            ifstmt.addStatus(8);
-                                                            bst.addStatus(2);
+                                                            ifstmt.addStatus((int)CStatement.BitKinds.eConditionThisNull);
+                                                            bst.addStatus(CStatement.DELETE);
                                                         }
-                                                        else if (null != (expr4 = (cexpr.LeftExpression as CFieldExpression)) && 0 != CJavaDecompilerOption.usingAnalysisOf(1))
+                                                        else if (null != (expr4 = (cexpr.LeftExpression as CFieldExpression)) && 0 != CJavaDecompilerOption.usingAnalysisOf((int)CJavaDecompilerOption.BitKinds.eUsingAnaSynthetic))
                                                         {
                                                             object key = expr4.Reference.UniqueKey;
                                                             if (this._library.getValue(key) is CJavaFieldInfo && (this._library.getValue(key) as CJavaFieldInfo).isSynthetic() == bTrue)
                                                             {
-                                                                ifstmt.addStatus(8);
-                                                                bst.addStatus(2);
+                                                                ifstmt.addStatus((int)CStatement.BitKinds.eConditionThisNull);
+                                                                bst.addStatus(CStatement.DELETE);
                                                             }
                                                         }
                                                     }
@@ -385,18 +385,18 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis
                                                         {
                                                             CVariableOperator expr3_2;
                                                             CFieldExpression expr4;
-                                                            if (null != (expr3_2 = (cexpr.RightExpression as CVariableOperator)) && expr3_2.getLocalInfo().isKind(4))
+                                                            if (null != (expr3_2 = (cexpr.RightExpression as CVariableOperator)) && expr3_2.getLocalInfo().isKind((int)ClassFile.Attribute.CJadaLocalVariableInfo.BitKinds.eThis))
                                                             {
-                                                                ifstmt.addStatus(8);
-                                                                bst.addStatus(2);
+                                                                ifstmt.addStatus((int)CStatement.BitKinds.eConditionThisNull);
+                                                                bst.addStatus(CStatement.DELETE);
                                                             }
-                                                            else if (null != (expr4 = (cexpr.RightExpression as CFieldExpression)) && 0 != CJavaDecompilerOption.usingAnalysisOf(1))
+                                                            else if (null != (expr4 = (cexpr.RightExpression as CFieldExpression)) && 0 != CJavaDecompilerOption.usingAnalysisOf((int)CJavaDecompilerOption.BitKinds.eUsingAnaSynthetic))
                                                             {
                                                                 object key = expr4.Reference.UniqueKey;
                                                                 if (this._library.getValue(key) is CJavaFieldInfo && (this._library.getValue(key) as CJavaFieldInfo).isSynthetic() == bTrue)
                                                                 {
-                                                                    ifstmt.addStatus(8);
-                                                                    bst.addStatus(2);
+                                                                    ifstmt.addStatus((int)CStatement.BitKinds.eConditionThisNull);
+                                                                    bst.addStatus(CStatement.DELETE);
                                                                 }
                                                             }
                                                         }
@@ -434,12 +434,12 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis
 			// Null and disabled expressions return an empty result with id 0.
 			if (expr != null && expr.isDisable() != bTrue)
 			{
-				if (expr.isIdentifierKindOf(1048576))
+				if (expr.isIdentifierKindOf((int)CExpression.eID.eKindDefault))
 				{
 					switch (expr.getIdentifier())
 					{
-					case 1048581:
-					case 1048601:
+					case (int)CExpression.eID.eBinary:
+					case (int)CExpression.eID.eBinaryString:
 					{
 						CBinaryOperator op;
 						if (null != (op = (expr as CBinaryOperator)))
@@ -455,7 +455,7 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis
 						}
 						break;
 					}
-					case 1048582:
+					case (int)CExpression.eID.eCondition:
 					{
 						CBinaryOperator op;
 						if (null != (op = (expr as CBinaryOperator)))
@@ -468,7 +468,7 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis
 						}
 						break;
 					}
-					case 1048583:
+					case (int)CExpression.eID.eTriminal:
 					{
 						CTriminalExpression triminal;
 						if (null != (triminal = (expr as CTriminalExpression)))
@@ -500,7 +500,7 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis
 					case 1048590:
 					case 1048591:
 						break;
-					case 1048592:
+					case (int)CExpression.eID.eCast:
 					{
 						CCastExpression cast;
 						if (null != (cast = (expr as CCastExpression)))
@@ -523,7 +523,7 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis
 						}
 						break;
 					}
-					case 1048593:
+					case (int)CExpression.eID.eInstanceof:
 					{
 						CInstanceOfExpression instof;
 						if (null != (instof = (expr as CInstanceOfExpression)))
@@ -535,10 +535,10 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis
 					}
 					case 1048594:
 					case 1048595:
-					case 1048596:
-					case 1048597:
+					case (int)CExpression.eID.eConstantValue:
+					case (int)CExpression.eID.eVariable:
 						break;
-					case 1048598:
+					case (int)CExpression.eID.eAssign:
 					{
 						CAssignExpression assign;
 						if (null != (assign = (expr as CAssignExpression)))
@@ -550,8 +550,8 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis
 						}
 						break;
 					}
-					case 1048599:
-					case 1048600:
+					case (int)CExpression.eID.eRet:
+					case (int)CExpression.eID.eStaticClassFiled:
 						break;
 					default:
 						break;
@@ -559,11 +559,11 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis
 				}
 				else
 				{
-					if (expr.isIdentifierKindOf(2097152))
+					if (expr.isIdentifierKindOf((int)CExpression.eID.eKindCall))
 					{
 						// Identifier 2097163 is a method call. Every other call kind here is
 						// treated as a constructor call, and only its arguments are analyzed.
-						if (expr.getIdentifier() != 2097163)
+						if (expr.getIdentifier() != (int)CExpression.eID.eCall)
 						{
 							IList arglist = (expr as CCtorCallExpression).ActualArguments;
 							int i = 0;
@@ -621,14 +621,14 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis
 							}
 						}
 					}
-					else if (expr.isIdentifierKindOf(8388608))
+					else if (expr.isIdentifierKindOf((int)CExpression.eID.eKindField))
 					{
 						int id = expr.getIdentifier();
 						// Identifier 8388626 is an instance field access and 8388627 is a static
 						// field access. Only their receiver expression is analyzed.
-						if (id != 8388626)
+						if (id != (int)CExpression.eID.eField)
 						{
-							if (id == 8388627)
+							if (id == (int)CExpression.eID.eStaticField)
 							{
 								CStaticFieldExpression sft;
 								sft = (expr as CStaticFieldExpression);
@@ -646,11 +646,11 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis
 							}
 						}
 					}
-					else if (expr.isIdentifierKindOf(4194304))
+					else if (expr.isIdentifierKindOf((int)CExpression.eID.eKindArray))
 					{
 						switch (expr.getIdentifier())
 						{
-						case 4194306:
+						case (int)CExpression.eID.eInitArray:
 						{
 							CInitArrayExpression initarray;
 							if (null != (initarray = (expr as CInitArrayExpression)))
@@ -661,7 +661,7 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis
 							// place by the helpers.
 							return result;
 						}
-						case 4194307:
+						case (int)CExpression.eID.eNewArray:
 						{
 							CNewArrayExpression newarr;
 							if (null != (newarr = (expr as CNewArrayExpression)))
@@ -670,7 +670,7 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis
 							}
 							return result;
 						}
-						case 4194308:
+						case (int)CExpression.eID.eArray:
 						{
 							CArrayExpression arr;
 							if (null != (arr = (expr as CArrayExpression)))
@@ -804,7 +804,7 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis
 				while (enumerator.MoveNext())
 				{
 					stmt = (enumerator.Current as CStatement);
-					if (stmt.getIdentifier() == 1048578 && stmt.isDisable())
+					if (stmt.getIdentifier() == (int)CStatement.eID.eDeclare && stmt.isDisable())
 					{
 						continue;
 					}
@@ -821,9 +821,9 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis
 					{
 						CExpression _expr;
 						_expr = (ctorcalle as CExpression);
-						if (_expr.isIdentifierOf(2097161) && 0 == ctorcalle.ActualArgumentCount)
+						if (_expr.isIdentifierOf((int)CExpression.eID.eSuperCtorCall) && 0 == ctorcalle.ActualArgumentCount)
 						{
-							cst.addStatus(2);
+							cst.addStatus(CStatement.DELETE);
 							bool result = true;
 							return result;
 						}
@@ -848,7 +848,7 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis
 			}
 			if (null != (rst = (blk.getStatementAt(size - 1) as CReturnStatement)) && null == rst.Expression)
 			{
-				rst.addStatus(2);
+				rst.addStatus(CStatement.DELETE);
 				return true;
 			}
 			return false;
@@ -993,12 +993,12 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis
 				// The test is the field compared with a constant in either order. The constant
 				// must be null further down. Other test shapes are passed to the call-based
 				// variant.
-				if (triminal.LeftExpression.getIdentifier() == 8388627 && triminal.RightExpression.getIdentifier() == 1048596)
+				if (triminal.LeftExpression.getIdentifier() == (int)CExpression.eID.eStaticField && triminal.RightExpression.getIdentifier() == (int)CExpression.eID.eConstantValue)
 				{
 					sfield = (triminal.LeftExpression as CStaticFieldExpression);
 					constant = (triminal.RightExpression as CConstantOperator);
 				}
-				else if (triminal.LeftExpression.getIdentifier() == 1048596 && triminal.RightExpression.getIdentifier() == 8388627)
+				else if (triminal.LeftExpression.getIdentifier() == (int)CExpression.eID.eConstantValue && triminal.RightExpression.getIdentifier() == (int)CExpression.eID.eStaticField)
 				{
 					constant = (triminal.LeftExpression as CConstantOperator);
 					sfield = (triminal.RightExpression as CStaticFieldExpression);
@@ -1018,7 +1018,7 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis
 							// Four arm layouts are accepted: the field and an assignment in either
 							// order, or a forName call and an assignment in either order. The
 							// assigned or read field must equal the tested one.
-							if (triminal.ThenExpression.getIdentifier() == 8388627 && triminal.ElseExpression.getIdentifier() == 1048598)
+							if (triminal.ThenExpression.getIdentifier() == (int)CExpression.eID.eStaticField && triminal.ElseExpression.getIdentifier() == (int)CExpression.eID.eAssign)
 							{
 								CStaticFieldExpression new_sf = triminal.ThenExpression as CStaticFieldExpression;
 								CStaticCallExpression call = (triminal.ElseExpression as CAssignExpression).RightExpression as CStaticCallExpression;
@@ -1037,7 +1037,7 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis
 									return result2;
 								}
 							}
-							else if (triminal.ThenExpression.getIdentifier() == 1048598 && triminal.ElseExpression.getIdentifier() == 8388627)
+							else if (triminal.ThenExpression.getIdentifier() == (int)CExpression.eID.eAssign && triminal.ElseExpression.getIdentifier() == (int)CExpression.eID.eStaticField)
 							{
 								CStaticCallExpression call = (triminal.ThenExpression as CAssignExpression).RightExpression as CStaticCallExpression;
 								CStaticFieldExpression new_sf = triminal.ElseExpression as CStaticFieldExpression;
@@ -1056,7 +1056,7 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis
 									return result2;
 								}
 							}
-							else if (triminal.ThenExpression.getIdentifier() == 2097164 && triminal.ElseExpression.getIdentifier() == 1048598)
+							else if (triminal.ThenExpression.getIdentifier() == (int)CExpression.eID.eStaticCall && triminal.ElseExpression.getIdentifier() == (int)CExpression.eID.eAssign)
 							{
 								CStaticCallExpression call = (triminal.ThenExpression as CStaticCallExpression);
 								CStaticFieldExpression new_sf = (triminal.ElseExpression as CAssignExpression).LeftExpression as CStaticFieldExpression;
@@ -1075,7 +1075,7 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis
 									return result2;
 								}
 							}
-							else if (triminal.ThenExpression.getIdentifier() == 1048598 && triminal.ElseExpression.getIdentifier() == 2097164)
+							else if (triminal.ThenExpression.getIdentifier() == (int)CExpression.eID.eAssign && triminal.ElseExpression.getIdentifier() == (int)CExpression.eID.eStaticCall)
 							{
 								CStaticCallExpression call = (triminal.ElseExpression as CStaticCallExpression);
 								CStaticFieldExpression new_sf = (triminal.ThenExpression as CAssignExpression).LeftExpression as CStaticFieldExpression;
@@ -1118,12 +1118,12 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis
 			{
 				CStaticCallExpression call = null;
 				CConstantOperator constant = null;
-				if (triminal.LeftExpression.getIdentifier() == 2097164 && triminal.RightExpression.getIdentifier() == 1048596)
+				if (triminal.LeftExpression.getIdentifier() == (int)CExpression.eID.eStaticCall && triminal.RightExpression.getIdentifier() == (int)CExpression.eID.eConstantValue)
 				{
 					call = (triminal.LeftExpression as CStaticCallExpression);
 					constant = (triminal.RightExpression as CConstantOperator);
 				}
-				else if (triminal.LeftExpression.getIdentifier() == 1048596 && triminal.RightExpression.getIdentifier() == 2097164)
+				else if (triminal.LeftExpression.getIdentifier() == (int)CExpression.eID.eConstantValue && triminal.RightExpression.getIdentifier() == (int)CExpression.eID.eStaticCall)
 				{
 					constant = (triminal.LeftExpression as CConstantOperator);
 					call = (triminal.RightExpression as CStaticCallExpression);
@@ -1134,22 +1134,22 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis
 				}
 				CStaticFieldExpression new_sf = null;
 				CStaticCallExpression call_ = null;
-				if (triminal.ThenExpression.getIdentifier() == 8388627 && triminal.ElseExpression.getIdentifier() == 1048598)
+				if (triminal.ThenExpression.getIdentifier() == (int)CExpression.eID.eStaticField && triminal.ElseExpression.getIdentifier() == (int)CExpression.eID.eAssign)
 				{
 					new_sf = triminal.ThenExpression as CStaticFieldExpression;
 					call_ = (triminal.ElseExpression as CAssignExpression).RightExpression as CStaticCallExpression;
 				}
-				else if (triminal.ThenExpression.getIdentifier() == 1048598 && triminal.ElseExpression.getIdentifier() == 8388627)
+				else if (triminal.ThenExpression.getIdentifier() == (int)CExpression.eID.eAssign && triminal.ElseExpression.getIdentifier() == (int)CExpression.eID.eStaticField)
 				{
 					call_ = (triminal.ThenExpression as CAssignExpression).RightExpression as CStaticCallExpression;
 					new_sf = triminal.ElseExpression as CStaticFieldExpression;
 				}
-				else if (triminal.ThenExpression.getIdentifier() == 2097164 && triminal.ElseExpression.getIdentifier() == 1048598)
+				else if (triminal.ThenExpression.getIdentifier() == (int)CExpression.eID.eStaticCall && triminal.ElseExpression.getIdentifier() == (int)CExpression.eID.eAssign)
 				{
 					call_ = (triminal.ThenExpression as CStaticCallExpression);
 					new_sf = (triminal.ElseExpression as CAssignExpression).LeftExpression as CStaticFieldExpression;
 				}
-				else if (triminal.ThenExpression.getIdentifier() == 1048598 && triminal.ElseExpression.getIdentifier() == 2097164)
+				else if (triminal.ThenExpression.getIdentifier() == (int)CExpression.eID.eAssign && triminal.ElseExpression.getIdentifier() == (int)CExpression.eID.eStaticCall)
 				{
 					new_sf = (triminal.ThenExpression as CAssignExpression).LeftExpression as CStaticFieldExpression;
 					call_ = (triminal.ElseExpression as CStaticCallExpression);
