@@ -70,7 +70,7 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis
 				foreach (ClassFile.CJadaMethodInfo _method_info in _method.Methods)
 				{
 					_current_method = _method_info;
-					if (CJavaDecompilerOption.behaviorOf(2) != 0)
+					if (CJavaDecompilerOption.behaviorOf((int)CJavaDecompilerOption.BitKinds.eBehaviorVerbose) != 0)
 					{
 						ClassFile.CJadaInvokeReference _method_ref = _method_info.Reference as ClassFile.CJadaInvokeReference;
 						Console.Error.Write("Synthetic Analyzing: " + _method_ref.toStringOfType(0) + " " + _method_ref.toStringOfClass(1) + "/" + _method_ref.toStringOfName(1));
@@ -112,7 +112,7 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis
 				// Analysis can add locals and rename variables that the patch depends on.
 				foreach (ClassFile.CJadaMethodInfo _curr_method in _method.Methods)
 				{
-					Attr.CJadaSignatureAttribute _jsattr = (_curr_method.getAttribute(2097162) as Attr.CJadaSignatureAttribute);
+					Attr.CJadaSignatureAttribute _jsattr = (_curr_method.getAttribute((int)DisAssembler.ClassFile.Attribute.CJavaAttribute.Kinds.eSignature) as Attr.CJadaSignatureAttribute);
 					_curr_method.patch(_jsattr, 2);
 				}
 				_current_classfile = prev_classfile;
@@ -154,29 +154,29 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis
 					// Arguments whose type is not a synthetic class and whose parameter is not
 					// marked as captured are analysed and rewritten as usual. Synthetic ones are
 					// only marked so that they are left out of the output.
-					if (!(_isSyntheticClass(method_arg_type.getType().Type) != false) && !(method_arg_type.isKind(16) != false))
+					if (!(_isSyntheticClass(method_arg_type.getType().Type) != false) && !(method_arg_type.isKind((int)ClassFile.Attribute.CJadaLocalVariableInfo.BitKinds.eSynthetic) != false))
 					{
 						StatementAnalyzeResultT _pair = _reflexiveAnalyze(_exp);
 						set_arg_types[_i] = _pair.rewrite_expr;
 					}
 					else
 					{
-						if (_exp.isIdentifierOf(1048597) != false)
+						if (_exp.isIdentifierOf((int)Expr.CExpression.eID.eVariable) != false)
 						{
-							(_exp as Expr.CVariableOperator).addKind(1);
+							(_exp as Expr.CVariableOperator).addKind((int)Expr.CExpression.BitKinds.eSynthetic);
 						}
 						else
 						{
-							if (_exp.isIdentifierOf(1048598) != false)
+							if (_exp.isIdentifierOf((int)Expr.CExpression.eID.eAssign) != false)
 							{
 								Expr.CVariableOperator var_expr = (_exp as Expr.CAssignExpression).LeftExpression as Expr.CVariableOperator;
 								if ((var_expr != null))
 								{
-									(var_expr.getLocalInfo()).addKind(16);
+									(var_expr.getLocalInfo()).addKind((int)ClassFile.Attribute.CJadaLocalVariableInfo.BitKinds.eSynthetic);
 								}
 							}
 						}
-						_exp.addKind(1);
+						_exp.addKind((int)Expr.CExpression.BitKinds.eSynthetic);
 					}
 				}
 			}
@@ -203,12 +203,12 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis
 			{
 				switch (_stmt.getIdentifier())
 				{
-					case 1048580:
+					case (int)Stmt.CStatement.eID.eAssign:
 					{
 						break;
 					}
 
-					case 2097180:
+					case (int)Stmt.CStatement.eID.eException:
 					{
 						ArrayList body = (_stmt as Stmt.CExceptionStatement).getTryStatement().Body;
 						return (_checkCLInitStatements(body) == _status);
@@ -216,7 +216,7 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis
 
 					default:
 					{
-						if (_stmt.getIdentifier() == 4194312)
+						if (_stmt.getIdentifier() == (int)Stmt.CStatement.eID.eReturn)
 						{
 							break;
 						}
@@ -247,11 +247,11 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis
 			else
 			{
 				ArrayList stmts = new ArrayList();
-				block.setStatement(stmts, 1048580);
+				block.setStatement(stmts, (int)Stmt.CStatement.eID.eAssign);
 				for (; (_itor.MoveNext() != false); )
 				{
 					Stmt.CGlobalDeclareStatement _s = ((Stmt.CGlobalDeclareStatement)(((ClassFile.CJadaFieldInfo)_itor.Current).Declare));
-					if (_s.Expression != null && (_s.Expression.isIdentifierOf(1048598) != _status))
+					if (_s.Expression != null && (_s.Expression.isIdentifierOf((int)Expr.CExpression.eID.eAssign) != _status))
 					{
 						Object key = ((_s.Expression as Expr.CFieldExpression).Reference.UniqueKey);
 						for (int _i = 0; _i < stmts.Count; _i++)
@@ -297,12 +297,12 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis
 			}
 			// Identifiers with bit 2097152 set are compound statements that carry nested blocks.
 			// All others are simple statements.
-			if ((stmt.getIdentifier() & 2097152) == 0)
+			if ((stmt.getIdentifier() & (int)Stmt.CStatement.eID.eKindBlock) == 0)
 			{
 				// 全ての statement に対し
 				switch (stmt.getIdentifier())
 				{
-					case 1048578:
+					case (int)Stmt.CStatement.eID.eDeclare:
 					{
 						Stmt.CDeclareStatement _cdeclare = (Stmt.CDeclareStatement)(stmt);
 						recurrent = _analyzeExpression(_cdeclare.Expression);
@@ -313,30 +313,30 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis
 						break;
 					}
 
-					case 1048579:
+					case (int)Stmt.CStatement.eID.eGlobalDeclare:
 					{
 						break;
 					}
 
-					case 1048580:
+					case (int)Stmt.CStatement.eID.eAssign:
 					{
 						Stmt.CAssignStatement _assign = (Stmt.CAssignStatement)(stmt);
 						_analyzeExpression(_assign.Expression);
 						if (_assign.getLeftExpression() != null && (_assign.getLeftExpression().isDisable() == _status))
 						{
-							if (_assign.getLeftExpression().getKind() == 1)
+							if (_assign.getLeftExpression().getKind() == (int)Expr.CExpression.BitKinds.eSynthetic)
 							{
-								_assign.setStatus(1);
+								_assign.setStatus((int)Stmt.CStatement.BitKinds.eSynthetic);
 							}
-							if (_assign.getLeftExpression().getKind() == 2)
+							if (_assign.getLeftExpression().getKind() == (int)Expr.CExpression.BitKinds.eDelete)
 							{
-								_assign.setStatus(2);
+								_assign.setStatus(Stmt.CStatement.DELETE);
 							}
 						}
 						break;
 					}
 
-					case 1048581:
+					case (int)Stmt.CStatement.eID.eCall:
 					{
 						Stmt.CCallStatement _call_stmt = (Stmt.CCallStatement)(stmt);
 						recurrent = _analyzeExpression(_call_stmt.Expression);
@@ -353,14 +353,14 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis
 						if (recurrent.id == 2 && (_x == null || _x is Expr.CAnonymousClassExpression))
 						{
 							// 静的フィールドから　もしくは構築子の引数から来る代入文
-							if ((analized_expr.isIdentifierOf(1048598) != false))
+							if ((analized_expr.isIdentifierOf((int)Expr.CExpression.eID.eAssign) != false))
 							{
 								Expr.CAssignExpression __tmp = analized_expr as Expr.CAssignExpression;
 								Stmt.CAssignStatement _assign = new Stmt.CAssignStatement(__tmp.LeftExpression, __tmp.RightExpression);
 								// The new assignment is hidden if either of its sides is hidden.
 								if (__tmp.LeftExpression.isDisable() == _status || (__tmp.RightExpression.isDisable() == _status))
 								{
-									_assign.addStatus(2);
+									_assign.addStatus(Stmt.CStatement.DELETE);
 								}
 								_assign.Codes = _call_stmt.Codes;
 								rewrite.id = 1;
@@ -379,7 +379,7 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis
 								Stmt.CAssignStatement _stmt = new Stmt.CAssignStatement(new Expr.CVariableOperator(_local_info), analized_expr);
 								if (analized_expr.isDisable() == _status)
 								{
-									_stmt.addStatus(2);
+									_stmt.addStatus(Stmt.CStatement.DELETE);
 								}
 								_stmt.Codes = _call_stmt.Codes;
 								rewrite.id = 1;
@@ -389,7 +389,7 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis
 						break;
 					}
 
-					case 1048582:
+					case (int)Stmt.CStatement.eID.eArray:
 					{
 						Stmt.CArrayStatement _cast = (stmt as Stmt.CArrayStatement);
 						recurrent = _analyzeExpression(_cast.Expression);
@@ -401,14 +401,14 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis
 						break;
 					}
 
-					case 1048583:
+					case (int)Stmt.CStatement.eID.eInitArray:
 					{
 						Stmt.CInitArrayStatement _init_array = ((Stmt.CInitArrayStatement)(stmt));
 						_analyzeExpression(_init_array.Expression);
 						break;
 					}
 
-					case 1048594:
+					case (int)Stmt.CStatement.eID.eTriminal:
 					{
 						Stmt.CTriminalStatement _cast = ((Stmt.CTriminalStatement)(stmt));
 						_analyzeExpression(_cast.Expression);
@@ -417,21 +417,21 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis
 
 					default:
 					{
-						if (stmt.getIdentifier() == 4194312)
+						if (stmt.getIdentifier() == (int)Stmt.CStatement.eID.eReturn)
 						{
 							Stmt.CReturnStatement _return = (Stmt.CReturnStatement)(stmt);
 							recurrent = _reflexiveAnalyze(_return.Expression);
 							_return.Expression = recurrent.rewrite_expr;
 							break;
 						}
-						else if (stmt.getIdentifier() == 4194313)
+						else if (stmt.getIdentifier() == (int)Stmt.CStatement.eID.eThrow)
 						{
 							Stmt.CThrowStatement _throw = (Stmt.CThrowStatement)(stmt);
 							recurrent = _reflexiveAnalyze(_throw.Expression);
 							_throw.Expression = (recurrent.rewrite_expr);
 							break;
 						}
-						else if (stmt.getIdentifier() == 8388618)
+						else if (stmt.getIdentifier() == (int)Stmt.CStatement.eID.eCondition)
 						{
 							Stmt.CConditionStatement _cond = (Stmt.CConditionStatement)(stmt);
 							_analyzeExpression(_cond.Expression);
@@ -634,7 +634,7 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis
 			{
 				return (rewrite);
 			}
-			if (expr.isIdentifierKindOf(1048576) == _status)
+			if (expr.isIdentifierKindOf((int)Expr.CExpression.eID.eKindDefault) == _status)
 			{
 				// 全ての２項演算子に対して
 				switch (expr.getIdentifier() - 1048581)
@@ -742,7 +742,7 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis
 			}
 			else
 			{
-				if (expr.isIdentifierKindOf(2097152) == _status)
+				if (expr.isIdentifierKindOf((int)Expr.CExpression.eID.eKindCall) == _status)
 				{
 					// 全てのステートメントに対して
 					switch (expr.getIdentifier() - 2097160)
@@ -804,16 +804,16 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis
 				}
 				else
 				{
-					if (expr.isIdentifierKindOf(8388608) == _status)
+					if (expr.isIdentifierKindOf((int)Expr.CExpression.eID.eKindField) == _status)
 					{
 						switch (expr.getIdentifier())
 						{
-							case 8388626:
+							case (int)Expr.CExpression.eID.eField:
 							{
 								return (_analyzeField(expr));
 							}
 
-							case 8388627:
+							case (int)Expr.CExpression.eID.eStaticField:
 							{
 								return (_analyzeStaticField(expr));
 							}
@@ -821,25 +821,25 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis
 					}
 					else
 					{
-						if (expr.isIdentifierKindOf(4194304) == _status)
+						if (expr.isIdentifierKindOf((int)Expr.CExpression.eID.eKindArray) == _status)
 						{
 							switch (expr.getIdentifier())
 							{
-								case 4194306:
+								case (int)Expr.CExpression.eID.eInitArray:
 								{
 									Expr.CInitArrayExpression _list = ((Expr.CInitArrayExpression)(expr));
 									_analyzeInitArrayInitValues(_list.getInitList());
 									break;
 								}
 
-								case 4194307:
+								case (int)Expr.CExpression.eID.eNewArray:
 								{
 									Expr.CNewArrayExpression _new = ((Expr.CNewArrayExpression)(expr));
 									_analyzeArrayIndex(_new.IndexList);
 									break;
 								}
 
-								case 4194308:
+								case (int)Expr.CExpression.eID.eArray:
 								{
 									Expr.CArrayExpression _array_expr = ((Expr.CArrayExpression)(expr));
 									StatementAnalyzeResultT __tmp1 = _reflexiveAnalyze(_array_expr.Variable);
@@ -885,7 +885,7 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis
 			// marked hidden.
 			if (__ref.id == 4)
 			{
-				expression.addKind(1);
+				expression.addKind((int)Expr.CExpression.BitKinds.eSynthetic);
 				recurrent.rewrite_expr = expression;
 			}
 			return recurrent;
@@ -943,7 +943,7 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis
 
 			// Each class key is resolved at most once per pass. Every early exit below records the
 			// key in _ctor_cache, so a later call to the same constructor skips the search.
-			if (CJavaDecompilerOption.usingAttributeOf(16) != 0 && (_current_classfile.ClassAttribute is ClassFile.Attribute.CJadaClassAttribute) && !(_ctor_cache.ContainsKey(_key1)))
+			if (CJavaDecompilerOption.usingAttributeOf((int)CJavaDecompilerOption.BitKinds.eUsingAttrInner) != 0 && (_current_classfile.ClassAttribute is ClassFile.Attribute.CJadaClassAttribute) && !(_ctor_cache.ContainsKey(_key1)))
 			{
 				// exit because the type of identifier which is anonymous has been found in "this" class file.
 				ArrayList inner_class = _current_classfile.InnerClassFile;
@@ -1141,7 +1141,7 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis
 					for (int _i = 0; _i < __max; _i++)
 					{
 						Attr.CJadaLocalVariableInfo _info_rigth = __farg[_i] as ClassFile.Attribute.CJadaLocalVariableInfo;
-						_info_rigth.isKind(16);
+						_info_rigth.isKind((int)ClassFile.Attribute.CJadaLocalVariableInfo.BitKinds.eSynthetic);
 					}
 					class_file.@add(new ClassFile.Attribute.CJadaAnnonymousClassAttribute());
 					// Registering the class as an inner class means the next call to the same
@@ -1183,13 +1183,13 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis
 			_assign.RightExpression = __tmp2.rewrite_expr;
 
 			Expr.CExpression _expr_left = _assign.LeftExpression;
-			if (_expr_left.isIdentifierOf(1048597) == _status)
+			if (_expr_left.isIdentifierOf((int)Expr.CExpression.eID.eVariable) == _status)
 			{
 				// target
 				if ((_assign.RightExpression.getType().isKindOf(4) == _status))
 				{
-					_expr_left.addKind(2);
-					_assign.addKind(2);
+					_expr_left.addKind((int)Expr.CExpression.BitKinds.eDelete);
+					_assign.addKind((int)Expr.CExpression.BitKinds.eDelete);
 				}
 				else
 				{
@@ -1200,8 +1200,8 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis
 						ClassFile.CJadaFieldInfo _fi = (_library.getValue(right.UniqueKey) as ClassFile.CJadaFieldInfo);
 						if ((_fi != null) && (_fi.isSynthetic() == _status))
 						{
-							_expr_left.addKind(2);
-							_assign.addKind(2);
+							_expr_left.addKind((int)Expr.CExpression.BitKinds.eDelete);
+							_assign.addKind((int)Expr.CExpression.BitKinds.eDelete);
 						}
 					}
 				}
@@ -1243,8 +1243,8 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis
 								{
 									return (rewrite);
 								}
-								(_var_right.getLocalInfo()).addKind(16);
-								_var_right.addKind(1);
+								(_var_right.getLocalInfo()).addKind((int)ClassFile.Attribute.CJadaLocalVariableInfo.BitKinds.eSynthetic);
+								_var_right.addKind((int)Expr.CExpression.BitKinds.eSynthetic);
 								ArrayList __arg1 = (_outer_method.Peek() as Expr.CCtorCallExpression).ActualArguments;
 								ClassFile.CJadaMethodInfo _minfo1 = _ctor_method.Peek() as ClassFile.CJadaMethodInfo;
 								ArrayList __arg2 = _minfo1.Arguments;
@@ -1257,7 +1257,7 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis
 									// assumes formal and actual arguments line up one to one.
 									if ((_var_right.getLocalInfo()).tbl_index == _info.tbl_index)
 									{
-										(_var_right.getLocalInfo()).addKind(256);
+										(_var_right.getLocalInfo()).addKind((int)ClassFile.Attribute.CJadaLocalVariableInfo.BitKinds.eInnerVal);
 										(_var_right.getLocalInfo()).setAccessFlag(new CJavaFieldAccessflag(_fi.access_flag.AccessFlags & ~7));
 										Expr.CExpression _uparg = __arg1[_i] as Expr.CExpression;
 										Expr.CVariableOperator _uparg_var = (_uparg as Expr.CVariableOperator);
@@ -1265,7 +1265,7 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis
 										{
 											(_uparg_var.getLocalInfo()).setAccessFlag(new CJavaFieldAccessflag(_fi.access_flag.AccessFlags & ~7));
 											(_uparg_var.getLocalInfo()).setName(_table.Add(_name.Substring(4, _name.Length - 4)));
-											(_uparg_var.getLocalInfo()).addKind(128);
+											(_uparg_var.getLocalInfo()).addKind((int)ClassFile.Attribute.CJadaLocalVariableInfo.BitKinds.eOuter);
 											_ref._reference = _uparg_var.getLocalInfo();
 										}
 										else
@@ -1282,7 +1282,7 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis
 											{
 												(_uparg_var.getLocalInfo()).setAccessFlag(new CJavaFieldAccessflag(_fi.access_flag.AccessFlags & ~7));
 												(_uparg_var.getLocalInfo()).setName(_table.Add(_name.Substring(4, _name.Length - 4)));
-												(_uparg_var.getLocalInfo()).addKind(128);
+												(_uparg_var.getLocalInfo()).addKind((int)ClassFile.Attribute.CJadaLocalVariableInfo.BitKinds.eOuter);
 												_ref._reference = _uparg_var.getLocalInfo();
 											}
 											else
@@ -1307,7 +1307,7 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis
 							Expr.CVariableOperator var_right = (_assign.RightExpression as Expr.CVariableOperator);
 							if ((var_right != null))
 							{
-								(var_right.getLocalInfo()).addKind(16);
+								(var_right.getLocalInfo()).addKind((int)ClassFile.Attribute.CJadaLocalVariableInfo.BitKinds.eSynthetic);
 							}
 						}
 					}
@@ -1323,9 +1323,9 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis
 
 			// A visible variable that is both captured (kind 16) and marked with kind 8 is hidden.
 			// It is returned with id 2 and stays the same expression.
-			if (!(_variable.isDisable()) && (_info.isKind(16) != false) && (_info.isKind(8) != false))
+			if (!(_variable.isDisable()) && (_info.isKind((int)ClassFile.Attribute.CJadaLocalVariableInfo.BitKinds.eSynthetic) != false) && (_info.isKind((int)ClassFile.Attribute.CJadaLocalVariableInfo.BitKinds.eArgument) != false))
 			{
-				_variable.addKind(1);
+				_variable.addKind((int)Expr.CExpression.BitKinds.eSynthetic);
 				StatementAnalyzeResultT _secondary;
 				_secondary.id = 2;
 				_secondary.rewrite_expr = _variable;
@@ -1410,7 +1410,7 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis
 			{
 				// A field counts as synthetic when it has the synthetic attribute or the synthetic
 				// access flag.
-				if ((field_info.getAttribute(2097153) != null) || (field_info.access_flag.isSynthetic() != false))
+				if ((field_info.getAttribute((int)DisAssembler.ClassFile.Attribute.CJavaAttribute.Kinds.eSynthetic) != null) || (field_info.access_flag.isSynthetic() != false))
 				{
 					String fname = field_info.Reference.toStringOfName(0);
 					int _name_length = CJavaSymbol.NameSyntheticThis.Length;
@@ -1464,7 +1464,7 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis
 			{
 				// Every recognised synthetic static prefix, and every other synthetic static
 				// field, gets the same hidden mark. The prefix checks only end the search early.
-				if ((field_info.getAttribute(2097153) != null) || (field_info.access_flag.isSynthetic() != false))
+				if ((field_info.getAttribute((int)DisAssembler.ClassFile.Attribute.CJavaAttribute.Kinds.eSynthetic) != null) || (field_info.access_flag.isSynthetic() != false))
 				{
 					String fname = field_info.Reference.toStringOfName(0);
 					int _name_length = CJavaSymbol.NameSyntheticClassForName.Length;
@@ -1575,7 +1575,7 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis
 				Stmt.CGlobalDeclareStatement _s = ((Stmt.CGlobalDeclareStatement)(((ClassFile.CJadaFieldInfo)_itor.Current).Declare));
 				// Only fields whose declaration is not already an assignment are candidates. A
 				// field already folded into an initializer is skipped.
-				if (_s.Expression != null && (_s.Expression.isIdentifierOf(1048598) != _status))
+				if (_s.Expression != null && (_s.Expression.isIdentifierOf((int)Expr.CExpression.eID.eAssign) != _status))
 				{
 					Object key = ((_s.Expression as Expr.CFieldExpression).Reference.UniqueKey);
 					for (int _i = 0; _i < clone.Count; _i++)
@@ -1658,7 +1658,7 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis
 
 			// Collects the call statements in the constructor body. Only the first
 			// super-constructor call is checked.
-			method_block.setStatement(stmt_list, 1048581);
+			method_block.setStatement(stmt_list, (int)Stmt.CStatement.eID.eCall);
 			try
 			{
 				int _i;
@@ -1666,7 +1666,7 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis
 				for (_i = 0; _i < _count; ++_i)
 				{
 					Stmt.CCallStatement _stmt = (stmt_list[_i] as Stmt.CCallStatement);
-					if (_stmt.Expression.isIdentifierOf(2097161) == _status)
+					if (_stmt.Expression.isIdentifierOf((int)Expr.CExpression.eID.eSuperCtorCall) == _status)
 					{
 						ArrayList actual_args = ((_stmt.Expression as Expr.CSuperCtorCallExpression).ActualArguments);
 						ArrayList ctor_args = (ctor_method.Arguments);
@@ -1686,7 +1686,7 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis
 							// must hold a captured value, so it is marked captured (kind 16).
 							if (!_flag)
 							{
-								(ctor_args[_j] as ClassFile.Attribute.CJadaLocalVariableInfo).addKind(16);
+								(ctor_args[_j] as ClassFile.Attribute.CJadaLocalVariableInfo).addKind((int)ClassFile.Attribute.CJadaLocalVariableInfo.BitKinds.eSynthetic);
 							}
 						}
 						break;
