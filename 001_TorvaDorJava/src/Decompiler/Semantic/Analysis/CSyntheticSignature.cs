@@ -51,7 +51,7 @@ using TorvaDor.Java.DisAssembler.ClassFile.Constant;
                 if (class_file.Method.Count==0
                     && class_file.Field.Count==0
                     && class_file.Status==0
-                    && class_file.ClassAttribute.hasAttribute(2097153) !=true) {
+                    && class_file.ClassAttribute.hasAttribute(CJavaClassAttribute.Kind.synthetic) !=true) {
                     class_file.ClassAttribute.addAttribute( new CJavaSyntheticAttribute(class_file.ConstantPool) );
                 }
             } catch( System.NullReferenceException ){ }
@@ -110,14 +110,14 @@ using TorvaDor.Java.DisAssembler.ClassFile.Constant;
                 foreach ( object obj in  assign_expr_list) {
                     assign   = ((CAssignExpression)obj);
                     left     = assign.LeftExpression ;
-                    if (left.isIdentifierOf(8388626) == true){
+                    if (left.isIdentifierOf((int)CExpression.eID.eField) == true){
 		                CJadaReference ref_key = (left as CFieldExpression).Reference;
                         field_info       = _library.getValue(ref_key.UniqueKey)as CJadaFieldInfo;
 
                         if (field_info!=null && field_info.isSynthetic() == TO_ADD) {
                             right           = assign.RightExpression;
-    		                if(right.isIdentifierOf(1048597) == true){
-	    			            (right as CVariableOperator).getLocalInfo().addKind(16);
+    		                if(right.isIdentifierOf((int)CExpression.eID.eVariable) == true){
+	    			            (right as CVariableOperator).getLocalInfo().addKind((int)CJadaLocalVariableInfo.BitKinds.eSynthetic);
 		                    }
                         }
                     }
@@ -142,13 +142,13 @@ using TorvaDor.Java.DisAssembler.ClassFile.Constant;
 	        // Collects the constructor's statements with identifier 1048581 and searches for the
 	        // first whose expression is 2097161 or 2097162; with none found the constructor is
 	        // left unchanged.
-	        block_stmt.setStatement(  stmt_list ,  1048581  );
+	        block_stmt.setStatement(  stmt_list ,  (int)CStatement.eID.eCall  );
 	        try {
 		        stmt_length  = stmt_list.Count;
 		        for(i = 0 ; i < stmt_length ; i ++){
 			        call_stmt = stmt_list[i] as CCallStatement ;
-			        if(call_stmt.Expression.isIdentifierOf(2097161) == TO_ANALYZE
-				        || call_stmt.Expression.isIdentifierOf(2097162) == TO_ANALYZE ){
+			        if(call_stmt.Expression.isIdentifierOf((int)CExpression.eID.eSuperCtorCall) == TO_ANALYZE
+				        || call_stmt.Expression.isIdentifierOf((int)CExpression.eID.eThisCtorCall) == TO_ANALYZE ){
 				        break ;
 			        }
 		        }
@@ -176,12 +176,12 @@ using TorvaDor.Java.DisAssembler.ClassFile.Constant;
 	            // argument of this constructor is the same local variable as the actual
 	            // argument j.
 	            for(int j = 0 ; j < super_args.Count ; j ++){
-	                if ((super_args[j] as CJadaLocalVariableInfo).isKind(16) == TO_ANALYZE) {
+	                if ((super_args[j] as CJadaLocalVariableInfo).isKind((int)CJadaLocalVariableInfo.BitKinds.eSynthetic) == TO_ANALYZE) {
 	                    CVariableOperator actual = actual_args[j] as CVariableOperator;
 	                    if (actual != null) {
 	                        for(int k = 0 ; k < ctor_args.Count ; k ++){
 	                            if (actual.getLocalInfo().equal(ctor_args[k]) == TO_ANALYZE) {
-	                                (ctor_args[k] as CJadaLocalVariableInfo).addKind(16);
+	                                (ctor_args[k] as CJadaLocalVariableInfo).addKind((int)CJadaLocalVariableInfo.BitKinds.eSynthetic);
 	                            }
 	                        }
 	                    }
@@ -218,7 +218,7 @@ using TorvaDor.Java.DisAssembler.ClassFile.Constant;
 		                    if(_library.ContainsKey(signature) == TO_ANALYZE) {
 			                    class_file = (_library.getValue(signature) as TorvaDor.Java.DisAssembler.ClassFile.CJavaClassFile);
 			                    if( class_file!=null && class_file.isSynthetic() == TO_ANALYZE ) {
-				                    variable_info.addKind(16);
+				                    variable_info.addKind((int)CJadaLocalVariableInfo.BitKinds.eSynthetic);
 			                    }
 		                    }
 		                }
@@ -231,7 +231,7 @@ using TorvaDor.Java.DisAssembler.ClassFile.Constant;
                     CBlockStatement block_statement = (CBlockStatement) method.BlockStatement;
                     if (block_statement!=null) {
                         ArrayList      assign_expr_list = new ArrayList();
-                        block_statement.setExpression( assign_expr_list , 1048598 );
+                        block_statement.setExpression( assign_expr_list , (int)CExpression.eID.eAssign );
                         _analyzeSyntheticFieldAssign( assign_expr_list );
                     }
 		            _analyzeCtor(method);
