@@ -119,7 +119,7 @@ namespace TorvaDor.Java.Decompiler.ClassFile
             // selects the annotation attributes from this field's list.
             if (CJavaDecompilerOption.usingAttributeOf((int)CJavaDecompilerOption.BitKinds.eUsingAttrAnnotate) != 0)
             {
-                ArrayList annot_attributes = CJavaAttribute.getAttributeByKind(this.attributes, 0x400000);
+                ArrayList annot_attributes = CJavaAttribute.getAttributeByKind(this.attributes, (int)CJavaAttribute.Kinds.eKindAnnotate);
                 annot_count = annot_attributes.Count;
                 for (i = 0; i < annot_count; i++)
                 {

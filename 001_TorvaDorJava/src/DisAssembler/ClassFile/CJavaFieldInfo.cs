@@ -149,7 +149,7 @@ namespace TorvaDor.Java.DisAssembler.ClassFile
 		/// <returns></returns>
 		public bool isSynthetic()
 		{
-			if (getAttribute(2097153) != null)
+			if (getAttribute((int)CJavaAttribute.Kinds.eSynthetic) != null)
 			{
 				return(true);
 			}

@@ -183,7 +183,7 @@ namespace TorvaDor.Java.DisAssembler.ClassFile
         public		bool			isSynthetic()
         {
             // Marked synthetic either by the attribute with this identifier or by the access flag.
-            if(this.getAttribute(0x200001) != null) { return true; }
+            if(this.getAttribute((int)CJavaAttribute.Kinds.eSynthetic) != null) { return true; }
             return access_flag.isSynthetic();
         }
     }

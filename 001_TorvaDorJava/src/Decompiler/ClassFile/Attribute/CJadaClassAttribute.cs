@@ -250,7 +250,7 @@ namespace TorvaDor.Java.Decompiler.ClassFile.Attribute
 			{
 				// Looks up the inner class attribute by kind; a class with no InnerClasses
 				// attribute gives false.
-				CJavaInnerClassAttribute		cattr = ( CJavaInnerClassAttribute )getAttribute( 2097160 );
+				CJavaInnerClassAttribute		cattr = ( CJavaInnerClassAttribute )getAttribute( (int)CJavaAttribute.Kinds.eInnerClass );
 				if( cattr == null )
 				{
 					return false;
@@ -279,7 +279,7 @@ namespace TorvaDor.Java.Decompiler.ClassFile.Attribute
 		{
 			try
 			{
-				CJavaInnerClassAttribute		cattr = ( CJavaInnerClassAttribute )getAttribute( 2097160 );
+				CJavaInnerClassAttribute		cattr = ( CJavaInnerClassAttribute )getAttribute( (int)CJavaAttribute.Kinds.eInnerClass );
 				if( cattr == null )
 				{
 					return false;
@@ -306,7 +306,7 @@ namespace TorvaDor.Java.Decompiler.ClassFile.Attribute
 		
 		public CJadaInnerClassInfo getInnerClassInfo( Object classname_key )
 		{
-			CJavaInnerClassAttribute	cattr = ( CJavaInnerClassAttribute )getAttribute( 2097160 );
+			CJavaInnerClassAttribute	cattr = ( CJavaInnerClassAttribute )getAttribute( (int)CJavaAttribute.Kinds.eInnerClass );
 			if( cattr == null )
 			{
 				return null;
@@ -368,7 +368,7 @@ namespace TorvaDor.Java.Decompiler.ClassFile.Attribute
 			CJavaAttribute	jAttr;
 			IJadaAttribute		annoAttr;
 			
-			ArrayList	attrs = CJavaAttribute.getAttributeByKind( this._attributes, 4194304 );
+			ArrayList	attrs = CJavaAttribute.getAttributeByKind( this._attributes, (int)CJavaAttribute.Kinds.eKindAnnotate );
 			int				max = attrs.Count;
 			
 			for( int i = 0 ; i < max ; i++ )

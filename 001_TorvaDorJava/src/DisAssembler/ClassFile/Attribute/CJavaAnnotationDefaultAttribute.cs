@@ -68,7 +68,7 @@ namespace TorvaDor.Java.DisAssembler.ClassFile.Attribute
 
 		public override int getIdentifier()
 		{
-			return (4194311);
+			return ((int)CJavaAttribute.Kinds.eAnnotationDefault);
 		}
 
 		public virtual CJavaElementValue readBytesDefaultValue(BinaryReader br)

@@ -62,13 +62,13 @@ namespace TorvaDor.Java.DisAssembler.ClassFile.Attribute
 		{
 			CJavaSourceFile sattr;
 			CJavaInnerClassAttribute icattr;
-			icattr = (CJavaInnerClassAttribute)getAttribute( 0x200008 );
+			icattr = (CJavaInnerClassAttribute)getAttribute( (int)CJavaAttribute.Kinds.eInnerClass );
 			if(icattr!=null) icattr.emit( jw );
-			sattr = (CJavaSourceFile)getAttribute( 0x200007 );
+			sattr = (CJavaSourceFile)getAttribute( (int)CJavaAttribute.Kinds.eSourceFile );
 			if(sattr!= null) sattr.emit( jw );
 		}
 		public override int getIdentifier() {
-			return 0x200009;
+			return (int)CJavaAttribute.Kinds.eClass;
 		}
 		public virtual int readBytesCount(BinaryReader br) {
 			try{

@@ -38,7 +38,7 @@ namespace TorvaDor.Java.DisAssembler.ClassFile.Attribute
          */
         private void _emitCode(CJasminWriter jw, CJavaCode code)
         {
-            CJavaLineNumberTable	lines = getAttribute(0x200002) as CJavaLineNumberTable;
+            CJavaLineNumberTable	lines = getAttribute((int)CJavaAttribute.Kinds.eLineNumberTable) as CJavaLineNumberTable;
             if(lines != null) {
                 foreach(CJavaLineNumberInfo info in lines.LineNumberTable) {
                     if(info.start_pc == code.PC) { jw.TabbedWriteLine(String.Format(".line {0}", info.number)); }

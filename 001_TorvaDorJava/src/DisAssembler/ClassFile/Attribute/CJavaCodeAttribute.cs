@@ -101,7 +101,7 @@ namespace TorvaDor.Java.DisAssembler.ClassFile.Attribute
 
             // Line-number table output goes before the exception table and code; a blank line
             // follows only when the table exists.
-            CJavaLineNumberTable		code_line = getAttribute(0x200002) as
+            CJavaLineNumberTable		code_line = getAttribute((int)CJavaAttribute.Kinds.eLineNumberTable) as
                 CJavaLineNumberTable;
             if(code_line != null) { code_line.emit(jw); jw.WriteLine(""); }
 
@@ -113,7 +113,7 @@ namespace TorvaDor.Java.DisAssembler.ClassFile.Attribute
 
 
         public override		Int32	getIdentifier()
-        { return 0x200005; }
+        { return (int)CJavaAttribute.Kinds.eCode; }
 
         /**
          *	ラベルを格納しているテーブルを取得する。<br>
@@ -190,7 +190,7 @@ namespace TorvaDor.Java.DisAssembler.ClassFile.Attribute
         public		void	setAttribute(Object attr)
         {
             CJavaAttribute	cobj = attr as CJavaAttribute;
-            if(cobj.getIdentifier() == 0x200003) { _lvtbl = cobj as CJavaLocalVariableTable; }
+            if(cobj.getIdentifier() == (int)CJavaAttribute.Kinds.eLocalVariableTable) { _lvtbl = cobj as CJavaLocalVariableTable; }
 
             for(Int32 i = 0; i < _attributes.Count; i++) {
                 if((_attributes[i] as CJavaAttribute).getIdentifier() == cobj.getIdentifier()) {

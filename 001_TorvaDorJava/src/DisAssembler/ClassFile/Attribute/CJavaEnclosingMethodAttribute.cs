@@ -51,7 +51,7 @@ namespace TorvaDor.Java.DisAssembler.ClassFile.Attribute
 		}
 		public override int getIdentifier()
 		{
-			return 0x20000C;
+			return (int)CJavaAttribute.Kinds.eEnclosingMethod;
 		}
 		/// <summary>
 		/// Big-endian 16-bit constant pool index of the enclosing class; a short read reports error

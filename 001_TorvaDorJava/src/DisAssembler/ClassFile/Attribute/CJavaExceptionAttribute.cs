@@ -105,7 +105,7 @@ namespace TorvaDor.Java.DisAssembler.ClassFile.Attribute
 
 		public override int getIdentifier()
 		{
-			return 0x200006;
+			return (int)CJavaAttribute.Kinds.eExceptions;
 		}
 
 		public virtual int readNumberOfExceptions(BinaryReader br)

@@ -107,7 +107,7 @@ namespace TorvaDor.Java.DisAssembler.ClassFile.Attribute
 		}
 		public override int getIdentifier()
 		{
-			return 0x200008;
+			return (int)CJavaAttribute.Kinds.eInnerClass;
 		}
 		public virtual int readNumberOfClasses( BinaryReader br )
 		{

@@ -130,7 +130,7 @@ namespace TorvaDor.Java.DisAssembler.ClassFile.Attribute
 
 		public override int getIdentifier()
 		{
-			return 0x200002;
+			return (int)CJavaAttribute.Kinds.eLineNumberTable;
 		}
 
 		public virtual int LineNumberTableLength

@@ -100,7 +100,7 @@ namespace TorvaDor.Java.DisAssembler.ClassFile.Attribute
 			readLocalVariableTable(br);
 		}
 
-		public override int getIdentifier() { return (0x200003);}
+		public override int getIdentifier() { return ((int)CJavaAttribute.Kinds.eLocalVariableTable);}
 
 
 		public virtual int LocalVariableTableLength

@@ -84,7 +84,7 @@ namespace TorvaDor.Java.DisAssembler.ClassFile.Attribute
         }
 
         public override		Int32	getIdentifier()
-        { return 0x20000B; }
+        { return (int)CJavaAttribute.Kinds.eLocalVariableTypeTable; }
 
         public virtual		Int32	readBytesLocalVariableTypeTableLength(BinaryReader br)
         {

@@ -93,7 +93,7 @@ namespace TorvaDor.Java.DisAssembler.ClassFile.Attribute
 		/// <returns></returns>
 		public override int getIdentifier()
 		{
-			return(4194309);
+			return((int)CJavaAttribute.Kinds.eRuntimeInvisibleAnnotations);
 		}
 
 		public int readBytesNumAnnotions(BinaryReader br)

@@ -102,7 +102,7 @@ namespace TorvaDor.Java.DisAssembler.ClassFile.Attribute
 		/// <returns></returns>
 		public override int getIdentifier()
 		{
-			return(4194310);
+			return((int)CJavaAttribute.Kinds.eRuntimeInvisibleParameterAnnotations);
 		}
 
 		public int readBytesNumParameter(BinaryReader br)

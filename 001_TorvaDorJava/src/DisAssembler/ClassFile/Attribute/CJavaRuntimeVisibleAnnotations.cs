@@ -99,7 +99,7 @@ namespace TorvaDor.Java.DisAssembler.ClassFile.Attribute
 		/// <returns></returns>
 		public override int getIdentifier()
 		{
-			return(4194307);
+			return((int)CJavaAttribute.Kinds.eRuntimeVisibleAnnotations);
 		}
 
 		public int readBytesNumAnnotions(BinaryReader br)

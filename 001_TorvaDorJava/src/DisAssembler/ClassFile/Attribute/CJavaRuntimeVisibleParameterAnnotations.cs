@@ -105,7 +105,7 @@ namespace TorvaDor.Java.DisAssembler.ClassFile.Attribute
 		/// <returns></returns>
 		public override int getIdentifier()
 		{
-			return(4194308);
+			return((int)CJavaAttribute.Kinds.eRuntimeVisibleParameterAnnotations);
 		}
 
 		public int readBytesNumParameter(BinaryReader br)

@@ -38,7 +38,7 @@ namespace TorvaDor.Java.DisAssembler.ClassFile.Attribute
 		}
 		public override int getIdentifier() {
 			// Class attributes look up this value to find the source file attribute.
-			return 0x200007;
+			return (int)CJavaAttribute.Kinds.eSourceFile;
 		}
 		public virtual int SourceFileIndex {
 			get{ return _sourcefile_index;}
