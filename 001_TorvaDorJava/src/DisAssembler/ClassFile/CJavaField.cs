@@ -148,7 +148,7 @@ namespace TorvaDor.Java.DisAssembler.ClassFile
 					jw.TabbedWrite(string.Format(".field {0}", builder.ToString()));
 					// Either of the two low option bits adds the raw flag value and pool indexes
 					// as a trailing comment, e.g. " ; 0x9, #5, #6".
-					if( (CJavaDisAssemblerOption.BitBehavior & 3) != 0 )
+					if( (CJavaDisAssemblerOption.BitBehavior & (int)CJavaDisAssemblerOption.BitKinds.eBehaviorIndex) != 0 )
 					{
 						jw.Write(string.Format(" ; 0x{0:x}, #{1}, #{2}", fieldinfo.access_flag.AccessFlags, fieldinfo.name_index, fieldinfo.descriptor_index));
 					}

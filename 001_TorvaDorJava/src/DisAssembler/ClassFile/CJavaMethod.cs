@@ -98,7 +98,7 @@ namespace TorvaDor.Java.DisAssembler.ClassFile
 					jw.TabbedWrite(String.Format(".method {0}", sb.ToString()));
 					// Either of the two low bits of BitBehavior adds the raw flag value and
 					// constant pool indexes as a trailing comment.
-					if((CJavaDisAssemblerOption.BitBehavior & 0x03) != 0x000 )
+					if((CJavaDisAssemblerOption.BitBehavior & (int)CJavaDisAssemblerOption.BitKinds.eBehaviorIndex) != 0x000 )
 						jw.Write(String.Format(" ; accessflag=0x{0:x}, name_index=#{1}, descriptor_index=#{2}", method.access_flag.AccessFlags, method.name_index, method.descriptor_index));
 					jw.WriteLine("");
 				} catch(CJavaClassFileException jcfe1) {
@@ -122,7 +122,7 @@ namespace TorvaDor.Java.DisAssembler.ClassFile
 							// that index is resolved to the thrown type's name.
 							int ref_throw_index = Convert.ToInt32(hinfo._handler) ;
 							jw.TabbedWrite( String.Format(".throws {0}",_constantpool.toUtf8(ref_throw_index) ));
-							if((CJavaDisAssemblerOption.BitBehavior & 0x03) != 0x000)
+							if((CJavaDisAssemblerOption.BitBehavior & (int)CJavaDisAssemblerOption.BitKinds.eBehaviorIndex) != 0x000)
 								jw.Write(String.Format(" ; #{0}",hinfo._handler));
 							jw.WriteLine("");
 						}

@@ -110,7 +110,7 @@ namespace TorvaDor.Java.DisAssembler.ClassFile.Attribute
 						// Source file is parsed only when bit 0x08 (eUsingAttrSourceFile) of
 						// BitUsingAttribute is set; otherwise its body is skipped and it is not
 						// added to the list.
-						if( (CJavaDisAssemblerOption.BitUsingAttribute & 0x08) != 0) {
+						if( (CJavaDisAssemblerOption.BitUsingAttribute & (int)CJavaDisAssemblerOption.BitKinds.eUsingAttrSourceFile) != 0) {
 							srcattr = new CJavaSourceFile();
 							srcattr.set(attr);
 							srcattr.readBytes(br);

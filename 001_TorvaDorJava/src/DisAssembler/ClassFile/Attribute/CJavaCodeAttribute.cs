@@ -267,7 +267,7 @@ namespace TorvaDor.Java.DisAssembler.ClassFile.Attribute
 
                 // With either low option bit set, the raw index and pc values are appended as a
                 // trailing comment.
-                if((CJavaDisAssemblerOption.BitBehavior & 3) != 0) {
+                if((CJavaDisAssemblerOption.BitBehavior & (int)CJavaDisAssemblerOption.BitKinds.eBehaviorIndex) != 0) {
                     sbuf.AppendFormat(" ; handler_index=#{0}", 	xobj.catch_index);
                     sbuf.AppendFormat(", start_pc={0}", 				xobj.start_pc);
                     sbuf.AppendFormat(", end_pc={0}", 					xobj.end_pc);
@@ -385,13 +385,13 @@ namespace TorvaDor.Java.DisAssembler.ClassFile.Attribute
                         // Line-number and local-variable tables are parsed only when their
                         // eUsingAttr bit is set; otherwise the body is still consumed by readInfo
                         // so the stream stays aligned.
-                        if((CJavaDisAssemblerOption.BitUsingAttribute & 4) != 0) {
+                        if((CJavaDisAssemblerOption.BitUsingAttribute & (int)CJavaDisAssemblerOption.BitKinds.eUsingAttrLineNumber) != 0) {
                             lntbl = new CJavaLineNumberTable(); lntbl.set(xobj);
                             lntbl.readBytes(br);
                             xlist.Add(lntbl);
                         }else xobj.readInfo(br);
                     } else if(aname.CompareTo(CJavaSymbol.IDS_AttrLocalVariableTable) == 0) {
-                        if((CJavaDisAssemblerOption.BitUsingAttribute & 2) != 0) {
+                        if((CJavaDisAssemblerOption.BitUsingAttribute & (int)CJavaDisAssemblerOption.BitKinds.eUsingAttrLvt) != 0) {
                             lvtbl = new CJavaLocalVariableTable(); lvtbl.set(xobj);
                             lvtbl.readBytes(br);
                             xlist.Add(lvtbl);  _lvtbl = lvtbl;

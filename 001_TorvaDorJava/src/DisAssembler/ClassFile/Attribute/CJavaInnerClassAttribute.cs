@@ -98,7 +98,7 @@ namespace TorvaDor.Java.DisAssembler.ClassFile.Attribute
 					else sb.Append(" "+outername);
 				
 					jw.TabbedWriteLine(".inner class "+sb.ToString());
-					if((CJavaDisAssemblerOption.BitBehavior & 0x03) != 0x000) {
+					if((CJavaDisAssemblerOption.BitBehavior & (int)CJavaDisAssemblerOption.BitKinds.eBehaviorIndex) != 0x000) {
 						jw.Write(";");
 						classes.emit( jw );
 					}

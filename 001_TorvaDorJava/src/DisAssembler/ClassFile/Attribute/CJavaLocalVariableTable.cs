@@ -79,7 +79,7 @@ namespace TorvaDor.Java.DisAssembler.ClassFile.Attribute
 					strbuf.Append(item.length+item.start_pc);
 					strbuf.Append(" ");
 					//dbg
-					if(((CJavaDisAssemblerOption.BitBehavior & 3))!=0){
+					if(((CJavaDisAssemblerOption.BitBehavior & (int)CJavaDisAssemblerOption.BitKinds.eBehaviorIndex))!=0){
 						strbuf.AppendFormat(" ; {0}",item.tbl_index);
 						strbuf.AppendFormat(", name=#{0}",item.name_index);
 						strbuf.AppendFormat(", start_pc={0}",item.start_pc);
