@@ -332,7 +332,7 @@ namespace TorvaDor.Java.DisAssembler.ClassFile
 				attr = (CJavaAttribute)attributes[num];
 				// Only identifiers whose bits above the low 20 equal 0x400000 are emitted here;
 				// code and exceptions are printed separately by emit.
-				if((attr.getIdentifier() & -0x100000) == 0x400000)
+				if((attr.getIdentifier() & (int)CJavaAttribute.Kinds.eKindMask) == (int)CJavaAttribute.Kinds.eKindAnnotate)
 					attr.emit( jw );
 			}
 		}

@@ -134,8 +134,8 @@ namespace TorvaDor.Java.DisAssembler.ClassFile
             Int32		xcount;
             // Code and Exceptions attributes are also kept in their own fields for quick access.
             switch(added_attribute.getIdentifier()) {
-                case 0x200005 :	_code_attr = added_attribute as CJavaCodeAttribute;	break;
-                case 0x200006 :	_exceptions = added_attribute as CJavaExceptionAttribute;	break;
+                case (int)CJavaAttribute.Kinds.eCode :	_code_attr = added_attribute as CJavaCodeAttribute;	break;
+                case (int)CJavaAttribute.Kinds.eExceptions :	_exceptions = added_attribute as CJavaExceptionAttribute;	break;
             }
 
             // At most one attribute per identifier is kept: a match is replaced in place,

@@ -213,7 +213,7 @@ namespace TorvaDor.Java.DisAssembler.ClassFile.Attribute
 				CJavaAttribute attr = (CJavaAttribute)em.Current;
 				// Same identifier test as for method attributes: only ids with 0x400000 in bits 20
 				// and above are printed.
-				if( (attr.getIdentifier() & -0x100000) == 0x400000) {
+				if( (attr.getIdentifier() & (int)CJavaAttribute.Kinds.eKindMask) == (int)CJavaAttribute.Kinds.eKindAnnotate) {
 					attr.emit( jw );
 				}
 			}
