@@ -331,7 +331,7 @@ namespace TorvaDor.Java.Decompiler.Hierarchical
                                     // Successors carrying this identifier are removed before
                                     // counting. The index is stepped back after each removal so
                                     // the next element is not skipped.
-                                    if (((CNode)successors[i]).isIdentifierOf(4194304))
+                                    if (((CNode)successors[i]).isIdentifierOf((int)CBasicBlockIdentifier.BitKinds.eDummyLast))
                                     {
                                         successors.RemoveAt(i);
                                         --i;

@@ -521,7 +521,7 @@ namespace TorvaDor.Java.Decompiler.Hierarchical.Block
 				CJadaBasicBlock bb = _bb;
 				// Leading statements are split off only when the header is tagged with identifier
 				// 64. Otherwise the list is empty, even though the header exists.
-				if( bb != null && bb.isIdentifierOf( 64 ) ){
+				if( bb != null && bb.isIdentifierOf( (int)CBasicBlockIdentifier.BitKinds.eIf ) ){
 					stmts = new ArrayList( _bb.Statements );
 					stmts.RemoveAt(stmts.Count-1);
 				}
