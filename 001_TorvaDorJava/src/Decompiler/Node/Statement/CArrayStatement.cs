@@ -81,8 +81,8 @@ namespace TorvaDor.Java.Decompiler.Node.Statement
 		{
 			// Bits 2 and 4 always hide the statement. Bit 1 hides it unless option 1 turns on byte
 			// info output.
-			if (((_bit_status & 6) == 0) &&
-				((_bit_status & 1) == 0 || (CJavaDecompilerOption.outByteInfoOf((int)CJavaDecompilerOption.BitOut.BIT_SYNTHETIC) != 0)))
+			if (((_bit_status & IBID_DisableDecompile) == 0) &&
+				((_bit_status & IBID_ReadOnly) == 0 || (CJavaDecompilerOption.outByteInfoOf((int)CJavaDecompilerOption.BitOut.BIT_SYNTHETIC) != 0)))
 			{
 				CJavaStringWriter string_jw = new CJavaStringWriter();
 				string_jw.Tab = tab;

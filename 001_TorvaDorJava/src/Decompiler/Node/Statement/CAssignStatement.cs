@@ -107,8 +107,8 @@ namespace TorvaDor.Java.Decompiler.Node.Statement
 		{
 			// Bits 2 and 4 always hide the statement. Bit 1 hides it unless byte info output
 			// option 1 is on.
-			if (((_bit_status & 6) == 0) && 
-				((_bit_status & 1) == 0 || (CJavaDecompilerOption.outByteInfoOf((int)CJavaDecompilerOption.BitOut.BIT_SYNTHETIC) != 0)))
+			if (((_bit_status & IBID_DisableDecompile) == 0) && 
+				((_bit_status & IBID_ReadOnly) == 0 || (CJavaDecompilerOption.outByteInfoOf((int)CJavaDecompilerOption.BitOut.BIT_SYNTHETIC) != 0)))
 			{
 				CAssignExpression assign_expression = _expression as CAssignExpression;
 				// The assignment is written only when both sides are displayable. Otherwise the

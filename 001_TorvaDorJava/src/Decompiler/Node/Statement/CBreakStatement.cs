@@ -39,9 +39,9 @@ namespace TorvaDor.Java.Decompiler.Node.Statement
 		public override string toString(int tab)
 		{
 			int bit_st = _bit_status;
-			if ((bit_st & 6) == 0)
+			if ((bit_st & IBID_DisableDecompile) == 0)
 			{
-				if ((bit_st & 1) != 0)
+				if ((bit_st & IBID_ReadOnly) != 0)
 				{
 					if (CJavaDecompilerOption.outByteInfoOf((int)CJavaDecompilerOption.BitOut.BIT_SYNTHETIC) != 0)
 					{

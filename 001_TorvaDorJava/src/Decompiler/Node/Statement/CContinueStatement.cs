@@ -40,9 +40,9 @@ namespace TorvaDor.Java.Decompiler.Node.Statement
 		{
 			bool label = true;
 			int bit_st = _bit_status;
-			if ((bit_st & 6) == 0)
+			if ((bit_st & IBID_DisableDecompile) == 0)
 			{
-				if ((bit_st & 1) != 0)
+				if ((bit_st & IBID_ReadOnly) != 0)
 				{
 					if (CJavaDecompilerOption.outByteInfoOf((int)CJavaDecompilerOption.BitOut.BIT_SYNTHETIC) != 0)
 					{

@@ -61,7 +61,7 @@ namespace TorvaDor.Java.Decompiler.Node.Statement
 				}
 			}
 			// Bit 2 of _bit_status suppresses the finally keyword and, below, the empty block.
-			if( ( 2 & _bit_status ) == 0 ) {
+			if( ( DELETE & _bit_status ) == 0 ) {
 				jw.TabbedWriteLine(CJavaSymbol.IDS_Finally);
 			}
 			if(null != _default_handler_list) {
@@ -85,7 +85,7 @@ namespace TorvaDor.Java.Decompiler.Node.Statement
 				_block.emit(jw);
 			}
 			else {
-				if(( 2 & _bit_status ) == 0) {
+				if(( DELETE & _bit_status ) == 0) {
 					_block.emit(jw);
 				}
 			}

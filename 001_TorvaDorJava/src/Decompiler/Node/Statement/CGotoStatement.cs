@@ -86,9 +86,9 @@ namespace TorvaDor.Java.Decompiler.Node.Statement
 			int bit_st = _bit_status;
 			// Bits 2 and 4 of _bit_status suppress the statement entirely; bit 1 prints it only
 			// when byte info option 1 is on.
-			if ((bit_st & 6) == 0)
+			if ((bit_st & IBID_DisableDecompile) == 0)
 			{
-				if ((bit_st & 1) != 0)
+				if ((bit_st & IBID_ReadOnly) != 0)
 				{
 					if (CJavaDecompilerOption.outByteInfoOf((int)CJavaDecompilerOption.BitOut.BIT_SYNTHETIC) != 0)
 					{

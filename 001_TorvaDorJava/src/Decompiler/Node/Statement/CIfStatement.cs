@@ -264,7 +264,7 @@ namespace TorvaDor.Java.Decompiler.Node.Statement
 			Boolean true_object = true;
 			// Bit 8 marks a folded if: the condition is not printed and only the chosen branch is
 			// written one level out, without braces.
-			if ( (_bit_status & 8) != 0) {
+			if ( (_bit_status & (int)BitKinds.eConditionThisNull) != 0) {
 				CBlockStatement	then_block = _then_block;
 				CBlockStatement	else_block = _else_block;
 				jw.Tab = jw.Tab - 1;
@@ -272,9 +272,9 @@ namespace TorvaDor.Java.Decompiler.Node.Statement
 				Int32 then_bit_status = then_block._bit_status;
 				// Bits 2 and 4 on the then block force the else branch; bit 1 does too unless
 				// option 1 allows it.
-				if ((then_bit_status&6) == 0) {
+				if ((then_bit_status&IBID_DisableDecompile) == 0) {
 					Byte permit_break_continue_condition = (CJavaDecompilerOption.outByteInfoOf((int)CJavaDecompilerOption.BitOut.BIT_SYNTHETIC)==0)?(Byte)0:(Byte)1;
-					if ((then_bit_status&1)!=0 && (permit_break_continue_condition!=(Byte)1)) {
+					if ((then_bit_status&IBID_ReadOnly)!=0 && (permit_break_continue_condition!=(Byte)1)) {
 						else_block.WriteBrace = false;
 						else_block.emit(jw);
 					}
@@ -367,7 +367,7 @@ namespace TorvaDor.Java.Decompiler.Node.Statement
 			Boolean true_object = true;
 			// With code output the folded if shows its condition as a comment, and a branch that
 			// plain output would skip is wrapped in a block comment.
-			if ( (_bit_status & 8) != 0) {
+			if ( (_bit_status & (int)BitKinds.eConditionThisNull) != 0) {
 				CBlockStatement	then_block = _then_block;
 				CBlockStatement	else_block = _else_block;
 
@@ -378,9 +378,9 @@ namespace TorvaDor.Java.Decompiler.Node.Statement
 				writeCode(jw);
 
 				Int32 then_bit_status = then_block._bit_status;
-				if ((then_bit_status&6) == 0) {
+				if ((then_bit_status&IBID_DisableDecompile) == 0) {
 					Byte permit_break_continue_condition = (CJavaDecompilerOption.outByteInfoOf((int)CJavaDecompilerOption.BitOut.BIT_SYNTHETIC)==0)?(Byte)0:(Byte)1;
-					if (((then_bit_status&1)==0) || (permit_break_continue_condition==(Byte)1)) {
+					if (((then_bit_status&IBID_ReadOnly)==0) || (permit_break_continue_condition==(Byte)1)) {
 						then_block.emit(jw);
 					}
 					else {
@@ -396,10 +396,10 @@ namespace TorvaDor.Java.Decompiler.Node.Statement
 				}
 
 				Int32 else_bit_status = else_block._bit_status;
-				if ((else_bit_status & 6) == 0)
+				if ((else_bit_status & IBID_DisableDecompile) == 0)
 				{
 					Byte permit_break_continue_condition = (CJavaDecompilerOption.outByteInfoOf((int)CJavaDecompilerOption.BitOut.BIT_SYNTHETIC)==0)?(Byte)0:(Byte)1;
-					if (((else_bit_status & 1)==0)		|| (permit_break_continue_condition==(Byte)1)) {
+					if (((else_bit_status & IBID_ReadOnly)==0)		|| (permit_break_continue_condition==(Byte)1)) {
 						jw.TabbedWriteLine("//" + CJavaSymbol.IDS_Else);
 						else_block.emit(jw);
 					}

@@ -46,7 +46,7 @@ namespace TorvaDor.Java.Decompiler.Node.Statement
 			int b_stat = _bit_status;
 			// The label prints only when bits 2 and 4 are clear, and with bit 1 set it also needs
 			// output option 1; otherwise the text is empty.
-			if((( 6 & b_stat ) == 0) && false == ( ( 1 & b_stat ) != 0 && 0 == CJavaDecompilerOption.outByteInfoOf((int)CJavaDecompilerOption.BitOut.BIT_SYNTHETIC))) {
+			if((( IBID_DisableDecompile & b_stat ) == 0) && false == ( ( IBID_ReadOnly & b_stat ) != 0 && 0 == CJavaDecompilerOption.outByteInfoOf((int)CJavaDecompilerOption.BitOut.BIT_SYNTHETIC))) {
 				return _label_tbl.getLabelName(_label_key) + ":";
 			}
 			return "";

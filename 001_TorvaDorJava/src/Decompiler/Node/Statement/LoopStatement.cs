@@ -253,7 +253,7 @@ namespace TorvaDor.Java.Decompiler.Node.Statement
 		{
 			// The loop text is skipped when bits 2 or 4 are set, or bit 1 unless option 1 allows
 			// it; the bytecode is still written below.
-			if ( ((_bit_status&6) == 0) && (((_bit_status&1) == 0) || (CJavaDecompilerOption.outByteInfoOf((int)CJavaDecompilerOption.BitOut.BIT_SYNTHETIC) != 0)) ) {
+			if ( ((_bit_status&IBID_DisableDecompile) == 0) && (((_bit_status&IBID_ReadOnly) == 0) || (CJavaDecompilerOption.outByteInfoOf((int)CJavaDecompilerOption.BitOut.BIT_SYNTHETIC) != 0)) ) {
 				jw.WriteTab();
 				jw.WriteLine(CJavaSymbol.IDS_Do);
 				// A single-statement body goes without braces and the while line needs its own
