@@ -222,10 +222,10 @@ namespace TorvaDor.Java.Decompiler.Node.Expression
 				int bit = _variable._bit_kind;
 
 				// $BCM$O(BBoolean$B$N$_(B.
-				if(0 == (bit&~1))
+				if(0 == (bit&~BIT_KIND_NOT))
 				{
 					qualified = true;
-					if(1 == (bit&1))
+					if(BIT_KIND_NOT == (bit&BIT_KIND_NOT))
 					{
 						byte emit_boolean_kind = (byte)(0 == CJavaDecompilerOption.outByteInfoOf((int)CJavaDecompilerOption.BitOut.BIT_SYNTHETIC) ? 0 : 1);
 						if(1 != emit_boolean_kind)

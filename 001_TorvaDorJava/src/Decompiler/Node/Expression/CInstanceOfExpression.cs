@@ -141,9 +141,9 @@ namespace TorvaDor.Java.Decompiler.Node.Expression
 		public override void emit(CJavaWriter jw)
 		{
 			int bit = _bit_kind;
-			if(0 == (bit&~1))
+			if(0 == (bit&~BIT_KIND_NOT))
 			{
-				if(1 == (bit&1))
+				if(BIT_KIND_NOT == (bit&BIT_KIND_NOT))
 				{
 					byte emit_boolean_kind = (byte)(0 == CJavaDecompilerOption.outByteInfoOf((int)CJavaDecompilerOption.BitOut.BIT_SYNTHETIC) ? 0 : 1);
 					if(1 != emit_boolean_kind)
