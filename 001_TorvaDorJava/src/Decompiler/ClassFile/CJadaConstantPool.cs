@@ -232,7 +232,7 @@ namespace TorvaDor.Java.Decompiler.ClassFile
 
             // Only types that pass isKindOf(1) are recorded in the used-class table, and
             // ContainsKey keeps each key to a single entry.
-            if ( t_class.isKindOf( 1 ) == true ) {
+            if ( t_class.isKindOf( CType.ObjectType ) == true ) {
                 object key = t_class.getRealType() ;
                 if ( this._using_class_tbl.ContainsKey( key ) == false ) {
                     this._using_class_tbl.Add( key ,null ) ;
@@ -261,7 +261,7 @@ namespace TorvaDor.Java.Decompiler.ClassFile
             t_class = new CJadaDescriptor( this.toUtf8( index ) ).resolveType( this._symbol_tbl ) ;
             ref_class.setClassType( t_class ) ;
 
-            if ( t_class.isKindOf( 1 ) == true ) {
+            if ( t_class.isKindOf( CType.ObjectType ) == true ) {
                 object key = t_class.getRealType() ;
                 if ( this._using_class_tbl.ContainsKey( key ) == false) {
                     this._using_class_tbl.Add( key ,null ) ;
@@ -363,7 +363,7 @@ namespace TorvaDor.Java.Decompiler.ClassFile
             }
             used_types.Add( ref_method.Type ) ;
             foreach ( CType t in used_types ) {
-                if ( t != null && t.isKindOf( 1 ) == true && this._using_class_tbl.ContainsKey( t.getRealType() ) == false ) {
+                if ( t != null && t.isKindOf( CType.ObjectType ) == true && this._using_class_tbl.ContainsKey( t.getRealType() ) == false ) {
                     this._using_class_tbl.Add( t.getRealType() , null ) ;
                 }
             }

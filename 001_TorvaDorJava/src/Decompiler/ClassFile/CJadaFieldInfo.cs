@@ -148,7 +148,7 @@ namespace TorvaDor.Java.Decompiler.ClassFile
                     CType type = this._field_ref.Type;
                     if ((info != null) && (!info.hasType() || info.isIdentifierOf(type)))
                     {
-                        if (type.isKindOf(1)==_bool)
+                        if (type.isKindOf(CType.ObjectType)==_bool)
                         {
                             ((CObjectType)type).setSignature(info);
                         }

@@ -379,23 +379,23 @@ namespace TorvaDor.Java.Decompiler.ClassFile.Attribute
 
 			// Kinds 0 and 3 are replaced outright but keep the deeper array depth, so a depth of 2
 			// stays 2 when the new type has depth 1.
-			if(_type.isKindOf(0)){
+			if(_type.isKindOf((short)CType.Kinds.eDefault)){
 				int exist_array=_type.Pointer;
 				_type=type;
 				if(type.Pointer<exist_array){
 					_type.Pointer=exist_array;
 				}
 				return true;
-			}else if(_type.isKindOf(3)){
+			}else if(_type.isKindOf((short)CType.Kinds.eNull)){
 				int exist_array=_type.Pointer;
 				_type=type;
 				if(type.Pointer<exist_array){
 					_type.Pointer=exist_array;
 				}
 				return true;
-			}else if(type.isKindOf(1) && _type.isKindOf(1)){
+			}else if(type.isKindOf(CType.ObjectType) && _type.isKindOf(CType.ObjectType)){
 				//この種類同士では型を変更しません。
-			}else if(type.isKindOf(2) && _type.isKindOf(2)){
+			}else if(type.isKindOf(CType.BasicType) && _type.isKindOf(CType.BasicType)){
 				int type_env,compare_type;
 				type_env=System.Convert.ToInt32(_type.Type);
 				compare_type=System.Convert.ToInt32(type.Type);

@@ -137,7 +137,7 @@ namespace TorvaDor.Java.Decompiler.Node.Expression
 			{
 				bool bul2 = _not_flag ^ not_flag;
 				CType type = const_ope.getType();
-				if (bul ==  type.isKindOf(2) && type.getRealType().Equals(CSymboltable.KeyTypeBoolean))
+				if (bul ==  type.isKindOf(CType.BasicType) && type.getRealType().Equals(CSymboltable.KeyTypeBoolean))
 				{
 					int cons;
 					try

@@ -1186,7 +1186,7 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis
 			if (_expr_left.isIdentifierOf((int)Expr.CExpression.eID.eVariable) == _status)
 			{
 				// target
-				if ((_assign.RightExpression.getType().isKindOf(4) == _status))
+				if ((_assign.RightExpression.getType().isKindOf((short)Type.CType.Kinds.eSystemRet) == _status))
 				{
 					_expr_left.addKind((int)Expr.CExpression.BitKinds.eDelete);
 					_assign.addKind((int)Expr.CExpression.BitKinds.eDelete);
