@@ -231,13 +231,38 @@ namespace JavaSeed.Tests
             Assert.Equal(expected, new SimpleGrep().FindNext(new SimpleGrepRange(text, offset, text.Length), pattern, mode));
         }
 
-        [Fact]
-        public void GrepTextReportsEachMatchingLineOnceWithItsNumberAndWithoutCR()
+        [Theory]
+        [InlineData(SimpleGrep.Mode.None)]
+        [InlineData(SimpleGrep.Mode.Reversed)]      // each line is searched back from its end
+        public void GrepTextReportsEachMatchingLineOnceWithItsNumberAndWithoutCR(SimpleGrep.Mode mode)
         {
             ArrayList hits = new ArrayList();
-            new SimpleGrep().GrepText(0, "a.txt", "foo foo\r\nbar\r\nx foo\r\n", "foo", SimpleGrep.Mode.None, hits);
+            new SimpleGrep().GrepText(0, "a.txt", "foo foo\r\nbar\r\nx foo\r\n", "foo", mode, hits);
 
             Assert.Equal(new[] { "3:x foo", "1:foo foo" }, hits.Cast<SimpleGrepInfo>().Select(h => h.Line + ":" + h.Text));
+        }
+
+        [Fact]
+        public void GrepDirectorySearchesEachCallForItsOwnTextAndSkipsAFileItCannotRead()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "tb-grep-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            File.WriteAllText(Path.Combine(dir, "a.txt"), "foo\nbar\n");
+            File.WriteAllText(Path.Combine(dir, "b.txt"), "foo\n");
+            SimpleGrep grep = new SimpleGrep();
+            try
+            {
+                // b.txt is held open by another program
+                using (new FileStream(Path.Combine(dir, "b.txt"), FileMode.Open, FileAccess.ReadWrite, FileShare.None))
+                {
+                    Assert.Equal(new[] { "foo" }, grep.GrepDirectory(dir, "foo", "*", SimpleGrep.Mode.None).Cast<SimpleGrepInfo>().Select(h => h.Text));
+                }
+                Assert.Equal(new[] { "bar" }, grep.GrepDirectory(dir, "bar", "*", SimpleGrep.Mode.None).Cast<SimpleGrepInfo>().Select(h => h.Text));
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
+            }
         }
     }
 }

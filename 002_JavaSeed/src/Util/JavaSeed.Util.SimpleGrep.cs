@@ -21,9 +21,9 @@ namespace JavaSeed.Util
 		public delegate void    EndProcessEventHandler(object sender, Object result);
 
 		/// <summary>
-		/// The compiled pattern is cached; GrepText builds it only when none exists, so a later
-		/// call with a different pattern or mode reuses the old regex unless SetRegex is called
-		/// first.
+		/// The compiled pattern is cached; each directory grep sets it anew, and GrepText builds it
+		/// only when none exists, so a later direct call with a different pattern or mode reuses
+		/// the old regex unless SetRegex is called first.
 		/// </summary>
 		private Regex           m_regex;
 
@@ -136,13 +136,20 @@ namespace JavaSeed.Util
                 // go on to matching.
                 new SimpleDirectory().CollectFile(dirPath, (Mode.SubDirectory & mode) != Mode.None, fileWildcards, listFileInfo);
 
+				SetRegex(textPattern, mode);
 				beginProcess(listFileInfo.Count);
 				int id = 0;
 				foreach (System.IO.FileInfo fi in listFileInfo)
 				{
 					// id is incremented before the callback, so the count passed to the callback
-					// is one-based: after the first file it is 1.
-					GrepFile(id++, fi.FullName, textPattern, mode, listGrepInfo);
+					// is one-based: after the first file it is 1. A file that can't be read is
+					// skipped.
+					try
+					{
+						GrepFile(id++, fi.FullName, textPattern, mode, listGrepInfo);
+					}
+					catch (IOException) {}
+					catch (UnauthorizedAccessException) {}
 					if (ProcessCallBack != null && ProcessCallBack(fi.FullName, listFileInfo.Count, id) == false) break;
 				}
 				argsGrepDirectory.Tag		= listGrepInfo;
@@ -191,7 +198,7 @@ namespace JavaSeed.Util
 			int	lineNumber = 1;
 			foreach (string s in texts)
 			{
-			    SimpleGrepRange range = new SimpleGrepRange(s, 0, s.Length);
+			    SimpleGrepRange range = new SimpleGrepRange(s, (mode & Mode.Reversed) != 0 ? s.Length : 0, s.Length);
 				if (FindNext(range, m_regex, mode) != -1)
 				{
 					string text1;
