@@ -26,6 +26,7 @@ namespace JavaSeed.Tests
             Assert.Contains("case 7: ", text);
             Assert.Contains("catch(NumberFormatException e)", text);
             Assert.Contains("while(n > 0)", text);
+            Assert.Contains(" new String[]{", text);     // a nested initializer of another type
             Assert.Equal("", decompiler.TextError);
         }
 

@@ -111,4 +111,8 @@ public class Basics {
         Counter c = new Counter();
         return c;
     }
+
+    public Object[] mixed() {
+        return new Object[] { new String[] { "a" }, new int[] { 1 } };
+    }
 }

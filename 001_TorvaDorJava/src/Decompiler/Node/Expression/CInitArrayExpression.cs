@@ -176,11 +176,14 @@ namespace TorvaDor.Java.Decompiler.Node.Expression
     }
 
     /// <summary>
-    /// Compares only as many entries as this list holds; a longer target still matches, a shorter
-    /// one throws. An entry that is neither an expression nor a list is skipped.
+    /// Lists of different lengths differ. An entry that is neither an expression nor a list is
+    /// skipped.
     /// </summary>
     private bool _equal( System.Collections.ArrayList this_list , System.Collections.ArrayList target ) {
       int index ;
+      if( this_list.Count != target.Count ) {
+        return false ;
+      }
       for( index = 0 ; index < this_list.Count ; index ++ ) {
         CExpression lexpr = this_list[index] as CExpression ;
         if( lexpr != null ) {
@@ -302,7 +305,7 @@ namespace TorvaDor.Java.Decompiler.Node.Expression
         init_arr = vec_enumerator.Current as CInitArrayExpression ;
         if( init_arr != null ) {
           // A nested initializer of the same real type is written as a bare brace list; otherwise
-          // its class and array suffix are written before it.
+          // new, its own class and array suffix are written before it.
           if( type.getRealType( ).Equals( init_arr.getType( ).getRealType( ) ) == true ) {
             init_arr._emit( wr , type , init_arr._root_init_value ) ;
           }
@@ -310,10 +313,10 @@ namespace TorvaDor.Java.Decompiler.Node.Expression
             // Force set class information from ambiguous type.
 
             wr.Write( " " ) ;
-            CType etype = this.getType( ) ;
+            CType etype = init_arr.getType( ) ;
             string init_type_class = this._symbol_tbl.getClassName( etype.getRealType( ) , CJavaDecompilerOption.OutClassName ) ;
             init_type_class = init_type_class + TorvaDor.Java.Decompiler.Type.CType.getArrayString( etype.Pointer ) ;
-            wr.Write( init_type_class ) ;
+            wr.Write( CJavaSymbol.IDS_New + " " + init_type_class ) ;
             init_arr._emit( wr , etype , init_arr._root_init_value ) ;
             wr.Write( " " ) ;
           }
@@ -354,10 +357,10 @@ namespace TorvaDor.Java.Decompiler.Node.Expression
               else {
                 // Class force extraction from an ambiguous type.
                 wr.Write( " " ) ;
-                CType enew = this.getType( ) ;
+                CType enew = init_arr.getType( ) ;
                 string init_type_class = this._symbol_tbl.getClassName( enew.getRealType( ) , CJavaDecompilerOption.OutClassName ) ;
                 init_type_class = init_type_class + TorvaDor.Java.Decompiler.Type.CType.getArrayString( enew.Pointer ) ;
-                wr.Write( init_type_class ) ;
+                wr.Write( CJavaSymbol.IDS_New + " " + init_type_class ) ;
                 init_arr._emit( wr , enew , init_arr._root_init_value ) ;
                 wr.Write( " " ) ;
               }
