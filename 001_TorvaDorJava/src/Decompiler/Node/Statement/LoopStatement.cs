@@ -92,8 +92,10 @@ namespace TorvaDor.Java.Decompiler.Node.Statement
 		}
 		public override void sort_code() {
 			base.sort_code();
-			// _block is used without a null check here.
-			_block.sort_code();
+			CBlockStatement	block = _block;
+			if (block != null) {
+				block.sort_code();
+			}
 		}
 		public override void setStatement(ArrayList stmt_list, Int32 collect_stmt_id)
 		{
@@ -257,15 +259,16 @@ namespace TorvaDor.Java.Decompiler.Node.Statement
 				jw.WriteTab();
 				jw.WriteLine(CJavaSymbol.IDS_Do);
 				// A single-statement body goes without braces and the while line needs its own
-				// indent; a braced body leaves the writer mid-line for the while to follow the
-				// closing brace.
-				if (_block.CountWithoutDisable != 1) {
-					_block.WriteBrace = true;
-					_block.emitBody(jw);
+				// indent; a braced body, also the empty one that stands for a missing body, leaves
+				// the writer mid-line for the while to follow the closing brace.
+				CBlockStatement	block = (_block != null)? _block: new CBlockStatement();
+				if (block.CountWithoutDisable != 1) {
+					block.WriteBrace = true;
+					block.emitBody(jw);
 				}
 				else {
-					_block.WriteBrace = false;
-					_block.emit(jw);
+					block.WriteBrace = false;
+					block.emit(jw);
 					jw.WriteTab();
 				}
 				jw.Write(CJavaSymbol.IDS_While);
@@ -311,7 +314,10 @@ namespace TorvaDor.Java.Decompiler.Node.Statement
 		}
 		public override void sort_code() {
 			base.sort_code();
-			_block.sort_code();
+			CBlockStatement	block = _block;
+			if (block != null) {
+				block.sort_code();
+			}
 		}
 		/// <summary>
 		/// Unlike while, the do-while itself is never collected, only statements inside its body.
