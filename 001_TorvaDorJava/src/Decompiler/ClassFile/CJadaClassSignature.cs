@@ -48,10 +48,9 @@ namespace TorvaDor.Java.Decompiler.ClassFile {
         _super_class_signature.emit(jw, isymbol_tbl);
         jw.Write(" ");
       }
-      if (_super_interface_signatures != null) {
-        // The emit of the head node writes only that node, so the remaining chained
-        // superinterfaces are not output here.
-        _super_interface_signatures.emit(jw, isymbol_tbl);
+      // The emit of a node writes only that node, so the chained superinterfaces are walked here.
+      for (CJadaSuperinterfaceSignature interface_signature = _super_interface_signatures; interface_signature != null; interface_signature = interface_signature._next) {
+        interface_signature.emit(jw, isymbol_tbl);
         jw.Write(" ");
       }
 
