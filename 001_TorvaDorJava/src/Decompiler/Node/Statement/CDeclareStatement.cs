@@ -117,7 +117,7 @@ namespace TorvaDor.Java.Decompiler.Node.Statement
 
       int bit_s = _bit_status;
 
-      if ((bit_s & (IBID_ReadOnly | IBID_DisableDecompile)) == 0)
+      if ((bit_s & IBID_DisableDecompile) == 0)
       {
         if ((bit_s & IBID_ReadOnly) != 0)
         {
