@@ -1268,7 +1268,7 @@ namespace TorvaDor.Java.Decompiler.Interpreter
 				}
 			}
 
-			return 0;
+			return STATUS_OK;
 		}
 
 		private int _instThrowOperator()
