@@ -9,7 +9,7 @@ namespace TorvaDor.Java.DisAssembler.ClassFile.Attribute
 	/// <summary>
 	/// ParemeterAnnotationの構造を表す
 	/// </summary>
-	public class CJavaStParemeterAnnotations
+	public class CJavaStParemeterAnnotations : ICloneable
 	{
 		/// <summary>
 		/// Annotationsの数	
@@ -25,6 +25,17 @@ namespace TorvaDor.Java.DisAssembler.ClassFile.Attribute
 		{
 			_num_annotations = 0;
 			_annotations = new ArrayList();
+		}
+
+		/// <summary>
+		/// インスタンスをコピー (the list is copied; the annotations, read-only once read, are shared)
+		/// </summary>
+		/// <returns></returns>
+		public object Clone()
+		{
+			CJavaStParemeterAnnotations copy = (CJavaStParemeterAnnotations)MemberwiseClone();
+			copy._annotations = new ArrayList(_annotations);
+			return copy;
 		}
 
 		/// <summary>
