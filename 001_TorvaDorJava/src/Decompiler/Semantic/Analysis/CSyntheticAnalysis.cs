@@ -237,9 +237,9 @@ namespace TorvaDor.Java.Decompiler.Semantic.Analysis
 			_synthetic.ConstantPool = (_class_attribute.ConstantPool);
 			IEnumerator _itor = field.Fields.GetEnumerator();
 			Stmt.CBlockStatement block = ((Stmt.CBlockStatement)(clinit_method.BlockStatement));
-			// Marks the class initializer itself hidden when the statement check returns true.
-			// Otherwise its plain assignments are matched against static fields and moved into
-			// their declarations.
+			// Keeps the class initializer shown (status bit 1), though marked synthetic, when the
+			// statement check returns true. Otherwise its plain assignments are matched against
+			// static fields and moved into their declarations, and it is hidden.
 			if (_checkCLInitStatements(block.Body) == _status)
 			{
 				clinit_method.Reference._status = (clinit_method.Reference._status | 1);
